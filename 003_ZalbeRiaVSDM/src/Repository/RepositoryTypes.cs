@@ -1,0 +1,36 @@
+namespace ZalbeRia.VSDM.Repository
+{
+    /// <summary>
+    /// Representation of a publish location.
+    /// </summary>
+    public enum RepositoryLocation
+    {
+        /// <summary>
+        /// On the local machine (file on disk)
+        /// </summary>
+        Local = 0,
+        /// <summary>
+        /// On the internal/private server
+        /// </summary>
+        Server = 1
+    }
+
+    /// <summary>
+    /// Result from repository "select model" dialog
+    /// </summary>
+    public enum RepositoryDialogResult
+    {
+        /// <summary>
+        /// Cancel clicked in dialog
+        /// </summary>
+        Cancel = 0,
+        /// <summary>
+        /// OK clicked in dialog (selection exists)
+        /// </summary>
+        OK = 1,
+        /// <summary>
+        /// Create new clicked in dialog
+        /// </summary>
+        CreateNew = 2
+    }
+}
