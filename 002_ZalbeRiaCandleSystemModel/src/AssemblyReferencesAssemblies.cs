@@ -153,7 +153,7 @@ namespace ZalbeRia.Candle.SystemModel
 		[DescriptionResource("ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies/Scope.Description", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), "ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
 		[DisplayNameResource("ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies/Scope.DisplayName", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), "ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("9f58fa5a-2339-43e4-a1a2-87a9b5465841")]
-		public global::ZalbeRia.Candle.SystemModel.ReferenceScope Scope
+		public global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope Scope
 		{
 			[DebuggerStepThrough()]
 			get
@@ -288,7 +288,7 @@ namespace ZalbeRia.Candle.SystemModel
 		/// <summary>
 		/// ScopeDomainPropertyHandler
 		/// </summary>
-		internal sealed class ScopePropertyHandler : DomainPropertyValueHandler<global::ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies, global::ZalbeRia.Candle.SystemModel.ReferenceScope>
+		internal sealed class ScopePropertyHandler : DomainPropertyValueHandler<global::ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies, global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope>
 		{
 			#region Constructor, domain property
 			
@@ -317,7 +317,7 @@ namespace ZalbeRia.Candle.SystemModel
 			/// Gets value of Scope domain property from a AssemblyReferencesAssemblies instance.
 			/// <param name="element">AssemblyReferencesAssemblies instance.</param>
 			/// </summary>
-			public sealed override global::ZalbeRia.Candle.SystemModel.ReferenceScope GetValue(global::ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies element)
+			public sealed override global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope GetValue(global::ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies element)
 			{
 				if ((element == null))
 				{
@@ -331,7 +331,7 @@ namespace ZalbeRia.Candle.SystemModel
 			/// <param name="element">AssemblyReferencesAssemblies instance.</param>
 			/// <param name="newValue">New property value.</param>
 			/// </summary>
-			public sealed override void SetValue(global::ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies element, global::ZalbeRia.Candle.SystemModel.ReferenceScope newValue)
+			public sealed override void SetValue(global::ZalbeRia.Candle.SystemModel.AssemblyReferencesAssemblies element, global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope newValue)
 			{
 				if ((element == null))
 				{
@@ -339,7 +339,7 @@ namespace ZalbeRia.Candle.SystemModel
 				}
 				// The old value is read through GetValue so that the null check and the storage
 				// access stay in one place.
-				global::ZalbeRia.Candle.SystemModel.ReferenceScope oldValue = this.GetValue(element);
+				global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope oldValue = this.GetValue(element);
 				// When the value does not change, nothing is written and no events fire, so
 				// assigning the same Scope twice produces no undo entry.
 				if ((newValue != oldValue))
@@ -371,7 +371,7 @@ namespace ZalbeRia.Candle.SystemModel
 		/// Stores ReferenceScope which represents domain property Scope value.
 		/// <see cref="AssemblyReferencesAssemblies.Scope"/>
 		/// </summary>
-		private global::ZalbeRia.Candle.SystemModel.ReferenceScope scopePropertyStorage;
+		private global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope scopePropertyStorage;
 		#endregion
 	}
 	// Restore the warning for multiple versions of same file included in the build.

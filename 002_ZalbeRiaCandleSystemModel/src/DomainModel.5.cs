@@ -297,7 +297,7 @@ namespace ZalbeRia.Candle.SystemModel
 		/// both scopes combined. This text must stay the same as the DefaultValue attribute on
 		/// Scope, or the designer will treat the initial value as a change.
 		/// </summary>
-		private global::ZalbeRia.Candle.SystemModel.ReferenceScope scopePropertyStorage = global::Microsoft.VisualStudio.Modeling.SerializationUtilities.GetValue<global::ZalbeRia.Candle.SystemModel.ReferenceScope>(@"Compilation,Runtime");
+		private global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope scopePropertyStorage = global::Microsoft.VisualStudio.Modeling.SerializationUtilities.GetValue<global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope>(@"Compilation,Runtime");
 		
 		// Methods
 
@@ -555,8 +555,8 @@ namespace ZalbeRia.Candle.SystemModel
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent/Scope.DisplayName", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), "ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("b874771e-6203-476d-9825-5dfba70e3ede")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent/Scope.Description", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), "ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
-		[global::System.ComponentModel.DefaultValue(typeof(global::ZalbeRia.Candle.SystemModel.ReferenceScope), @"Compilation,Runtime")]
-		public global::ZalbeRia.Candle.SystemModel.ReferenceScope Scope
+		[global::System.ComponentModel.DefaultValue(typeof(global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope), @"Compilation,Runtime")]
+		public global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope Scope
 		{
 			[global::System.Diagnostics.DebuggerStepThrough()]
 			get
@@ -577,7 +577,7 @@ namespace ZalbeRia.Candle.SystemModel
 		/// <summary>
 		/// Implements the Scope property.
 		/// </summary>
-		internal sealed class ScopePropertyHandler : global::Microsoft.VisualStudio.Modeling.DomainPropertyValueHandler<global::ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent, global::ZalbeRia.Candle.SystemModel.ReferenceScope>
+		internal sealed class ScopePropertyHandler : global::Microsoft.VisualStudio.Modeling.DomainPropertyValueHandler<global::ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent, global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope>
 		{
 			/// <summary>
 			/// The constructor is private so the only instance is the static Instance field.
@@ -603,7 +603,7 @@ namespace ZalbeRia.Candle.SystemModel
 			/// </summary>
 			/// <param name="element">Instance of DataLayerReferencesExternalComponent to get property for.</param>
 			/// <returns>Value of the property.</returns>
-			public sealed override global::ZalbeRia.Candle.SystemModel.ReferenceScope GetValue(global::ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent element)
+			public sealed override global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope GetValue(global::ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent element)
 			{
 				// An explicit null check gives ArgumentNullException rather than a
 				// NullReferenceException on the field read.
@@ -621,7 +621,7 @@ namespace ZalbeRia.Candle.SystemModel
 			/// </summary>
 			/// <param name="element">Instance of DataLayerReferencesExternalComponent to set property for.</param>
 			/// <param name="newValue">Value for the property.</param>
-			public sealed override void SetValue(global::ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent element, global::ZalbeRia.Candle.SystemModel.ReferenceScope newValue)
+			public sealed override void SetValue(global::ZalbeRia.Candle.SystemModel.DataLayerReferencesExternalComponent element, global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope newValue)
 			{
 				// A null element is rejected before any event is raised.
 				if ((element == null))
@@ -631,7 +631,7 @@ namespace ZalbeRia.Candle.SystemModel
 
 				// The old value is captured before the write so it can be passed to both change
 				// events.
-				global::ZalbeRia.Candle.SystemModel.ReferenceScope oldValue = this.GetValue(element);
+				global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope oldValue = this.GetValue(element);
 				// The same rule applies to the enum as to the string: equal values raise no
 				// ValueChanging or ValueChanged and record no change.
 				if (newValue != oldValue)

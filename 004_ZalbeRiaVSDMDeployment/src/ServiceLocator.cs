@@ -40,7 +40,7 @@ namespace ZalbeRia.VSDM.Deployment
                 
                 if (localStorage == null)
                 {
-                    localStorage = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"App_Data\ClickOnce");
+                    localStorage = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("App_Data", "ClickOnce"));
                 }
 
                 short versionCount = 3;

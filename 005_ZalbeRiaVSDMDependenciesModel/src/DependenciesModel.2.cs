@@ -296,7 +296,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             metadata.DocUrl = this.DocUrl ?? string.Empty;
             metadata.Description = this.Description ?? string.Empty;
             metadata.Location = RepositoryLocation.LocalFileSystem;
-            metadata.Visibility = this.Visibility;
+            metadata.Visibility = (ZalbeRia.VSDM.Visibility)(int)this.Visibility;
             // -1 means no server version is known. The Metadata property replaces it when a
             // repository is available.
             metadata.ServerVersion = metadata.ServerVersion = -1;
@@ -305,6 +305,14 @@ namespace ZalbeRia.VSDM.DependenciesModel
         }
 
         #region IDependencyModel Members
+
+        /// <summary>
+        /// The model visibility as the contract gives it (same values as the domain enum).
+        /// </summary>
+        ZalbeRia.VSDM.Visibility IVSDMModel.Visibility
+        {
+            get { return (ZalbeRia.VSDM.Visibility)(int)this.Visibility; }
+        }
 
         /// <summary>
         /// The file name of the model (not stored in the model)
@@ -316,7 +324,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
         /// </summary>
         /// <param name="referenceScope">Reference scope <see cref="ReferenceScope"/> </param>
         /// <param name="configurationName">Configuration name</param>
-        public IEnumerable<IProjectReference> GetReferences(ReferenceScope referenceScope, string configurationName)
+        public IEnumerable<IProjectReference> GetReferences(ZalbeRia.VSDM.ReferenceScope referenceScope, string configurationName)
         {
             IDependencyService service = this.Store.GetService<IDependencyService>();
             // A missing dependency service yields an empty list rather than null, so callers can

@@ -711,7 +711,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 		{
 			// This must stay equal to the version written in WriteRootElement, or every saved file
 			// will be reported as a mismatch on load.
-			Version currentVersion = new Version("1.0.0.0");
+			Version currentVersion = new Version(ModelConstants.ModelVersion);
 						
 			// A file without dslVersion is accepted silently, with no version check.
 			string dslVersion = reader.GetAttribute("dslVersion");
@@ -775,7 +775,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             RootElementSettings settings = new RootElementSettings();
             // Only the root gets a version attribute. Nested Write calls receive null settings and
             // write none.
-            settings.Version = new Version("1.0.0.0");
+            settings.Version = new Version(ModelConstants.ModelVersion);
             this.Write(serializationContext, element, writer, settings);
 		}
 		#endregion ModelElementSerializer Members

@@ -1140,7 +1140,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 		{
 			// The tool version must stay equal to the one WriteRootElement writes. Otherwise every
 			// saved file would be reported as mismatched on load.
-			Version toolVersion = new Version("1.0.0.0");
+			Version toolVersion = new Version(ModelConstants.ModelVersion);
 			string valueAsString = reader.GetAttribute("dslVersion");
 			// A file without dslVersion is accepted without any check. A mismatch is only reported
 			// and does not stop the read by itself.
@@ -1186,7 +1186,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 			// when the file is loaded.
 			RootElementSettings settings = new RootElementSettings();
 			settings.SchemaTargetNamespace = "http://schemas.microsoft.com/dsltools/VisualStudioDependenciesManager";
-			settings.Version = new Version("1.0.0.0");
+			settings.Version = new Version(ModelConstants.ModelVersion);
 			Write(serializationContext, element, writer, settings);
 		}
 		

@@ -29,6 +29,12 @@ namespace ZalbeRia.VSDM.DependenciesModel
 		
 		[DescriptionResource(@"ZalbeRia.VSDM.DependenciesModel.ComponentKind/Package.Description", typeof(VisualStudioDependenciesManagerDomainModel), @"ZalbeRia.VSDM.DependenciesModel.GeneratedCode.DomainModelResx")]
 		Package = 2,
+		
+		[DescriptionResource(@"ZalbeRia.VSDM.DependenciesModel.ComponentKind/Solution.Description", typeof(VisualStudioDependenciesManagerDomainModel), @"ZalbeRia.VSDM.DependenciesModel.GeneratedCode.DomainModelResx")]
+		Solution = 3,
+		
+		[DescriptionResource(@"ZalbeRia.VSDM.DependenciesModel.ComponentKind/Default.Description", typeof(VisualStudioDependenciesManagerDomainModel), @"ZalbeRia.VSDM.DependenciesModel.GeneratedCode.DomainModelResx")]
+		Default = 4,
 	}
 	#endregion
 	#endregion

@@ -392,7 +392,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 		{
 			// The comparer here must agree with the string.Compare check in TryCreateInstance, so
 			// both use the current culture.
-			derivedClasses = new global::System.Collections.Generic.Dictionary<string, DomainClassInfo>(global::System.StringComparer.CurrentCulture);
+			this.derivedClasses = new global::System.Collections.Generic.Dictionary<string, DomainClassInfo>(global::System.StringComparer.CurrentCulture);
 			DomainClassInfo rootClass = domainDataDirectory.GetDomainClass(global::ZalbeRia.VSDM.DependenciesModel.Installer.DomainClassId);
 			// This local hides the field of the same name; entries are added through
 			// this.derivedClasses.

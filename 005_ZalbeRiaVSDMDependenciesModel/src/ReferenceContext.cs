@@ -105,7 +105,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             // Outside the runtime scope, GAC assemblies are referenced by name only, with no file
             // path.
             if (GacUtil.IsInGac(assembly.StrongName) && Scope != ReferenceScope.Runtime)
-                return new ProjectReference 
+                return new Reflection.ProjectReference 
                 { 
                     StrongName = assembly.StrongName,
                     FullPath = assembly.Name,
@@ -117,7 +117,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
               // At runtime the original file is used when it exists, otherwise the name plus
               // ".dll" beside the model file.
               if (File.Exists(assembly.InitialLocation) && Scope == ReferenceScope.Runtime)
-                return new ProjectReference 
+                return new Reflection.ProjectReference 
                 { 
                     StrongName = assembly.StrongName,
                     FullPath = assembly.InitialLocation, 
@@ -125,7 +125,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
                     Type = ReferenceType.File 
                 };
               else
-  	            return new ProjectReference 
+  	            return new Reflection.ProjectReference 
   	            { 
   	                StrongName = assembly.StrongName,
   	                FullPath = ResolvePath(assembly.Name + ".dll"), 
@@ -145,12 +145,12 @@ namespace ZalbeRia.VSDM.DependenciesModel
 				// output file otherwise; projects not open resolve their output file against the
 				// model folder.
 				if (Scope == ReferenceScope.Build)
-					return new ProjectReference() { ReferencedProjectGuid = project.ProjectGuid, ReferencedProjectUniqueName = project.Name, Type = ReferenceType.Project };
+					return new Reflection.ProjectReference() { ReferencedProjectGuid = project.ProjectGuid, ReferencedProjectUniqueName = project.Name, Type = ReferenceType.Project };
 				else
-					return new ProjectReference() { ReferencedProjectUniqueName = project.Name, FullPath = node.OutputFileName, Type = ReferenceType.File };
+					return new Reflection.ProjectReference() { ReferencedProjectUniqueName = project.Name, FullPath = node.OutputFileName, Type = ReferenceType.File };
 			}
 			else
-				return new ProjectReference() { ReferencedProjectUniqueName = project.Name, FullPath = ResolvePath(project.OutputFileName), Type = ReferenceType.File };
+				return new Reflection.ProjectReference() { ReferencedProjectUniqueName = project.Name, FullPath = ResolvePath(project.OutputFileName), Type = ReferenceType.File };
 		}
 	}
 }

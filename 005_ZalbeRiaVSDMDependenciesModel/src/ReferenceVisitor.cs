@@ -76,7 +76,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
                     // Nothing is added unless a resolved file actually exists on disk.
                     if (!string.IsNullOrEmpty(absolutePath) && File.Exists(absolutePath))
                     {
-                        ProjectReference pref = new ProjectReference
+                        Reflection.ProjectReference pref = new Reflection.ProjectReference
                             {
                                 FullPath = absolutePath,
                                 Type = ReferenceType.File
@@ -110,7 +110,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
                     var isLocalFile = installerUrl.IsFile;
                     if (isLocalFile && File.Exists(installer.Command))
                     {
-                        ProjectReference pref = new ProjectReference
+                        Reflection.ProjectReference pref = new Reflection.ProjectReference
                         {
                             FullPath = installer.Command,
                             Type = ReferenceType.File

@@ -485,10 +485,8 @@ namespace ZalbeRia.VSDM.Repository
                     string localModelFileName = _localProvider.GetFolderPath(metadata.Id, metadata.Version);
                     string temp = PackageHelper.GetTemporaryFolder(_serviceProvider);
                     temp = Path.Combine(temp, metadata.RepositoryRelativePath);
-                    // When the local folder already is the temp folder, the stored file name is
-                    // returned instead of a copied path.
                     if (Utils.IsSamePath(localModelFileName, temp))
-                        return metadata.ModelFileName;
+                        return Path.Combine(temp, metadata.ModelFileName);
                     Utils.CopyDirectory(localModelFileName, temp);
                     return Path.Combine(temp, metadata.ModelFileName);
                 }
@@ -527,8 +525,7 @@ namespace ZalbeRia.VSDM.Repository
                 try
                 {
                     var modelInfo = ExtractModel(true, folder, fullPath);
-                    // The package path, not the extracted model file, is handed to the loader.
-                    var model = _loader.LoadModel(fullPath, false);
+                    var model = _loader.LoadModel(modelInfo.ModelFileName, false);
                     //take the opportunity to save it into the local repository
                     PublishModel(model, RepositoryLocation.Local, false);
                     return modelInfo;

@@ -27,7 +27,27 @@ namespace ZalbeRia.VSDM.Repository
             /// <summary>
             /// Refresh the whole cache
             /// </summary>
-            RefreshAll = 3
+            RefreshAll = 3,
+            /// <summary>
+            /// Same as <see cref="Add"/>
+            /// </summary>
+            Added = Add,
+            /// <summary>
+            /// Same as <see cref="Remove"/>
+            /// </summary>
+            Removed = Remove,
+            /// <summary>
+            /// Same as <see cref="Remove"/>: the local copy was removed (the server one may remain)
+            /// </summary>
+            Local = Remove,
+            /// <summary>
+            /// Same as <see cref="RefreshAll"/>
+            /// </summary>
+            Refresh = RefreshAll,
+            /// <summary>
+            /// Same as <see cref="RefreshAll"/>: the whole list was reloaded
+            /// </summary>
+            Reload = RefreshAll
         }
 
         /// <summary>

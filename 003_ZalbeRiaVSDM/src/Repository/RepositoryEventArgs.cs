@@ -28,8 +28,24 @@ namespace ZalbeRia.VSDM.Repository
         /// Terminal states: EndPublish on success, PublishFailed otherwise.
         /// </summary>
         EndPublish = 6,
-        PublishFailed = 7
-
+        PublishFailed = 7,
+        /// <summary>
+        /// Names used by the repository service and the publish command for the values above
+        /// </summary>
+        LocalBeginPublication = BeforeLocal,
+        LocalEndPublication = AfterLocal,
+        ServerBeginPublication = BeforeServer,
+        ServerEndPublication = AfterServer,
+        Failed = PublishFailed,
+        /// <summary>
+        /// Build and packaging stages reported to the publish command
+        /// </summary>
+        Building = 8,
+        InitializingErrorList = 9,
+        PackagingSuccess = 10,
+        PackagingWarnings = 11,
+        PackagingErrors = 12,
+        PublishingErrors = 13
 
     }
 

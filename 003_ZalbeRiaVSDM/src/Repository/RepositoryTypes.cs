@@ -12,7 +12,23 @@ namespace ZalbeRia.VSDM.Repository
         /// <summary>
         /// On the internal/private server
         /// </summary>
-        Server = 1
+        Server = 1,
+        /// <summary>
+        /// Nowhere (the model does not exist)
+        /// </summary>
+        None = 2,
+        /// <summary>
+        /// Same as <see cref="Server"/> (serialized as Server)
+        /// </summary>
+        Remote = Server,
+        /// <summary>
+        /// Same as <see cref="Local"/>: the local repository caches models (serialized as Local)
+        /// </summary>
+        Cache = Local,
+        /// <summary>
+        /// Same as <see cref="Local"/>: a model file on disk (serialized as Local)
+        /// </summary>
+        LocalFileSystem = Local
     }
 
     /// <summary>

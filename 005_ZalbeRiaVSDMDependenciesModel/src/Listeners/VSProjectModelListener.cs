@@ -62,7 +62,7 @@ namespace ZalbeRia.VSDM.DependenciesModel.Listeners
 			// Events raised while a model is being loaded or saved are ignored, so deserializing
 			// does not add or remove projects.
 			bool isSerializing = mel.Store.TransactionManager.CurrentTransaction != null && mel.Store.TransactionManager.CurrentTransaction.IsSerializing;
-			if (model.Kind == DependencyModelKind.Solution && !isSerializing)
+			if (model.Kind == ComponentKind.Solution && !isSerializing)
 				return true;
 			return false;
 		}

@@ -44,7 +44,7 @@ namespace ZalbeRia.VSDM.DependenciesModel.Rules {
                 else {
                     // Any other change, including a first-time location, rebuilds the ports from
                     // the model.
-                    eComponent.UpdateFromModel(updateVersions: true);
+                    eComponent.UpdateFromModel(force: true);
                 }
             }
 
@@ -52,7 +52,7 @@ namespace ZalbeRia.VSDM.DependenciesModel.Rules {
             if (e.DomainProperty.Id == ExternalComponentBase.VersionDomainPropertyId) {
                 // Both a location change and a version change rebuild the ports with
                 // updateVersions set.
-                eComponent.UpdateFromModel(updateVersions: true);
+                eComponent.UpdateFromModel(force: true);
             }
         }
     }

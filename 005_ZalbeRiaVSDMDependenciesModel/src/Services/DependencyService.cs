@@ -195,11 +195,11 @@ namespace ZalbeRia.VSDM.DependenciesModel.Services
         /// <param name="referenceScope">The reference scope.</param>
         /// <param name="configurationName">Name of the configuration.</param>
         /// <returns></returns>
-        public IEnumerable<IProjectReference> GetReferences(IVSDMModel model, ReferenceScope referenceScope, string configurationName)
+        public IEnumerable<IProjectReference> GetReferences(IVSDMModel model, ZalbeRia.VSDM.ReferenceScope referenceScope, string configurationName)
         {
             // A new visitor per call, so the returned references reflect only this traversal.
             var visitor = new ReferenceVisitor(this._serviceProvider);
-            var walker = new ReferenceWalker(visitor, referenceScope, configurationName);
+            var walker = new ReferenceWalker(visitor, (ReferenceScope)(int)referenceScope, configurationName);
 
             walker.Traverse(model);
 
