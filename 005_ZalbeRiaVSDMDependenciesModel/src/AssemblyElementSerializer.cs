@@ -674,7 +674,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 			// Write properties as XML elements
 			if (!serializationContext.Result.Failed)
 			{
-				((AssemblyElementSerializer)this).WritePropertiesAsElements(serializationContext, newElement, writer);
+				AssemblyElementSerializer.WritePropertiesAsElements(serializationContext, newElement, writer);
 			}
 		}
 

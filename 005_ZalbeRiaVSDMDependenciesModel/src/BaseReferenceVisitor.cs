@@ -33,7 +33,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             _log = serviceProvider.GetService<ILogger>();
         }
 
-        public T GetService<T>()
+        public T GetService<T>() where T : class
         {
             return _serviceProvider.GetService<T>();
         }

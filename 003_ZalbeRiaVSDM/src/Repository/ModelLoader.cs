@@ -382,14 +382,14 @@ namespace ZalbeRia.VSDM.Repository
                 // The whole transformed document is buffered in memory, then written back over the
                 // source.
                 StringBuilder sb = new StringBuilder(4096);
-                XmlWriter writer = XmlWriter.Create(sb);
+                XmlWriter writer = XmlWriter.Create(sb, xt.OutputSettings);
                 xt.Transform(document, writer);
 
                 // Empty output leaves the original file untouched and reports false.
                 if (sb.Length > 0)
                 {
-                    // Overwrites the source file in place. The StreamWriter default encoding is
-                    // UTF-8, whatever the XML declaration in the buffered output says.
+                    // Overwrites the source file in place, in UTF-8 (the stylesheet's output settings
+                    // decide the XML declaration).
                     using (TextWriter tw = new StreamWriter(fileName, false))
                     {
                         tw.Write(sb.ToString());

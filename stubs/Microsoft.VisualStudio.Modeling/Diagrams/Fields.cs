@@ -48,8 +48,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		private readonly Dictionary<Edge, Anchor> anchors = new Dictionary<Edge, Anchor>();
 
-		public int MinimumWidthInCharacters { get; set; }
-		public int MinimumHeightInLines { get; set; }
+		public double MinimumWidthInCharacters { get; set; }
+		public double MinimumHeightInLines { get; set; }
 		public IDictionary<Edge, Anchor> Anchors { get { return anchors; } }
 
 		public void Clear() { anchors.Clear(); }

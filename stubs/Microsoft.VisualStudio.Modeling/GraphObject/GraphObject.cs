@@ -8,7 +8,9 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams.GraphObject
 		VGRouteStraight,
 		VGRouteOrgChartNS,
 		VGRouteRightAngle,
-		VGRouteTreeNS
+		VGRouteTreeNS,
+		/// <summary>The same as VGRouteStraight, under the name some callers use.</summary>
+		vgrsStraight = VGRouteStraight
 	}
 
 	/// <summary>How crossing connectors are drawn.</summary>
