@@ -10,7 +10,7 @@ FCGI_PORT="${FCGI_PORT:-9082}"
 VPATH=/clickonce
 RUN_DIR="${RUN_DIR:-/tmp/vsdm-deployment}"
 
-running() { [ -f "$1" ] && kill -0 "$(cat "$1")" 2>/dev/null; }
+running() { [ -f "$1" ] && kill -0 "$(cat "$1" 2>/dev/null)" 2>/dev/null; }
 
 start() {
   mkdir -p "$RUN_DIR" "$SITE/App_Data/ClickOnce"

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Design;
 using Microsoft.VisualStudio.Modeling.Diagrams;
+using GraphObject = Microsoft.VisualStudio.Modeling.Diagrams.GraphObject;
 using System.Drawing;
 
 namespace ZalbeRia.Candle.SystemModel
@@ -357,7 +358,7 @@ namespace ZalbeRia.Candle.SystemModel
 		[System.CLSCompliant(false)]
 		protected override GraphObject.VGRoutingStyle DefaultRoutingStyle
 		{
-			get {return GraphObject.VGRoutingStyle.vgrsStraight;}
+			get {return GraphObject.VGRoutingStyle.VGRouteStraight;}
 		}
 
 		#region Diagram rule helpers

@@ -61,7 +61,7 @@ namespace ZalbeRia.VSDM.Deployment.ClickOnce
         private void UpdateManifest(IManifestUpdater updater, VSProjectElement project)
         {
             ReferenceVisitor visitor = new ReferenceVisitor(_serviceProvider);
-            ReferenceWalker rw = new ReferenceWalker(visitor, ReferenceScope.TransitiveDeploymentReferenceScope, _configurationName);
+            ReferenceWalker rw = new ReferenceWalker(visitor, DependenciesModel.ReferenceScope.TransitiveDeploymentReferenceScope, _configurationName);
             rw.Traverse(project);
 
             updater.OpenManifest();

@@ -195,7 +195,7 @@ namespace ZalbeRia.VSDM.Repository
             ILogger logger;
             // The walk covers every reference scope and the wildcard filter, so all reachable
             // models are checked.
-            walker = new ZalbeRia.VSDM.DependenciesModel.ReferenceWalker(lastVersionVisitor, ReferenceScope.ALL_SCOPES, "*");
+            walker = new ZalbeRia.VSDM.DependenciesModel.ReferenceWalker(lastVersionVisitor, ZalbeRia.VSDM.DependenciesModel.ReferenceScope.ALL_SCOPES, "*");
             walker.Traverse(model);
 
             // Manage result

@@ -150,14 +150,15 @@ namespace Microsoft.VisualStudio.Modeling
 			RecordUndo(delegate
 			{
 				this.elements.Remove(element.Id);
-				this.elementOrder.Remove(element);
+				// By reference: domain classes may override Equals (e.g. on a file path).
+				this.elementOrder.RemoveAt(this.elementOrder.FindLastIndex(e => ReferenceEquals(e, element)));
 				element.SetDeleted(true);
 			});
 		}
 
 		internal void RemoveElement(ModelElement element)
 		{
-			int index = this.elementOrder.IndexOf(element);
+			int index = this.elementOrder.FindIndex(e => ReferenceEquals(e, element));
 			if (index >= 0) this.elementOrder.RemoveAt(index);
 			this.elements.Remove(element.Id);
 			this.deletedElements[element.Id] = element;

@@ -1,6 +1,3 @@
-// Left out until ClickOnceTransfert.cs (TranfertClickOnceArtefactMessage) and the service class compile in 004:
-// they wait for 005's dependencies model (ClickOnceHelper). Remove this #if and its #endif then.
-#if CLICKONCE_TRANSFERT
 using System;
 using System.IO;
 using System.Linq;
@@ -85,4 +82,3 @@ namespace VSDM.Tests.Deployment
         }
     }
 }
-#endif
