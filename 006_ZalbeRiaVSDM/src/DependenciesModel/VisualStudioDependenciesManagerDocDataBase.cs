@@ -48,6 +48,8 @@ namespace ZalbeRia.VSDM.DependenciesModel
         {
             SerializationResult serializationResult = new SerializationResult();
             DependencyModel modelRoot = null;
+            // Enable diagram fixup rules in our store, because we will load diagram data.
+            VisualStudioDependenciesManagerDomainModel.EnableDiagramRules(this.Store);
             string diagramFileName = fileName + this.DiagramExtension;
             using (Transaction t = this.Store.TransactionManager.BeginTransaction("Load model", true))
             {

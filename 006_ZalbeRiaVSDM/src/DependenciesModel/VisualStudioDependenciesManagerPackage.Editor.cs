@@ -14,6 +14,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
         /// </summary>
         partial void InitializeEditor()
         {
+            RegisterEditorFactory(new VisualStudioDependenciesManagerEditorFactory(this));
             var commandSet = new VisualStudioDependenciesManagerCommandSet(this);
             commandSet.Initialize();
             _commandSet = commandSet;

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
 using ZalbeRia.VSDM.Deployment.ClickOnce;
 using ZalbeRia.VSDM.DependenciesModel.Services;
 using ZalbeRia.VSDM.Repository;

@@ -10,6 +10,7 @@ using Microsoft.VisualStudio.Modeling.Diagrams;
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
 	/// <summary>What is current in the shell: the active document view and the active window's selection.</summary>
+	[System.Runtime.InteropServices.Guid("5a2f3c1e-8d44-4b7a-9c61-2f0e7d3b9a15")]
 	public interface IMonitorSelectionService
 	{
 		object CurrentDocumentView { get; }

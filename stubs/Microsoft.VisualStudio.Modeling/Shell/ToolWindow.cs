@@ -1,10 +1,11 @@
 // Stand-in for the DSL modeling SDK (not served by any registry): tool windows and the package that keeps them.
-// Visual Studio itself would place them in frames; here they only keep their state.
+// The window's frame comes from the host's IVsUIShell, when it serves one.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Reflection;
 using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
 
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
@@ -52,8 +53,20 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				window = (ToolWindow)Activator.CreateInstance(toolWindowType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
 					null, new object[] { this }, null);
 				window.Package = this;
-				window.OnToolWindowCreated();
 				toolWindows[toolWindowType] = window;
+				IVsUIShell shell = GetService(typeof(SVsUIShell)) as IVsUIShell;
+				if (shell != null)
+				{
+					IVsWindowFrame frame;
+					Guid empty = Guid.Empty, slot = toolWindowType.GUID;
+					shell.CreateToolWindow((uint)__VSCREATETOOLWIN.CTW_fInitNew, 0, window, ref empty, ref slot, ref empty, null,
+						window.WindowTitle, null, out frame);
+					window.Frame = frame; // the pane's Frame setter calls OnToolWindowCreated
+				}
+				else
+				{
+					window.OnToolWindowCreated();
+				}
 			}
 			return window;
 		}

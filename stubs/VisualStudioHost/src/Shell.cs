@@ -53,7 +53,8 @@ namespace VisualStudioHost
     {
         private readonly VsHost host;
         private readonly object pane;
-        private readonly string caption;
+        private readonly Dictionary<int, object> properties = new Dictionary<int, object>();
+        private string caption;
         public Form Form { get; private set; }
         public HostWindowFrame(VsHost host, object pane, string caption) { this.host = host; this.pane = pane; this.caption = caption; }
         public int Show()
@@ -70,6 +71,14 @@ namespace VisualStudioHost
             host.Log("Window", caption + " shown");
             return 0;
         }
+        /// <summary>Frame properties (VSFPROPID): the caption goes to the form's title, the others are kept.</summary>
+        public int SetProperty(int id, object value)
+        {
+            properties[id] = value;
+            if (id == (int)__VSFPROPID.VSFPROPID_Caption) { caption = (string)value; if (Form != null) Form.Text = caption; }
+            return 0;
+        }
+        public int GetProperty(int id, out object value) { return properties.TryGetValue(id, out value) ? 0 : -2147467259; }
         public int Hide() { if (Form != null) Form.Hide(); return 0; }
         public int CloseFrame(uint options) { if (Form != null) Form.Close(); return 0; }
         public int IsVisible() { return Form != null && Form.Visible ? 0 : 1; }

@@ -25,7 +25,7 @@ namespace VisualStudioHost
             DteObject = new HostDte(this);
             Dte = StandIn.Create<DTE>(DteObject, typeof(SDTE));
             var parts = new HostShellParts(this);
-            services[typeof(SDTE)] = services[typeof(DTE)] = Dte;
+            services[typeof(SDTE)] = Dte; // DTE has the same GUID
             services[typeof(SVsSolution)] = StandIn.Create<IVsSolution>(new HostVsSolution(this), typeof(SVsSolution));
             services[typeof(SVsUIShell)] = StandIn.Create<IVsUIShell>(new HostUIShell(this), typeof(SVsUIShell));
             services[typeof(SVsOutputWindow)] = StandIn.Create<IVsOutputWindow>(new HostOutputWindow(this), typeof(SVsOutputWindow));

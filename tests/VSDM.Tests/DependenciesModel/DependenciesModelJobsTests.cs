@@ -75,7 +75,7 @@ namespace VSDM.Tests.DependenciesModel
         public void Dispose()
         {
             _loader.ClearCache();
-            if (Environment.GetEnvironmentVariable("KEEP005") == null) Directory.Delete(_folder, true);
+            Directory.Delete(_folder, true);
         }
 
         private DependencyModel NewModel(string name)
@@ -217,6 +217,33 @@ namespace VSDM.Tests.DependenciesModel
             InTransaction(model.Store, () => { model.PublicationRoot = root; return 0; });
             InTransaction(model.Store, () => { root.Delete(); return 0; });
             Assert.Null(model.PublicationRoot);
+        }
+
+        // M1: the model and its .diagram saved and loaded together (as the designer does): each element keeps its one shape.
+        [Fact]
+        public void M1_DiagramIsSavedAndLoadedWithTheModel()
+        {
+            DependencyModel model = NewModel("Drawn");
+            AddProject(model, "Web");
+            AddAssembly(model, "Log", "lib/Log.dll");
+            InTransaction(model.Store, () => { model.ExternalElements.Add(new SubModel(model.Store) { Name = "Sub" }); return 0; });
+            string file = Path.Combine(_folder, "Drawn.cdm");
+            _loader.Save(model, file);
+
+            Func<Store, DependencyModel> load = store => InTransaction(store, () =>
+                VisualStudioDependenciesManagerSerializationHelper.Instance.LoadModelAndDiagram(new SerializationResult(), store, file, file + ".diagram", null, null));
+            Func<DependencyModel, Dictionary<string, Guid>> shapes = m => m.Store.ElementDirectory.FindElements<Microsoft.VisualStudio.Modeling.Diagrams.NodeShape>()
+                .Where(s => !(s is DependenciesModelDiagram)).ToDictionary(s => ((Element)s.ModelElement).Name, s => s.Id);
+            var store1 = new Store(typeof(Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel), typeof(VisualStudioDependenciesManagerDomainModel));
+            DependencyModel first = load(store1);
+            var diagram = store1.ElementDirectory.FindElements<DependenciesModelDiagram>().Single();
+            var result = new SerializationResult();
+            VisualStudioDependenciesManagerSerializationHelper.Instance.SaveModelAndDiagram(result, first, file, diagram, file + ".diagram");
+            Assert.False(result.Failed);
+
+            DependencyModel second = load(new Store(typeof(Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel), typeof(VisualStudioDependenciesManagerDomainModel)));
+            Assert.Equal(new[] { "Log", "Sub", "Web" }, shapes(second).Keys.OrderBy(k => k));
+            Assert.Equal(shapes(first).OrderBy(p => p.Key), shapes(second).OrderBy(p => p.Key));
         }
 
         // M1: a file whose publication root points nowhere fails to load with the message at its line and column;

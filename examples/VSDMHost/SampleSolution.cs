@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+
+namespace VSDMHost
+{
+    /// <summary>
+    /// A sample solution on disk: Lib (a library) and App (an application referencing Lib and lib/Ext.dll).
+    /// </summary>
+    public static class SampleSolution
+    {
+        public static readonly Guid LibGuid = new Guid("11111111-1111-1111-1111-111111111111"), AppGuid = new Guid("22222222-2222-2222-2222-222222222222");
+
+        public static string Create(string folder)
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "lib"));
+            // Ext.dll: a strong-named assembly beside the example (System.Buffers.dll).
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Buffers.dll"), Path.Combine(folder, "lib", "Ext.dll"), true);
+            Project(folder, "Lib", "Library", string.Empty);
+            Project(folder, "App", "Exe", string.Format(
+                "<ItemGroup><Reference Include=\"{0}\"><HintPath>..\\lib\\Ext.dll</HintPath></Reference>" +
+                "<ProjectReference Include=\"..\\Lib\\Lib.csproj\"><Project>{{{1}}}</Project><Name>Lib</Name></ProjectReference></ItemGroup>",
+                System.Reflection.AssemblyName.GetAssemblyName(Path.Combine(folder, "lib", "Ext.dll")).FullName, LibGuid));
+            var sln = Path.Combine(folder, "Sample.sln");
+            File.WriteAllText(sln, string.Format(
+                "Microsoft Visual Studio Solution File, Format Version 10.00\r\n" +
+                "Project(\"{{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}}\") = \"Lib\", \"Lib\\Lib.csproj\", \"{{{0}}}\"\r\nEndProject\r\n" +
+                "Project(\"{{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}}\") = \"App\", \"App\\App.csproj\", \"{{{1}}}\"\r\nEndProject\r\n", LibGuid, AppGuid));
+            return sln;
+        }
+
+        static void Project(string folder, string name, string outputType, string items)
+        {
+            Directory.CreateDirectory(Path.Combine(folder, name));
+            File.WriteAllText(Path.Combine(folder, name, name + ".cs"), "namespace " + name + " { public class C { } }");
+            File.WriteAllText(Path.Combine(folder, name, name + ".csproj"), string.Format(
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><OutputType>{1}</OutputType>" +
+                "<RootNamespace>{0}</RootNamespace><AssemblyName>{0}</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+                "<ItemGroup><Compile Include=\"{0}.cs\" /></ItemGroup>{2}</Project>", name, outputType, items));
+        }
+    }
+}
