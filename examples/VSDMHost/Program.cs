@@ -7,7 +7,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.VisualStudio.Modeling;
 using VisualStudioHost;
 using ZalbeRia.VSDM;
 using ZalbeRia.VSDM.DependenciesModel;
@@ -26,58 +25,45 @@ namespace VSDMHost
             var package = Start(host, root);
             var services = (IServiceProvider)package;
             var repository = services.GetService<IRepositoryService>();
-            var solutionManager = services.GetService<ISolutionManagerService>();
+            User.Start();
 
-            // The user answers the dialogs the commands open with their default button.
-            var timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) if (f.Modal && f.AcceptButton != null) f.AcceptButton.PerformClick(); };
-            timer.Start();
+            // Models made here, in the repositories: Framework (with a documentation URL) local and remote, Tools (no URL)
+            // local only, Shared remote only (its local copy removed).
+            Publish(repository, "Framework", "http://127.0.0.1/doc/framework", RepositoryLocation.Local, RepositoryLocation.Server);
+            Publish(repository, "Tools", null, RepositoryLocation.Local);
+            repository.RemoveLocal(Publish(repository, "Shared", null, RepositoryLocation.Local, RepositoryLocation.Server).Metadata);
 
             // M6: a solution model reversed from the projects, saved in the solution's items.
-            var model = ReverseSolution(services, root);
-            Console.WriteLine("M6 reverse: " + string.Join(", ", model.InternalElements.Select(e => e.Name).ToArray()));
+            var model = ReverseSolution(services);
+            Console.WriteLine("M6 reverse: " + string.Join(", ", model.InternalElements.Select(e => e.Name + " (" + e.GetType().Name + ")").ToArray()));
 
             // M5: after a build, the runtime binaries of the model go to the projects' output folders.
             host.Build();
             var output = Path.Combine(root, "Sample", "App", "bin", "Debug");
-            Console.WriteLine("M5 copy runtime binaries: " + string.Join(", ", Directory.Exists(output) ? Directory.GetFiles(output).Select(Path.GetFileName).ToArray() : new string[0]));
-
-            // Models in the repositories: one published locally and remotely (with a documentation URL), one local only.
-            Publish(repository, "Framework", "http://127.0.0.1/doc/framework", RepositoryLocation.Local, RepositoryLocation.Server);
-            Publish(repository, "Tools", null, RepositoryLocation.Local);
+            Console.WriteLine("M5 copy runtime binaries, App/bin/Debug: " + string.Join(", ", Directory.Exists(output) ? Directory.GetFiles(output).Select(Path.GetFileName).ToArray() : new string[0]));
 
             // M9: the package's commands by their ids (the designer's commands need an open .cdm and its selection).
             foreach (var id in new[] { VisualStudioDependenciesManagerPackage.cmdidRepositoryExplorer, VisualStudioDependenciesManagerPackage.cmdidPublishModel,
                 VisualStudioDependenciesManagerPackage.cmdidShowDocumentation, VisualStudioDependenciesManagerPackage.cmdidGetLastVersion })
                 Console.WriteLine("command 0x{0:x}: status {1}", id, host.QueryStatus(package, VSDMBaseCommand.CommandSetGuid, (uint)id));
-            host.Exec(package, VSDMBaseCommand.CommandSetGuid, VisualStudioDependenciesManagerPackage.cmdidRepositoryExplorer);
-            var tree = host.Frames.Select(f => Find<TreeView>(f.Form)).First(t => t != null);
-            Pump(() => tree.Nodes.Count > 0 && tree.Nodes[0].Text != "Loading...");
+            var tree = ShowRepositoryExplorer(host, package);
             Console.WriteLine("Repository explorer:" + Environment.NewLine + Dump(tree.Nodes, "  "));
 
-            // The repository window's menu on the models: show documentation, publish, get last version.
-            var menu = tree.ContextMenu;
-            foreach (var name in new[] { "Framework", "Tools" })
-            {
-                tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Tag is ModelInfo && ((ModelInfo)n.Tag).Name == name);
-                menu.GetType().GetMethod("OnPopup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { EventArgs.Empty });
-                foreach (MenuItem item in menu.MenuItems)
-                    if (item.Visible && item.Enabled && new[] { "Show documentation", "Publish", "Get last version" }.Contains(item.Text))
-                    {
-                        Console.WriteLine("{0}: {1}", name, item.Text);
-                        item.PerformClick();
-                        Pump(() => true);
-                    }
-            }
-
-            Pump(() => true);
+            // The repository window's menu on the models.
+            Menu(tree, "Framework", "Show documentation");
+            Menu(tree, "Tools", "Show documentation");
+            Menu(tree, "Tools", "Publish");
+            Menu(tree, "Shared", "Get last version");
+            Console.WriteLine("Browser: " + string.Join(", ", Browser.Urls));
+            Console.WriteLine("Shared in the local repository: " + File.Exists(Path.Combine(root, "Local", repository.ListAllMetadata(false).First(m => m.Name == "Shared").Id.ToString(), "1.0.0", "Shared.cdm")));
+            User.Find<ToolStrip>(tree.FindForm()).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Refresh").PerformClick();
+            Pump(() => tree.Nodes.Count > 0 && tree.Nodes[0].Text != "Loading...");
             Console.WriteLine("Repository explorer after:" + Environment.NewLine + Dump(tree.Nodes, "  "));
-            if (args.Length > 0) Screenshot(host.Frames[0].Form, args[0]);
-            timer.Stop();
+            if (args.Length > 0) Screenshot(tree.FindForm(), args[0]);
             return 0;
         }
 
-        /// <summary>The sample solution, the settings, the package sited.</summary>
+        /// <summary>The sample solution, the settings (local, remote and temporary folders), the package sited.</summary>
         public static VisualStudioDependenciesManagerPackage Start(VsHost host, string root)
         {
             var sln = SampleSolution.Create(Path.Combine(root, "Sample"));
@@ -85,6 +71,7 @@ namespace VSDMHost
             host.Settings.SetString(VSDMRepositorySettings.CollectionPath, "RemoteRepositoryUrl", new Uri(Path.Combine(root, "Remote") + Path.DirectorySeparatorChar).AbsoluteUri);
             host.Settings.SetString(VSDMRepositorySettings.CollectionPath, "TempFolder", Path.Combine(root, "Temp"));
             Directory.CreateDirectory(Path.Combine(root, "Remote"));
+            Browser.Install(Path.Combine(root, "Browser"));
             host.OpenSolution(sln);
             var package = new VisualStudioDependenciesManagerPackage();
             host.SitePackage(package);
@@ -92,7 +79,7 @@ namespace VSDMHost
         }
 
         /// <summary>M6: a solution model (Sample.cdm beside the solution) reversed from the solution, as the designer does on load.</summary>
-        public static DependencyModel ReverseSolution(IServiceProvider services, string root)
+        public static DependencyModel ReverseSolution(IServiceProvider services)
         {
             var solutionManager = services.GetService<ISolutionManagerService>();
             var model = (DependencyModel)services.GetService<IModelLoader>().CreateModel("Sample", "1.0.0.0", Guid.NewGuid());
@@ -108,7 +95,8 @@ namespace VSDMHost
             return model;
         }
 
-        public static void Publish(IRepositoryService repository, string name, string docUrl, params RepositoryLocation[] locations)
+        /// <summary>A new model (with a documentation URL or none) published in the repositories given.</summary>
+        public static DependencyModel Publish(IRepositoryService repository, string name, string docUrl, params RepositoryLocation[] locations)
         {
             var model = (DependencyModel)repository.CreateModel(name, "1.0.0.0", Guid.NewGuid(), true);
             using (var t = model.Store.TransactionManager.BeginTransaction("Doc"))
@@ -117,17 +105,33 @@ namespace VSDMHost
                 t.Commit();
             }
             foreach (var location in locations) repository.PublishModel(model, location, true);
+            return model;
         }
 
-        static void Pump(Func<bool> done)
+        /// <summary>M9: the repository explorer, opened by its command id; its tree once loaded.</summary>
+        public static TreeView ShowRepositoryExplorer(VsHost host, VisualStudioDependenciesManagerPackage package)
+        {
+            host.Exec(package, VSDMBaseCommand.CommandSetGuid, VisualStudioDependenciesManagerPackage.cmdidRepositoryExplorer);
+            var tree = host.Frames.SelectMany(f => User.Find<TreeView>(f.Form)).First();
+            Pump(() => tree.Nodes.Count > 0 && tree.Nodes[0].Text != "Loading...");
+            return tree;
+        }
+
+        /// <summary>Selects the model's node in the repository window and clicks the item of its context menu.</summary>
+        public static void Menu(TreeView tree, string model, string text)
+        {
+            tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Tag is ModelInfo && ((ModelInfo)n.Tag).Name == model);
+            var menu = tree.ContextMenu;
+            menu.GetType().GetMethod("OnPopup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { EventArgs.Empty });
+            var item = menu.MenuItems.Cast<MenuItem>().First(i => i.Text == text);
+            Console.WriteLine("{0}: {1}{2}", model, text, !item.Visible ? " (not offered)" : !item.Enabled ? " (disabled)" : string.Empty);
+            if (item.Visible && item.Enabled) item.PerformClick();
+            Pump(() => true);
+        }
+
+        public static void Pump(Func<bool> done)
         {
             for (int i = 0; i < 100 && (i < 3 || !done()); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-        }
-
-        static T Find<T>(Control control) where T : Control
-        {
-            if (control is T) return (T)control;
-            return control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
         }
 
         static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)

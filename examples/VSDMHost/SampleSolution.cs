@@ -1,10 +1,12 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 
 namespace VSDMHost
 {
     /// <summary>
-    /// A sample solution on disk: Lib (a library) and App (an application referencing Lib and lib/Ext.dll).
+    /// A sample solution on disk: Lib (a library) and App (an application referencing Lib and lib/Ext.dll, a third-party library).
     /// </summary>
     public static class SampleSolution
     {
@@ -13,13 +15,16 @@ namespace VSDMHost
         public static string Create(string folder)
         {
             Directory.CreateDirectory(Path.Combine(folder, "lib"));
-            // Ext.dll: a strong-named assembly beside the example (System.Buffers.dll).
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Buffers.dll"), Path.Combine(folder, "lib", "Ext.dll"), true);
+            // Ext.dll: a third-party library (not a framework assembly), made here.
+            var ext = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Ext") { Version = new Version(1, 2, 0, 0) },
+                AssemblyBuilderAccess.Save, Path.Combine(folder, "lib"));
+            ext.DefineDynamicModule("Ext", "Ext.dll").DefineType("Ext.Helper", TypeAttributes.Public).CreateType();
+            ext.Save("Ext.dll");
             Project(folder, "Lib", "Library", string.Empty);
             Project(folder, "App", "Exe", string.Format(
                 "<ItemGroup><Reference Include=\"{0}\"><HintPath>..\\lib\\Ext.dll</HintPath></Reference>" +
                 "<ProjectReference Include=\"..\\Lib\\Lib.csproj\"><Project>{{{1}}}</Project><Name>Lib</Name></ProjectReference></ItemGroup>",
-                System.Reflection.AssemblyName.GetAssemblyName(Path.Combine(folder, "lib", "Ext.dll")).FullName, LibGuid));
+                AssemblyName.GetAssemblyName(Path.Combine(folder, "lib", "Ext.dll")).FullName, LibGuid));
             var sln = Path.Combine(folder, "Sample.sln");
             File.WriteAllText(sln, string.Format(
                 "Microsoft Visual Studio Solution File, Format Version 10.00\r\n" +

@@ -196,7 +196,9 @@ namespace Microsoft.VisualStudio.Modeling
 			if (o is string) return (string)o;
 			if (o is bool) return ((bool)o) ? "true" : "false";
 			if (o is Guid) return ((Guid)o).ToString("D", CultureInfo.InvariantCulture);
-			if (o is Enum || o is Version) return o.ToString();
+			// One name for a defined value (Mono's ToString lists every zero alias of a [Flags] enum too).
+			if (o is Enum) return Enum.GetName(o.GetType(), o) ?? o.ToString();
+			if (o is Version) return o.ToString();
 			TypeConverter converter = TypeDescriptor.GetConverter(typeof(T));
 			if (converter != null && converter.CanConvertTo(typeof(string))) return converter.ConvertToInvariantString(o);
 			using (MemoryStream ms = new MemoryStream())

@@ -53,9 +53,9 @@ namespace ModelsRepositoryServer
 
         /// <summary>
         /// Hosts a service over <paramref name="folder"/> at <paramref name="url"/>, with the binding
-        /// ServerRepositoryProvider calls
+        /// ServerRepositoryProvider calls; disposing the result stops it
         /// </summary>
-        public static ServiceHost Open(Uri url, string folder, IModelLoader loader, IServiceProvider serviceProvider)
+        public static IDisposable Open(Uri url, string folder, IModelLoader loader, IServiceProvider serviceProvider)
         {
             var provider = new FileRepositoryProvider(serviceProvider, new Uri(Path.GetFullPath(folder)), loader);
             var host = new ServiceHost(new ModelsRepositoryService(provider, Path.Combine(Path.GetTempPath(), "ModelsRepositoryServer")), url);

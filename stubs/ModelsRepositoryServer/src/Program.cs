@@ -1,7 +1,6 @@
 // Stand-in: starts the models repository server that ServerRepositoryProvider talks to.
 // Usage: ModelsRepositoryServer.exe [port (8083)] [models folder (./Models)]; listens on 127.0.0.1 only.
 using System;
-using System.Collections.Generic;
 using System.Threading;
 using ZalbeRia.VSDM.DependenciesModel;
 

@@ -75,7 +75,7 @@ namespace VSDM.Tests.DependenciesModel
         public void Dispose()
         {
             _loader.ClearCache();
-            Directory.Delete(_folder, true);
+            if (Environment.GetEnvironmentVariable("KEEP005") == null) Directory.Delete(_folder, true);
         }
 
         private DependencyModel NewModel(string name)

@@ -59,6 +59,16 @@ namespace VSDM.Tests.Repository
             return service;
         }
 
+        /// <summary>An http URL on this machine where nothing listens</summary>
+        static Uri FreeLocalUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return new Uri(string.Format("http://127.0.0.1:{0}/", port));
+        }
+
         Uri RemoteFolder
         {
             get { return new Uri(Path.Combine(_root, "remote")); }
@@ -164,11 +174,7 @@ namespace VSDM.Tests.Repository
         [Fact]
         public void ServerDown_ListsLocalModelsAndReportsTheFailedUpload()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var url = new Uri(string.Format("http://127.0.0.1:{0}/", ((IPEndPoint)listener.LocalEndpoint).Port));
-            listener.Stop();
-            var service = CreateService(url);
+            var service = CreateService(FreeLocalUrl());
             var model = PublishLocally(service)[0];
             var errors = new List<PublishEventArgs>();
             service.PublishEvent += (s, e) => { if (e.Exception != null) errors.Add(e); };
