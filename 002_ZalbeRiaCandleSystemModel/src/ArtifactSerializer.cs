@@ -1,4 +1,5 @@
-using Microsoft.VisualStudio.Modeling;
+﻿using Microsoft.VisualStudio.Modeling;
+using ZalbeRia.Candle.SystemModel.Dependencies;
 using Microsoft.VisualStudio.Modeling.Design;
 
 namespace ZalbeRia.Candle.SystemModel

@@ -1,4 +1,4 @@
-namespace ZalbeRia.Candle.SystemModel
+﻿namespace ZalbeRia.Candle.SystemModel
 {
 	using System;
 	using System.Globalization;
@@ -6,6 +6,7 @@ namespace ZalbeRia.Candle.SystemModel
 	using Microsoft.Win32;
 
 	using Microsoft.VisualStudio.Modeling;
+	using ZalbeRia.Candle.SystemModel.Dependencies;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 
 	#region AssemblyReferencesAssembliesSerializer

@@ -1,8 +1,9 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 using Microsoft.VisualStudio.Modeling;
+using ZalbeRia.Candle.SystemModel.Dependencies;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 
 namespace ZalbeRia.Candle.SystemModel

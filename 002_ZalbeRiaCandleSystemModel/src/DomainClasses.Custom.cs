@@ -68,10 +68,6 @@ namespace ZalbeRia.Candle.SystemModel
 
 	public abstract partial class AbstractLayer : IHasReferences
 	{
-		public override ICustomizableElement Owner
-		{
-			get { return this.Component; }
-		}
 
 		/// <summary>The name of the project folder of the layer.</summary>
 		public virtual string GetProjectFolderName()
@@ -93,6 +89,28 @@ namespace ZalbeRia.Candle.SystemModel
 				item.Ports.Add(port.Id);
 				yield return item;
 			}
+		}
+	}
+
+	public abstract partial class SoftwareLayer
+	{
+		public override ICustomizableElement Owner
+		{
+			get { return this.Component; }
+		}
+
+		/// <summary>The component of the layer (the layers read it under this name).</summary>
+		public SoftwareComponent SoftwareComponent
+		{
+			get { return this.Component; }
+		}
+	}
+
+	public partial class DotNetAssembly
+	{
+		public override ICustomizableElement Owner
+		{
+			get { return this.Component; }
 		}
 	}
 
@@ -169,6 +187,17 @@ namespace ZalbeRia.Candle.SystemModel
 
 	public abstract partial class TypeWithOperations
 	{
+		/// <summary>The full name of the type: the namespace of its package or layer, a dot and its name.</summary>
+		public virtual string FullName
+		{
+			get
+			{
+				IHasNamespace package = this.Owner as IHasNamespace;
+				SoftwareLayer layer = this.Owner as SoftwareLayer;
+				string ns = package != null ? package.NamespaceDeclaration : layer != null ? layer.Namespace : null;
+				return string.IsNullOrEmpty(ns) ? this.Name : ns + "." + this.Name;
+			}
+		}
 	}
 
 	public partial class ClassImplementation

@@ -54,7 +54,7 @@ namespace ZalbeRia.Candle.SystemModel
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		public Association(global::Microsoft.VisualStudio.Modeling.Partition partition, global::Microsoft.VisualStudio.Modeling.RoleAssignment[] roleAssignments, global::Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments)
+		public Association(global::Microsoft.VisualStudio.Modeling.Partition partition, global::Microsoft.VisualStudio.Modeling.RoleAssignment[] roleAssignments, params global::Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments)
 			: base(partition, roleAssignments, propertyAssignments)
 		{
 		}
@@ -1738,19 +1738,14 @@ namespace ZalbeRia.Candle.SystemModel
 		#endregion
 		#region DependencyProperties opposite domain role accessor
 		/// <summary>
-		/// Gets or sets DependencyProperties.
+		/// Gets a list of DependencyProperties.
 		/// </summary>
-		public virtual global::ZalbeRia.Candle.SystemModel.DependencyProperty DependencyProperties
+		public virtual global::Microsoft.VisualStudio.Modeling.LinkedElementCollection<global::ZalbeRia.Candle.SystemModel.DependencyProperty> DependencyProperties
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]
 			get
 			{
-				return global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetLinkedElement(this, global::ZalbeRia.Candle.SystemModel.ImplementationHasDependencyProperties.ImplementationDomainRoleId) as global::ZalbeRia.Candle.SystemModel.DependencyProperty;
-			}
-			[global::System.Diagnostics.DebuggerStepThrough]
-			set
-			{
-				global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.SetLinkedElement(this, global::ZalbeRia.Candle.SystemModel.ImplementationHasDependencyProperties.ImplementationDomainRoleId, value);
+				return new global::Microsoft.VisualStudio.Modeling.LinkedElementCollection<global::ZalbeRia.Candle.SystemModel.DependencyProperty>(this, global::ZalbeRia.Candle.SystemModel.ImplementationHasDependencyProperties.ImplementationDomainRoleId);
 			}
 		}
 		#endregion

@@ -451,7 +451,7 @@ namespace ZalbeRia.Candle.SystemModel
 		{
 			// The local variable with the same name below shadows this field, so the field is
 			// reached only through this.derivedClasses.
-			derivedClasses = new Dictionary< string, DomainClassInfo >(StringComparer.CurrentCulture);
+			this.derivedClasses = new Dictionary< string, DomainClassInfo >(StringComparer.CurrentCulture);
 
 			// Find the domain class for our model
 			DomainClassInfo baseClass = domainDataDirectory.GetDomainClass(SystemsModel.Implementation.DomainClassId);

@@ -14,6 +14,12 @@ namespace ZalbeRia.Candle.SystemModel
 	/// </summary>
 	public static class CandleSerializationBehaviorSerializationMessages
 	{
+		/// <summary>Resources of the messages read by name (those of the domain model).</summary>
+		public static global::System.Resources.ResourceManager ResourceManager
+		{
+			get { return CandleDomainModel.SingletonResourceManager; }
+		}
+
 		private static void Add(DslModeling::SerializationContext serializationContext, XmlReader reader, DslModeling::SerializationMessageKind kind, string format, params object[] args)
 		{
 			string message = string.Format(CultureInfo.CurrentCulture, format, args);

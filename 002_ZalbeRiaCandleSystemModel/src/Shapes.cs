@@ -125,10 +125,49 @@ namespace ZalbeRia.Candle.SystemModel
 	}
 
 	/// <summary>
+	/// DomainClass AssociationLinkBase
+	/// </summary>
+	[global::Microsoft.VisualStudio.Modeling.DomainObjectId("bdb4e5ae-c0ac-57e5-9b89-ba20b305a06f")]
+	public abstract partial class AssociationLinkBase : global::Microsoft.VisualStudio.Modeling.Diagrams.BinaryLinkShape
+	{
+		/// <summary>
+		/// AssociationLinkBase domain class Id.
+		/// </summary>
+		public static readonly new global::System.Guid DomainClassId = new global::System.Guid(0xbdb4e5ae, 0xc0ac, 0x57e5, 0x9b, 0x89, 0xba, 0x20, 0xb3, 0x05, 0xa0, 0x6f);
+
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		protected AssociationLinkBase(global::Microsoft.VisualStudio.Modeling.Partition partition, params global::Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments)
+			: base(partition, propertyAssignments)
+		{
+		}
+
+		/// <summary>
+		/// Event fired when decorator initialization is complete for this shape type.
+		/// </summary>
+		public static event global::System.EventHandler DecoratorsInitialized;
+
+		/// <summary>
+		/// Raises DecoratorsInitialized once the decorators of the class are created.
+		/// </summary>
+		protected override void InitializeDecorators(global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.ShapeField> shapeFields, global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator> decorators)
+		{
+			base.InitializeDecorators(shapeFields, decorators);
+			global::System.EventHandler handler = DecoratorsInitialized;
+			if (handler != null)
+			{
+				handler(this, global::System.EventArgs.Empty);
+			}
+		}
+
+	}
+
+	/// <summary>
 	/// DomainClass AssociationLink
 	/// </summary>
 	[global::Microsoft.VisualStudio.Modeling.DomainObjectId("bece6d47-3f67-52c9-9371-3012ff95b846")]
-	public partial class AssociationLink : global::Microsoft.VisualStudio.Modeling.Diagrams.BinaryLinkShape
+	public partial class AssociationLink : AssociationLinkBase
 	{
 		/// <summary>
 		/// AssociationLink domain class Id.
@@ -412,6 +451,24 @@ namespace ZalbeRia.Candle.SystemModel
 		{
 		}
 
+		/// <summary>
+		/// Event fired when decorator initialization is complete for this shape type.
+		/// </summary>
+		public static event global::System.EventHandler DecoratorsInitialized;
+
+		/// <summary>
+		/// Raises DecoratorsInitialized once the decorators of the class are created.
+		/// </summary>
+		protected override void InitializeDecorators(global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.ShapeField> shapeFields, global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator> decorators)
+		{
+			base.InitializeDecorators(shapeFields, decorators);
+			global::System.EventHandler handler = DecoratorsInitialized;
+			if (handler != null)
+			{
+				handler(this, global::System.EventArgs.Empty);
+			}
+		}
+
 	}
 
 	/// <summary>
@@ -468,6 +525,24 @@ namespace ZalbeRia.Candle.SystemModel
 		public EnumTypeShape(global::Microsoft.VisualStudio.Modeling.Partition partition, params global::Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{
+		}
+
+		/// <summary>
+		/// Event fired when decorator initialization is complete for this shape type.
+		/// </summary>
+		public static event global::System.EventHandler DecoratorsInitialized;
+
+		/// <summary>
+		/// Raises DecoratorsInitialized once the decorators of the class are created.
+		/// </summary>
+		protected override void InitializeDecorators(global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.ShapeField> shapeFields, global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator> decorators)
+		{
+			base.InitializeDecorators(shapeFields, decorators);
+			global::System.EventHandler handler = DecoratorsInitialized;
+			if (handler != null)
+			{
+				handler(this, global::System.EventArgs.Empty);
+			}
 		}
 
 	}
@@ -673,6 +748,24 @@ namespace ZalbeRia.Candle.SystemModel
 		{
 		}
 
+		/// <summary>
+		/// Event fired when decorator initialization is complete for this shape type.
+		/// </summary>
+		public static event global::System.EventHandler DecoratorsInitialized;
+
+		/// <summary>
+		/// Raises DecoratorsInitialized once the decorators of the class are created.
+		/// </summary>
+		protected override void InitializeDecorators(global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.ShapeField> shapeFields, global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator> decorators)
+		{
+			base.InitializeDecorators(shapeFields, decorators);
+			global::System.EventHandler handler = DecoratorsInitialized;
+			if (handler != null)
+			{
+				handler(this, global::System.EventArgs.Empty);
+			}
+		}
+
 	}
 
 	/// <summary>
@@ -700,6 +793,24 @@ namespace ZalbeRia.Candle.SystemModel
 		public ScenarioThumbnailShape(global::Microsoft.VisualStudio.Modeling.Partition partition, params global::Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{
+		}
+
+		/// <summary>
+		/// Event fired when decorator initialization is complete for this shape type.
+		/// </summary>
+		public static event global::System.EventHandler DecoratorsInitialized;
+
+		/// <summary>
+		/// Raises DecoratorsInitialized once the decorators of the class are created.
+		/// </summary>
+		protected override void InitializeDecorators(global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.ShapeField> shapeFields, global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator> decorators)
+		{
+			base.InitializeDecorators(shapeFields, decorators);
+			global::System.EventHandler handler = DecoratorsInitialized;
+			if (handler != null)
+			{
+				handler(this, global::System.EventArgs.Empty);
+			}
 		}
 
 	}
@@ -758,6 +869,24 @@ namespace ZalbeRia.Candle.SystemModel
 		public ServiceContractShape(global::Microsoft.VisualStudio.Modeling.Partition partition, params global::Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{
+		}
+
+		/// <summary>
+		/// Event fired when decorator initialization is complete for this shape type.
+		/// </summary>
+		public static event global::System.EventHandler DecoratorsInitialized;
+
+		/// <summary>
+		/// Raises DecoratorsInitialized once the decorators of the class are created.
+		/// </summary>
+		protected override void InitializeDecorators(global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.ShapeField> shapeFields, global::System.Collections.Generic.IList<global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator> decorators)
+		{
+			base.InitializeDecorators(shapeFields, decorators);
+			global::System.EventHandler handler = DecoratorsInitialized;
+			if (handler != null)
+			{
+				handler(this, global::System.EventArgs.Empty);
+			}
 		}
 
 	}

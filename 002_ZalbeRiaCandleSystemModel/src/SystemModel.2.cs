@@ -358,7 +358,7 @@ namespace ZalbeRia.Candle.SystemModel
 		[System.CLSCompliant(false)]
 		protected override GraphObject.VGRoutingStyle DefaultRoutingStyle
 		{
-			get {return GraphObject.VGRoutingStyle.VGRouteStraight;}
+			get {return GraphObject.VGRoutingStyle.vgrsStraight;}
 		}
 
 		#region Diagram rule helpers

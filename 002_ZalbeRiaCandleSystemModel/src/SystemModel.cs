@@ -109,7 +109,7 @@ namespace ZalbeRia.Candle.SystemModel
 			if (processElement != null)
 			{
 				//delete only the merge links to the layer allowing the process to remain
-				ElementLink[] mergeRelationships = LayerHasClassImplementations.GetLinks(this, processElement);
+				global::System.Collections.Generic.IEnumerable<ElementLink> mergeRelationships = LayerHasClassImplementations.GetLinks(this, processElement);
 				// Every link between this layer and the process is removed, not just the first.
 				foreach (ElementLink mergeRelationship in mergeRelationships)
 				{

@@ -18,6 +18,8 @@ namespace ZalbeRia.VSDM.DependenciesModel
             new ModelSaverFunction<DependencyModel>(VisualStudioDependenciesManagerSerializationHelper.Instance.SaveModel))
         {
             this.XslMap.Add(new XslMapItem() { SourceVersion = "0.9.0.0", ResId = "V0900Model" });
+            // The stylesheet only copies the file and sets its dslVersion, so it upgrades the .diagram beside the model too.
+            this.XslMap.Add(new XslMapItem() { SourceVersion = "0.9.0.0", ResId = "V0900Model", IsDiagram = true });
         }
 
         protected override string GetXslStringFromResourceId(string resId)

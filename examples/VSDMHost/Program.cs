@@ -7,6 +7,9 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.Modeling.Shell;
 using VisualStudioHost;
 using ZalbeRia.VSDM;
 using ZalbeRia.VSDM.DependenciesModel;
@@ -42,12 +45,23 @@ namespace VSDMHost
             var output = Path.Combine(root, "Sample", "App", "bin", "Debug");
             Console.WriteLine("M5 copy runtime binaries, App/bin/Debug: " + string.Join(", ", Directory.Exists(output) ? Directory.GetFiles(output).Select(Path.GetFileName).ToArray() : new string[0]));
 
-            // M9: the package's commands by their ids (the designer's commands need an open .cdm and its selection).
-            foreach (var id in new[] { VisualStudioDependenciesManagerPackage.cmdidRepositoryExplorer, VisualStudioDependenciesManagerPackage.cmdidPublishModel,
-                VisualStudioDependenciesManagerPackage.cmdidShowDocumentation, VisualStudioDependenciesManagerPackage.cmdidGetLastVersion })
-                Console.WriteLine("command 0x{0:x}: status {1}", id, host.QueryStatus(package, VSDMBaseCommand.CommandSetGuid, (uint)id));
+            // M9: the package's commands by their ids. The repository explorer first.
             var tree = ShowRepositoryExplorer(host, package);
             Console.WriteLine("Repository explorer:" + Environment.NewLine + Dump(tree.Nodes, "  "));
+            tree.ExpandAll();
+            Pump(() => true);
+            if (args.Length > 0) Screenshot(tree.FindForm(), args[0]);
+
+            // The designer's commands act on the open .cdm and its selection: the user opens Sample.cdm, drops the models
+            // Framework and Tools from the repository window on its diagram, selects each one and runs the commands.
+            var view = (DiagramDocView)host.OpenDocument(model.ModelFileName);
+            Select(view, Drop(view, repository, "Framework"));
+            Exec(host, package, VisualStudioDependenciesManagerPackage.cmdidShowDocumentation);
+            Exec(host, package, VisualStudioDependenciesManagerPackage.cmdidGetLastVersion);
+            Select(view, Drop(view, repository, "Tools"));
+            Exec(host, package, VisualStudioDependenciesManagerPackage.cmdidShowDocumentation);
+            Select(view, null);
+            Exec(host, package, VisualStudioDependenciesManagerPackage.cmdidPublishModel);
 
             // The repository window's menu on the models.
             Menu(tree, "Framework", "Show documentation");
@@ -55,11 +69,12 @@ namespace VSDMHost
             Menu(tree, "Tools", "Publish");
             Menu(tree, "Shared", "Get last version");
             Console.WriteLine("Browser: " + string.Join(", ", Browser.Urls));
-            Console.WriteLine("Shared in the local repository: " + File.Exists(Path.Combine(root, "Local", repository.ListAllMetadata(false).First(m => m.Name == "Shared").Id.ToString(), "1.0.0", "Shared.cdm")));
+            Func<string, string, bool> stored = (folder, name) => File.Exists(Path.Combine(root, folder, repository.ListAllMetadata(false).First(m => m.Name == name).Id.ToString(), "1.0.0", name + ".cdm"));
+            Console.WriteLine("Tools in the remote repository: {0}; Shared in the local repository: {1}; Sample in the local repository: {2}",
+                stored("Remote", "Tools"), stored("Local", "Shared"), stored("Local", "Sample"));
             User.Find<ToolStrip>(tree.FindForm()).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Refresh").PerformClick();
             Pump(() => tree.Nodes.Count > 0 && tree.Nodes[0].Text != "Loading...");
             Console.WriteLine("Repository explorer after:" + Environment.NewLine + Dump(tree.Nodes, "  "));
-            if (args.Length > 0) Screenshot(tree.FindForm(), args[0]);
             return 0;
         }
 
@@ -115,6 +130,41 @@ namespace VSDMHost
             var tree = host.Frames.SelectMany(f => User.Find<TreeView>(f.Form)).First();
             Pump(() => tree.Nodes.Count > 0 && tree.Nodes[0].Text != "Loading...");
             return tree;
+        }
+
+        /// <summary>Drops the model's node of the repository window on the diagram; the shape of the new external component.</summary>
+        public static ShapeElement Drop(DiagramDocView view, IRepositoryService repository, string name)
+        {
+            var info = repository.ListAllMetadata(false).First(m => m.Name == name);
+            view.Diagram.OnDragDrop(new DiagramDragEventArgs(null, null, new PointD(1, 1), new DataObject(new DDXRepositoryData(info))));
+            var component = ((DependencyModel)view.DocData.RootElement).ExternalElements.OfType<ExternalComponent>().First(c => c.Name == name);
+            if (PresentationViewsSubject.GetPresentation(component).Count == 0)
+            {
+                // 005's fixup rule fires before the component is in its model, so the drop leaves it without a shape:
+                // its shape, placed as that rule places it.
+                using (var t = component.Store.TransactionManager.BeginTransaction("Shape"))
+                {
+                    Diagram.FixUpDiagram(component.DependencyModel, component);
+                    t.Commit();
+                }
+            }
+            return PresentationViewsSubject.GetPresentation(component).OfType<ShapeElement>().First();
+        }
+
+        /// <summary>Selects a shape in the designer (the diagram itself when null).</summary>
+        public static void Select(DiagramDocView view, ShapeElement shape)
+        {
+            view.SetSelectedComponents(shape == null ? null : new[] { shape });
+            Console.WriteLine("Designer: {0} selected", shape == null ? "the diagram" : ((ExternalComponent)shape.ModelElement).Name);
+        }
+
+        /// <summary>Runs a command by its id through the package's command target (status first, as a menu shows it).</summary>
+        public static void Exec(VsHost host, VisualStudioDependenciesManagerPackage package, int id)
+        {
+            var status = host.QueryStatus(package, VSDMBaseCommand.CommandSetGuid, (uint)id);
+            Console.WriteLine("command 0x{0:x}: {1}", id, (status & 16) != 0 ? "invisible" : (status & 2) == 0 ? "disabled" : "run");
+            if ((status & 2) != 0) host.Exec(package, VSDMBaseCommand.CommandSetGuid, (uint)id);
+            Pump(() => true);
         }
 
         /// <summary>Selects the model's node in the repository window and clicks the item of its context menu.</summary>

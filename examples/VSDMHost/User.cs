@@ -14,12 +14,12 @@ namespace VSDMHost
         /// <summary>What the user does in a dialog, by the dialog's type name (before clicking its default button).</summary>
         public static readonly Dictionary<string, Action<Form>> Choices = new Dictionary<string, Action<Form>>
         {
-            // A referenced third-party assembly that no model publishes: "Create a new external component".
-            { "ComponentSelectorDialog", f => Find<RadioButton>(f).First(r => r.Text.StartsWith("Create a new external component")).Checked = true },
+            // App references a third-party assembly (Ext.dll) that is not in the model: "Create an assembly in the current model".
+            { "ComponentSelectorDialog", f => Find<RadioButton>(f).First(r => r.Text.StartsWith("Create an assembly")).Checked = true },
         };
 
         private static readonly HashSet<Form> answered = new HashSet<Form>();
-        private static Timer timer;
+        [ThreadStatic] private static Timer timer;
 
         public static void Start()
         {

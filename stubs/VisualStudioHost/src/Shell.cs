@@ -39,6 +39,7 @@ namespace VisualStudioHost
             frame = StandIn.Create<IVsWindowFrame>(new HostWindowFrame(host, pane, caption));
             return 0;
         }
+        public int SetWaitCursor() { return 0; }
         public int ShowMessageBox(uint compRole, ref Guid clsid, string title, string text, string helpFile, uint helpContextId,
             OLEMSGBUTTON buttons, OLEMSGDEFBUTTON defaultButton, OLEMSGICON icon, int sysAlert, out int result)
         {
@@ -127,6 +128,19 @@ namespace VisualStudioHost
         public int Animation(int on, ref object icon) { return 0; }
         public int BringToFront() { host.Log("Error List", "shown"); return 0; }
         public int Navigate(string url, uint flags, out IVsWindowFrame frame) { host.Log("Browser", url); frame = null; return 0; }
+    }
+
+    /// <summary>IVsRegisterEditors: the editor factories of the packages, by their GUID.</summary>
+    public class HostRegisterEditors
+    {
+        public readonly Dictionary<Guid, IVsEditorFactory> Factories = new Dictionary<Guid, IVsEditorFactory>();
+        public int RegisterEditor(ref Guid editor, IVsEditorFactory factory, out uint cookie)
+        {
+            Factories[editor] = factory;
+            cookie = (uint)Factories.Count;
+            return 0;
+        }
+        public int UnregisterEditor(uint cookie) { return 0; }
     }
 
     /// <summary>IVsSettingsManager and its user settings store, in memory.</summary>

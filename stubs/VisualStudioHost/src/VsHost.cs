@@ -32,6 +32,7 @@ namespace VisualStudioHost
             services[typeof(SVsStatusbar)] = StandIn.Create<IVsStatusbar>(parts, typeof(SVsStatusbar));
             services[typeof(SVsErrorList)] = StandIn.Create<IVsErrorList>(parts, typeof(SVsErrorList));
             services[typeof(SVsWebBrowsingService)] = StandIn.Create<IVsWebBrowsingService>(parts, typeof(SVsWebBrowsingService));
+            services[typeof(SVsRegisterEditors)] = StandIn.Create<IVsRegisterEditors>(Editors, typeof(SVsRegisterEditors));
             services[typeof(SVsSettingsManager)] = StandIn.Create<IVsSettingsManager>(Settings, typeof(SVsSettingsManager));
             // The package's service table is keyed by type GUID: a type without one (Guid.Empty under Mono) would clash.
             if (typeof(IMonitorSelectionService).GUID != Guid.Empty) services[typeof(IMonitorSelectionService)] = Selection;
@@ -39,6 +40,7 @@ namespace VisualStudioHost
 
         public DTE Dte { get; private set; }
         public readonly HostSettings Settings = new HostSettings();
+        public readonly HostRegisterEditors Editors = new HostRegisterEditors();
         public readonly MonitorSelectionService Selection = new MonitorSelectionService();
         public readonly List<HostWindowFrame> Frames = new List<HostWindowFrame>();
 
@@ -95,10 +97,28 @@ namespace VisualStudioHost
             DteObject.EventsObject.Build.Raise(true);
         }
 
-        internal void OpenDocument(string fileName)
+        /// <summary>
+        /// Opens a document in the editor of the registered factories that makes documents (CreateDocData/CreateDocView, as
+        /// IVsEditorFactory.CreateEditorInstance does): loads it, shows its view and makes the view the current one.
+        /// </summary>
+        public ModelingDocView OpenDocument(string fileName)
         {
             Log("Editor", fileName + " opened");
+            ModelingDocView view = null;
+            foreach (var factory in Editors.Factories.Values)
+            {
+                var createDocData = factory.GetType().GetMethod("CreateDocData", new[] { typeof(string), typeof(IVsHierarchy), typeof(uint) });
+                if (createDocData == null) continue;
+                var docData = (ModelingDocData)createDocData.Invoke(factory, new object[] { fileName, null, 0u });
+                docData.LoadDocData(fileName);
+                var args = new object[] { docData, null, null };
+                view = (ModelingDocView)factory.GetType().GetMethod("CreateDocView").Invoke(factory, args);
+                view.Initialize();
+                Selection.CurrentDocumentView = view;
+                break;
+            }
             if (DocumentOpened != null) DocumentOpened(fileName);
+            return view;
         }
 
         public void Log(string where, string text)

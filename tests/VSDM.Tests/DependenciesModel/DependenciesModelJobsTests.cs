@@ -75,7 +75,7 @@ namespace VSDM.Tests.DependenciesModel
         public void Dispose()
         {
             _loader.ClearCache();
-            if (Environment.GetEnvironmentVariable("KEEP005") == null) Directory.Delete(_folder, true);
+            Directory.Delete(_folder, true);
         }
 
         private DependencyModel NewModel(string name)
@@ -219,7 +219,8 @@ namespace VSDM.Tests.DependenciesModel
             Assert.Null(model.PublicationRoot);
         }
 
-        // M1: the model and its .diagram saved and loaded together (as the designer does): each element keeps its one shape.
+        // M1: the model and its .diagram saved and loaded together (as the designer does): each element keeps its one shape,
+        // also after an upgrade of both files from version 0.9.0.0.
         [Fact]
         public void M1_DiagramIsSavedAndLoadedWithTheModel()
         {
@@ -244,6 +245,13 @@ namespace VSDM.Tests.DependenciesModel
             DependencyModel second = load(new Store(typeof(Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel), typeof(VisualStudioDependenciesManagerDomainModel)));
             Assert.Equal(new[] { "Log", "Sub", "Web" }, shapes(second).Keys.OrderBy(k => k));
             Assert.Equal(shapes(first).OrderBy(p => p.Key), shapes(second).OrderBy(p => p.Key));
+
+            // Both files as written by version 0.9.0.0: the upgrade (the designer's way) makes them load again.
+            foreach (string f in new[] { file, file + ".diagram" })
+                File.WriteAllText(f, File.ReadAllText(f).Replace("dslVersion=\"0.9.1.0\"", "dslVersion=\"0.9.0.0\""));
+            Assert.True(_loader.UpgradeModelIfNeeded(file, null));
+            DependencyModel third = load(new Store(typeof(Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel), typeof(VisualStudioDependenciesManagerDomainModel)));
+            Assert.Equal(shapes(first).OrderBy(p => p.Key), shapes(third).OrderBy(p => p.Key));
         }
 
         // M1: a file whose publication root points nowhere fails to load with the message at its line and column;
