@@ -36,8 +36,20 @@ namespace ZalbeRia.Candle.SystemModel
 			get
 			{
 				List<DomainXmlSerializerDirectoryEntry> entries = new List<DomainXmlSerializerDirectoryEntry>();
-				foreach (Type type in typeof(CandleDomainModel).Assembly.GetTypes())
+				Type[] types;
+				try
 				{
+					types = typeof(CandleDomainModel).Assembly.GetTypes();
+				}
+				catch (ReflectionTypeLoadException ex)
+				{
+					// Without the Visual Studio shell (the repository site) the package's types do not load; the others do.
+					types = ex.Types;
+				}
+				foreach (Type type in types)
+				{
+					if (type == null)
+						continue;
 					FieldInfo own = type.GetField("DomainClassId", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
 					Type baseType = type.BaseType;
 					Type serializerType = type.Assembly.GetType(type.FullName + "Serializer");

@@ -1,7 +1,8 @@
 // Stand-in for the DSL modeling SDK (not served by any registry): the domain model of the diagram layer, its closures,
 // its serializers and its moniker resolver. Shapes are written with their domain properties as attributes, then their
-// subject moniker, connector ends and nested shapes as child elements; reading creates the shapes and leaves the
-// monikers to the store, which resolves them when the loading transaction commits.
+// subject moniker (for a link with no moniker: its relationship), connector ends and nested shapes as child elements;
+// reading creates the shapes and leaves the monikers to the store, which resolves them when the loading transaction
+// commits; Diagram.PostDeserialization gives such a connector its link again.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -130,6 +131,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			switch (reader.LocalName)
 			{
 				case "subject":
+					Guid relationship;
+					if (Guid.TryParse(reader.GetAttribute("domainRelationship"), out relationship)) shape.subjectRelationshipId = relationship;
 					ReadMonikers(serializationContext, shape, reader, delegate(Moniker m)
 					{
 						new PresentationViewsSubject(shape.Partition, new RoleAssignment[] { new RoleAssignment(PresentationViewsSubject.SubjectDomainRoleId, m), new RoleAssignment(PresentationViewsSubject.PresentationDomainRoleId, shape) }, null);
@@ -147,7 +150,13 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 			ShapeElement shape = (ShapeElement)element;
 			ModelElement subject = shape.ModelElement;
-			if (subject != null) WriteMoniker(serializationContext, "subject", subject, shape, writer);
+			if (subject != null && !WriteMoniker(serializationContext, "subject", subject, shape, writer) && subject is ElementLink)
+			{
+				// A link with no moniker (nor a kept id): its relationship; the diagram finds it again between the connector's ends.
+				writer.WriteStartElement("subject");
+				writer.WriteAttributeString("domainRelationship", subject.GetDomainClass().Id.ToString("D", CultureInfo.InvariantCulture));
+				writer.WriteEndElement();
+			}
 			WriteLinkElements(serializationContext, shape, writer);
 			if (shape.NestedChildShapes.Count > 0)
 			{
@@ -164,14 +173,15 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		/// <summary>Writes the connector ends (links only).</summary>
 		internal virtual void WriteLinkElements(SerializationContext serializationContext, ShapeElement shape, XmlWriter writer) { }
 
-		/// <summary>Writes the moniker of an element in a wrapper element, with the element's own serializer.</summary>
-		internal static void WriteMoniker(SerializationContext serializationContext, string wrapperName, ModelElement target, ModelElement source, XmlWriter writer)
+		/// <summary>Writes the moniker of an element in a wrapper element, with the element's own serializer; false when it has none.</summary>
+		internal static bool WriteMoniker(SerializationContext serializationContext, string wrapperName, ModelElement target, ModelElement source, XmlWriter writer)
 		{
 			DomainClassXmlSerializer serializer = serializationContext.Directory.GetSerializer(target.GetDomainClass().Id);
-			if (serializer == null || string.IsNullOrEmpty(serializer.MonikerTagName)) return;
+			if (serializer == null || string.IsNullOrEmpty(serializer.MonikerTagName)) return false;
 			writer.WriteStartElement(wrapperName);
 			serializer.WriteMoniker(serializationContext, target, writer, source, RelationshipSerializer);
 			writer.WriteEndElement();
+			return true;
 		}
 
 		/// <summary>Reads the monikers inside a wrapper element, each with the serializer whose moniker tag it is.</summary>

@@ -4,6 +4,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using ZalbeRia.Candle.SystemModel;
 using Xunit;
 
 namespace Candle.Tests.Repository
@@ -226,9 +229,37 @@ namespace Candle.Tests.Repository
         static string Client(string name, string file, string date) =>
             "<StrategyManifest><Name>" + name + "</Name><FileName>" + file + "</FileName><DateFile>" + date + "</DateFile><Status>Sync</Status></StrategyManifest>";
 
-        static string Model(string name, string version, string path) =>
-            "<?xml version=\"1.0\" encoding=\"utf-8\"?><componentModel dslVersion=\"1.0.0.0\" Id=\"" + Guid.NewGuid() + "\" name=\"" + name
-            + "\" version=\"" + version + "\" path=\"" + path + "\" xmlns=\"http://schemas.example/Candle\" />";
+        // A Candle model written by 002's serializer: a component whose business class uses a contract (a moniker).
+        static string Model(string name, string version, string path)
+        {
+            string file = Path.GetTempFileName();
+            using (var store = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(CandleDomainModel)))
+            {
+                CandleModel model;
+                using (Transaction t = store.TransactionManager.BeginTransaction("model"))
+                {
+                    model = new CandleModel(store) { Name = name, Version = new VersionInfo(version), Path = path };
+                    var component = new SoftwareComponent(store) { Name = name };
+                    model.Component = component;
+                    var contracts = new InterfaceLayer(store) { Name = "Contracts" };
+                    var business = new BusinessLayer(store) { Name = "Business" };
+                    component.Layers.Add(contracts);
+                    component.Layers.Add(business);
+                    var service = new ServiceContract(store) { Name = "IService" };
+                    contracts.ServiceContracts.Add(service);
+                    var impl = new ClassImplementation(store) { Name = "Service" };
+                    business.Classes.Add(impl);
+                    new ClassUsesOperations(impl, service) { Name = "service" };
+                    t.Commit();
+                }
+                var result = new SerializationResult();
+                CandleSerializationHelper.Instance.SaveModel(result, model, file);
+                Assert.False(result.Failed);
+            }
+            string text = File.ReadAllText(file);
+            File.Delete(file);
+            return text;
+        }
 
         static void WriteModel(string file, string name, string version, string path)
         {

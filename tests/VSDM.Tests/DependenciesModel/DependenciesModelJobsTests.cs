@@ -219,22 +219,37 @@ namespace VSDM.Tests.DependenciesModel
             Assert.Null(model.PublicationRoot);
         }
 
-        // M1: the model and its .diagram saved and loaded together (as the designer does): each element keeps its one shape,
-        // also after an upgrade of both files from version 0.9.0.0.
+        // M1: the model and its .diagram saved and loaded together (as the designer does): each element keeps its one shape
+        // and each reference its one connector, also after an upgrade of both files from version 0.9.0.0.
         [Fact]
         public void M1_DiagramIsSavedAndLoadedWithTheModel()
         {
             DependencyModel model = NewModel("Drawn");
-            AddProject(model, "Web");
-            AddAssembly(model, "Log", "lib/Log.dll");
-            InTransaction(model.Store, () => { model.ExternalElements.Add(new SubModel(model.Store) { Name = "Sub" }); return 0; });
+            VSProjectElement web = AddProject(model, "Web");
+            AssemblyElement log = AddAssembly(model, "Log", "lib/Log.dll");
+            InTransaction(model.Store, () =>
+            {
+                SubModel sub = new SubModel(model.Store) { Name = "Sub" }, other = new SubModel(model.Store) { Name = "Other" };
+                model.ExternalElements.Add(sub);
+                model.ExternalElements.Add(other);
+                new Reference(web, log);
+                return new SubModelReference(sub, other);
+            });
             string file = Path.Combine(_folder, "Drawn.cdm");
             _loader.Save(model, file);
 
             Func<Store, DependencyModel> load = store => InTransaction(store, () =>
-                VisualStudioDependenciesManagerSerializationHelper.Instance.LoadModelAndDiagram(new SerializationResult(), store, file, file + ".diagram", null, null));
+            {
+                var loadResult = new SerializationResult();
+                DependencyModel m = VisualStudioDependenciesManagerSerializationHelper.Instance.LoadModelAndDiagram(loadResult, store, file, file + ".diagram", null, null);
+                Assert.Empty(loadResult.Select(r => r.Message));
+                return m;
+            });
             Func<DependencyModel, Dictionary<string, Guid>> shapes = m => m.Store.ElementDirectory.FindElements<Microsoft.VisualStudio.Modeling.Diagrams.NodeShape>()
                 .Where(s => !(s is DependenciesModelDiagram)).ToDictionary(s => ((Element)s.ModelElement).Name, s => s.Id);
+            Func<DependencyModel, string[]> connectors = m => m.Store.ElementDirectory.FindElements<Microsoft.VisualStudio.Modeling.Diagrams.BinaryLinkShape>()
+                .Select(c => c.GetType().Name + " " + ((Element)((ElementLink)c.ModelElement).LinkedElements[0]).Name + ">" + ((Element)c.ToShape.ModelElement).Name)
+                .OrderBy(c => c).ToArray();
             var store1 = new Store(typeof(Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel), typeof(VisualStudioDependenciesManagerDomainModel));
             DependencyModel first = load(store1);
             var diagram = store1.ElementDirectory.FindElements<DependenciesModelDiagram>().Single();
@@ -243,8 +258,10 @@ namespace VSDM.Tests.DependenciesModel
             Assert.False(result.Failed);
 
             DependencyModel second = load(new Store(typeof(Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel), typeof(VisualStudioDependenciesManagerDomainModel)));
-            Assert.Equal(new[] { "Log", "Sub", "Web" }, shapes(second).Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "Log", "Other", "Sub", "Web" }, shapes(second).Keys.OrderBy(k => k));
             Assert.Equal(shapes(first).OrderBy(p => p.Key), shapes(second).OrderBy(p => p.Key));
+            Assert.Equal(new[] { "ReferenceLink Web>Log", "SubModelReferenceLink Sub>Other" }, connectors(first));
+            Assert.Equal(connectors(first), connectors(second));
 
             // Both files as written by version 0.9.0.0: the upgrade (the designer's way) makes them load again.
             foreach (string f in new[] { file, file + ".diagram" })
@@ -252,6 +269,7 @@ namespace VSDM.Tests.DependenciesModel
             Assert.True(_loader.UpgradeModelIfNeeded(file, null));
             DependencyModel third = load(new Store(typeof(Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel), typeof(VisualStudioDependenciesManagerDomainModel)));
             Assert.Equal(shapes(first).OrderBy(p => p.Key), shapes(third).OrderBy(p => p.Key));
+            Assert.Equal(connectors(first), connectors(third));
         }
 
         // M1: a file whose publication root points nowhere fails to load with the message at its line and column;

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Xml;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 
 namespace ZalbeRia.Candle.SystemModel.Repository.Providers
 {
@@ -65,32 +66,22 @@ namespace ZalbeRia.Candle.SystemModel.Repository.Providers
             return items;
         }
 
-        // Reads the model's attributes from the root element (componentModel) of a .cml file;
-        // a file that isn't a Candle model gives null.
+        // Reads a .cml file with the Candle model's serializers (root componentModel); a file that
+        // isn't a named Candle model gives null.
         private static RepositoryItem ReadItem(string fileName)
         {
-            try
+            using (Store store = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(CandleDomainModel)))
             {
-                using (XmlReader reader = XmlReader.Create(fileName))
-                {
-                    if (reader.MoveToContent() != XmlNodeType.Element || reader.LocalName != "componentModel")
-                        return null;
-                    RepositoryItem item = new RepositoryItem();
-                    string id = reader.GetAttribute("Id");
-                    item.ModelId = string.IsNullOrEmpty(id) ? Guid.Empty : new Guid(id);
-                    item.Name = reader.GetAttribute("name");
-                    item.Version = reader.GetAttribute("version");
-                    item.Path = reader.GetAttribute("path");
-                    return item;
-                }
-            }
-            catch (XmlException)
-            {
-                return null;
-            }
-            catch (FormatException)
-            {
-                return null;
+                SerializationResult result = new SerializationResult();
+                CandleModel model = CandleSerializationHelper.Instance.LoadModel(result, store.DefaultPartition, fileName);
+                if (result.Failed || string.IsNullOrEmpty(model.Name))
+                    return null;
+                RepositoryItem item = new RepositoryItem();
+                item.ModelId = model.Id;
+                item.Name = model.Name;
+                item.Version = model.Version == null ? null : model.Version.ToString();
+                item.Path = model.Path;
+                return item;
             }
         }
 
