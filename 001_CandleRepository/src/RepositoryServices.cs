@@ -40,7 +40,7 @@ namespace Candle.Repository
                     {
                         // Update the status of the strategy in the manifest 
                         // depending on the sync status in the repository
-                        client.Status = File.GetLastAccessTime(fileName) > client.DateFile? 
+                        client.Status = File.GetLastWriteTime(fileName) > client.DateFile? 
                                 StrategyManifest.StrategySyncStatus.Updatable:
                                 StrategyManifest.StrategySyncStatus.Sync;
                     }

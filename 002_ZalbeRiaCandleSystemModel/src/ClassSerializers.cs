@@ -98,6 +98,52 @@ namespace ZalbeRia.Candle.SystemModel
 			return CandleSerializerHelper.CreateIdMoniker(serializationContext, reader, this.MonikerAttributeName, relDomainClassId, UIWorkflowLayer.DomainClassId, partition);
 		}
 
+		/// <summary>Reads attributes, then the child elements (LayerSerializer itself only throws here).</summary>
+		public override void Read(SerializationContext serializationContext, ModelElement element, XmlReader reader)
+		{
+			ReadPropertiesFromAttributes(serializationContext, element, reader);
+			if (!serializationContext.Result.Failed && !reader.IsEmptyElement)
+			{
+				SerializationUtilities.SkipToFirstChild(reader);
+				while (!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
+				{
+					ReadElements(serializationContext, element, reader);
+					if (!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
+					{
+						CandleSerializationBehaviorSerializationMessages.UnexpectedXmlElement(serializationContext, reader);
+						SerializationUtilities.Skip(reader);
+					}
+				}
+			}
+			SerializationUtilities.Skip(reader);
+		}
+
+		/// <summary>Writes the element with its Id, attributes and child elements, as PresentationLayerSerializer does.</summary>
+		public override void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer, RootElementSettings rootElementSettings)
+		{
+			if (rootElementSettings != null && !string.IsNullOrEmpty(rootElementSettings.SchemaTargetNamespace))
+				writer.WriteStartElement(XmlTagName, rootElementSettings.SchemaTargetNamespace);
+			else
+				writer.WriteStartElement(XmlTagName);
+			if (rootElementSettings != null && rootElementSettings.Version != null)
+				writer.WriteAttributeString("dslVersion", rootElementSettings.Version.ToString(4));
+			writer.WriteAttributeString("Id", element.Id.ToString("D", CultureInfo.CurrentCulture));
+			WritePropertiesAsAttributes(serializationContext, element, writer);
+			if (!serializationContext.Result.Failed)
+			{
+				WriteElements(serializationContext, element, writer);
+			}
+			writer.WriteEndElement();
+		}
+
+		/// <summary>Writes a reference as the layer's Id (LayerSerializer itself refuses).</summary>
+		public override void WriteMoniker(SerializationContext serializationContext, ModelElement element, XmlWriter writer, ModelElement sourceRolePlayer, DomainRelationshipXmlSerializer relSerializer)
+		{
+			writer.WriteStartElement(MonikerTagName);
+			writer.WriteAttributeString(MonikerAttributeName, CalculateQualifiedName(serializationContext.Directory, element));
+			writer.WriteEndElement();
+		}
+
 		protected override void ReadElements(SerializationContext serializationContext, ModelElement element, XmlReader reader)
 		{
 			base.ReadElements(serializationContext, element, reader);

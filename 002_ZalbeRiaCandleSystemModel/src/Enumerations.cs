@@ -47,12 +47,13 @@ namespace ZalbeRia.Candle.SystemModel
 
 namespace ZalbeRia.Candle.SystemModel.Dependencies
 {
-	/// <summary>Scope of a reference walk (see <see cref="ReferenceWalker"/>).</summary>
+	/// <summary>Scope of a reference walk (see <see cref="ReferenceWalker"/>); a reference may carry several ("Compilation,Runtime").</summary>
+	[System.Flags]
 	public enum ReferenceScope
 	{
-		Compilation,
-		Runtime,
-		Publish,
-		All
+		Compilation = 1,
+		Runtime = 2,
+		Publish = 4,
+		All = Compilation | Runtime | Publish
 	}
 }

@@ -175,11 +175,6 @@ namespace ZalbeRia.VSDM.DependenciesModel
                     showErrorListItems.AddRange(arguments[index] as ModelElement[]);
             }
 
-            // Only the first ModelElement is presented as the focused element, the rest are only
-            // associated with the subject of the list item and are otherwise ignored.
-            if (showErrorListItems.Count > 1)
-                showErrorListItems.RemoveRange(1, showErrorListItems.Count - 1);
-
             // The result is ignored, so a missing id silently reports nothing.
             DslValidationUtility.ReportConstraintViolation(context, errorId, GetErrorMessage(errorId, others), showErrorListItems.ToArray());
         }

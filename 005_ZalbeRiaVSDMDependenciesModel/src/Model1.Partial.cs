@@ -857,7 +857,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
                             // The name is rewritten on every sync. Ports are matched by moniker,
                             // not by name, so a renamed public element renames its port and the
                             // port keeps its references.
-                            port.Name = elem.DisplayName;
+                            port.Name = elem.Name;
                             // Tant que le resolver ne supporte qu'un seul niveau de
                             // version, on gère le cas particulier suivant:
                             if (elem is VSProjectElement)

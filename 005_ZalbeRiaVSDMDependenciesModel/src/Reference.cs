@@ -268,7 +268,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 			// A reference to an ExternalComponentPort never carries the Runtime flag in the copy,
 			// whatever the source had. For example, Compilation plus Runtime becomes Compilation
 			// alone.
-			if (this.ReferenceTarget is ExternalComponentPort)
+			if (link.ReferenceTarget is ExternalComponentPort)
 			{
 				// This masks out one flag of the ReferenceScope flags value and keeps all the
 				// others as they were.

@@ -504,7 +504,7 @@ namespace ZalbeRia.VSDM.Repository
                 // local provider.
                 string destination = _localProvider.GetFolderPath(id, version);
                 if (loadInATemporaryPlace)
-                    destination = PackageHelper.GetTemporaryFolder(_serviceProvider);
+                    destination = Path.Combine(PackageHelper.GetTemporaryFolder(_serviceProvider), ModelInfo.CalculateRepositoryRelativePath(id, new Version(version)));
                 string fullPath = _remoteProvider.GetModel(id, version, destination, GetPackageFileName());
                 return ExtractModel(loadInATemporaryPlace, destination, fullPath);
             }
@@ -513,9 +513,9 @@ namespace ZalbeRia.VSDM.Repository
 
         public ModelInfo LoadModelFromUrl(string url)
         {
-            string folder = PackageHelper.GetTemporaryFolder(_serviceProvider);
-            // The download always goes to the same fixed file name, so concurrent downloads
-            // collide.
+            // Each download is unpacked in a fresh folder, so a model imported earlier is not taken instead.
+            string folder = Path.Combine(PackageHelper.GetTemporaryFolder(_serviceProvider), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
             string fullPath = Path.Combine(folder, "modelsx");
             try
             {

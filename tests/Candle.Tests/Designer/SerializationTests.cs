@@ -15,7 +15,7 @@ namespace Candle.Tests.Designer
 			return new Store(typeof(CoreDesignSurfaceDomainModel), typeof(CandleDomainModel));
 		}
 
-		/// <summary>K1: a model with a component, layers, an entity, a contract used by a class and an external component, and its diagram, saved and read back.</summary>
+		/// <summary>K1: a model with a component, layers (a UI workflow layer too), an entity, a contract used by a class and an external component, and its diagram, saved and read back.</summary>
 		[Fact]
 		public void ModelAndDiagramRoundTrip()
 		{
@@ -38,6 +38,7 @@ namespace Candle.Tests.Designer
 					component.Layers.Add(data);
 					component.Layers.Add(contracts);
 					component.Layers.Add(business);
+					component.Layers.Add(new UIWorkflowLayer(store) { Name = "Ui" });
 					Package package = new Package(store) { Name = "Model" };
 					data.Packages.Add(package);
 					Entity order = new Entity(store) { Name = "Order" };
@@ -65,7 +66,7 @@ namespace Candle.Tests.Designer
 				Assert.False(result.Failed, string.Join("; ", result.Select(m => m.ToString())));
 				SoftwareComponent component = (SoftwareComponent)model.Component;
 				Assert.Equal("Orders", component.Name);
-				Assert.Equal(new[] { "Data", "Contracts", "Business" }, component.Layers.Select(l => l.Name).ToArray());
+				Assert.Equal(new[] { "Data", "Contracts", "Business", "Ui" }, component.Layers.Select(l => l.Name).ToArray());
 				Entity order = (Entity)component.Layers.OfType<DataLayer>().Single().Packages.Single().Types.Single();
 				Assert.Equal("Number", order.Properties.Single().Name);
 				ClassImplementation impl = (ClassImplementation)store.ElementDirectory.GetElement(classId);

@@ -49,7 +49,8 @@ namespace Candle.Tests.Repository
             Assert.False(Directory.Exists(Path.Combine(folder, "$$Temp")));
         }
 
-        // C1: the client's strategies get Sync, Updatable or LocalOnly; the others come as ServerOnly.
+        // C1: the client's strategies get Sync, Updatable (server file written after the client's copy) or LocalOnly;
+        // the others come as ServerOnly. A server file only read (downloaded) since the client's copy stays Sync.
         [Fact]
         public void GetUpdatableStrategies_GivesStatusOfClientStrategies()
         {
@@ -57,12 +58,13 @@ namespace Candle.Tests.Repository
             WriteZip(Path.Combine(folder, "Old.zip"), ("strategy.manifest", Manifest("Old")));
             WriteZip(Path.Combine(folder, "Same.zip"), ("strategy.manifest", Manifest("Same")));
             WriteZip(Path.Combine(folder, "Server.zip"), ("strategy.manifest", Manifest("Server")));
-            File.SetLastAccessTime(Path.Combine(folder, "Old.zip"), new DateTime(2020, 1, 1));
-            File.SetLastAccessTime(Path.Combine(folder, "Same.zip"), new DateTime(2020, 1, 1));
+            File.SetLastWriteTime(Path.Combine(folder, "Old.zip"), new DateTime(2020, 1, 1));
+            File.SetLastWriteTime(Path.Combine(folder, "Same.zip"), new DateTime(2020, 1, 1));
+            File.SetLastAccessTime(Path.Combine(folder, "Same.zip"), DateTime.Now);
 
             string body = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
                 + "<GetUpdatableStrategies xmlns=\"" + Ns + "\"><localStrategies>"
-                + Client("Old", "Old.zip", "2010-01-01T00:00:00") + Client("Same", "Same.zip", "2030-01-01T00:00:00") + Client("Mine", "Mine.zip", "2010-01-01T00:00:00")
+                + Client("Old", "Old.zip", "2010-01-01T00:00:00") + Client("Same", "Same.zip", "2021-01-01T00:00:00") + Client("Mine", "Mine.zip", "2010-01-01T00:00:00")
                 + "</localStrategies></GetUpdatableStrategies></soap:Body></soap:Envelope>";
             var result = _site.Post("RepositoryStrategiesService.asmx", body, "text/xml; charset=utf-8", "\"" + Ns + "/GetUpdatableStrategies\"");
 

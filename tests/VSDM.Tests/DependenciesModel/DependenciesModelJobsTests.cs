@@ -138,6 +138,24 @@ namespace VSDM.Tests.DependenciesModel
                 model.ExternalElements.Add(second);
                 new SubModelReference(first, second);
                 model.PublicationRoot = web;
+                model.Kind = ComponentKind.Dynamic;
+                model.Description = "desc";
+                model.DocUrl = "http://doc";
+                model.RepositoryPath = "apps/app";
+                model.ModelVersion = 7;
+                model.Visibility = DM.Visibility.ExposedToModel;
+                model.DefaultNamespace = "App.Ns";
+                core.OutputFolder = "$(SolutionDir)bin";
+                core.SolutionFolder = "Libs";
+                core.DefaultNamespace = "Core.Ns";
+                core.Template = "lib.vstemplate";
+                core.ProjectFileName = "Core/Core.csproj";
+                core.Visibility = DM.Visibility.Internal;
+                log.StrongName = "Log, Version=2.0.0.0";
+                component.Version = "4.0.0.0";
+                component.IsSubComponent = true;
+                var setup = new Installer(model.Store) { Command = "setup.exe", Condition = "c", Arguments = "/q", Order = 3, Description = "d" };
+                model.Installers.Add(setup);
                 return 0;
             });
 
@@ -162,6 +180,13 @@ namespace VSDM.Tests.DependenciesModel
             Assert.Equal("System.dll", loaded.ExternalElements.OfType<ExternalComponent>().First(c => !(c is SubModel)).Ports.Single().Name);
             SubModel loadedFirst = loaded.ExternalElements.OfType<SubModel>().Single(s => s.Name == "Sub1");
             Assert.Equal("Sub2", SubModelReference.GetLinksToSource(loadedFirst).Single().TargetSubModel.Name);
+            // Every other property comes back as it was.
+            Func<ModelElement, string> props = e => string.Join("|", e.GetDomainClass().AllDomainProperties
+                .Where(d => d.Kind == DomainPropertyKind.Normal).OrderBy(d => d.Name).Select(d => d.Name + "=" + d.GetValue(e)));
+            Func<DependencyModel, string[]> all = m => new ModelElement[] { m }.Concat(m.InternalElements).Concat(m.ExternalElements).Concat(m.Installers)
+                .Concat(m.InternalElements.SelectMany(ie => Reference.GetLinksToReferences(ie))).Select(props).OrderBy(x => x).ToArray();
+            Assert.Equal(all(model), all(loaded));
+            Assert.Contains(all(loaded), x => x.Contains("Arguments=/q") && x.Contains("Order=3"));
 
             // The same file as written by version 0.9.0.0 of the tool.
             string old = Path.Combine(_folder, "Old.cdm");
@@ -321,6 +346,35 @@ namespace VSDM.Tests.DependenciesModel
             Assert.All(component.Ports, p => Assert.Equal("2.0.0.0", p.Version));
         }
 
+        // M2: a local project that the component's model publishes becomes a port of the component; the references
+        // to it move onto the port and, as references to a port, lose the Runtime scope.
+        [Fact]
+        public void M2_ProjectPublishedByComponentIsReplacedByItsPort()
+        {
+            Guid libId = Guid.NewGuid();
+            var lib = (DependencyModel)_loader.CreateModel("Lib", "1.0.0.0", libId);
+            AddProject(lib, "Core.dll");
+            _loader.Save(lib, _services.Repository.GetPhysicalFileName(libId, "1.0.0.0"));
+            DependencyModel app = NewModel("App");
+            VSProjectElement web = AddProject(app, "Web");
+            VSProjectElement core = AddProject(app, "Core.dll");
+            InTransaction(app.Store, () => new Reference(web, core) { Scope = DM.ReferenceScope.Build | DM.ReferenceScope.Runtime, ConfigurationName = "Debug" });
+
+            ExternalComponent component = InTransaction(app.Store, () =>
+            {
+                var c = new ExternalComponent(app.Store) { ModelMoniker = libId };
+                app.ExternalElements.Add(c);
+                c.Version = "1.0.0.0";
+                return c;
+            });
+
+            Assert.True(core.IsDeleted);
+            Reference moved = Reference.GetLinksToReferences(web).Single();
+            Assert.Same(component.Ports.Single(), moved.ReferenceTarget);
+            Assert.Equal(DM.ReferenceScope.Build, moved.Scope);
+            Assert.Equal("Debug", moved.ConfigurationName);
+        }
+
         private void SaveLibrary(Guid id, string version, params string[] assemblies)
         {
             var lib = (DependencyModel)_loader.CreateModel("Lib", version, id);
@@ -368,7 +422,9 @@ namespace VSDM.Tests.DependenciesModel
                 model.Version = "1.0";
                 var art = new ArtifactElement(model.Store) { Name = "x" };
                 model.ExternalElements.Add(art);
-                return 0;
+                var p = new VSProjectElement(model.Store) { Name = "P" };
+                model.InternalElements.Add(p);
+                return new Reference(p, art) { ConfigurationName = string.Empty };
             });
 
             var controller = new ValidationController();
@@ -380,6 +436,9 @@ namespace VSDM.Tests.DependenciesModel
             Assert.Contains("Model must have exactly one publication root", messages);
             Assert.Contains("File Name cannot be null or empty", messages);
             Assert.Contains(controller.ValidationMessages, m => m.Type == ViolationType.Warning && m.Description.StartsWith("Model must have"));
+            // A reference without configuration is reported against both its ends.
+            ValidationMessage noConfiguration = controller.ValidationMessages.Single(m => m.Description == "Configuration Mode cannot be empty");
+            Assert.Equal(new[] { "P", "x" }, noConfiguration.Elements.Select(e => ((Element)e).Name).OrderBy(n => n));
         }
 
         // M4: the references of each scope, for a model of assemblies only (no solution needed).

@@ -184,22 +184,51 @@ namespace VSDM.Tests.Repository
             Assert.Equal("models.cdmx", Assert.Single(errors).FileName);
         }
 
+        /// <summary>
+        /// A model opened from the explorer is a copy in the temporary folder: a local one copied, a remote-only one
+        /// downloaded; each time the asked model, also after another one was downloaded.
+        /// </summary>
+        [Fact]
+        public void LoadModelInTemporaryPlace_GivesACopyOfTheAskedModel()
+        {
+            var service = CreateService(RemoteFolder);
+            var models = PublishLocally(service);
+            service.PublishModel(models[0], RepositoryLocation.Remote, false);
+            service.PublishModel(models[2], RepositoryLocation.Remote, false);
+            service.RemoveLocal(service.ReadMetadata(_idA, "1.0.0.0"));
+            service.RemoveLocal(service.ReadMetadata(_idB, "1.0.0.0"));
+            var temp = Path.Combine(_root, "temp") + Path.DirectorySeparatorChar;
+
+            foreach (var asked in new[] { service.ReadMetadata(_idA, "2.0.0.0"), service.ReadMetadata(_idA, "1.0.0.0"), service.ReadMetadata(_idB, "1.0.0.0"), service.ReadMetadata(_idA, "1.0.0.0") })
+            {
+                string file = service.LoadModelInTemporaryPlace(asked);
+                Assert.StartsWith(temp, file);
+                var copy = service.ReadMetadata(file);
+                Assert.Equal(asked.Id + " " + asked.Version, copy.Id + " " + copy.Version);
+            }
+        }
+
+        /// <summary>Imports A 1.0, B, then A 1.0 again, each from the URL of its package: each one lands in the local store.</summary>
         [Fact]
         public void LoadModelFromUrl_ImportsTheModelLocally()
         {
             var service = CreateService(RemoteFolder);
-            var model = PublishLocally(service)[2];
-            service.PublishModel(model, RepositoryLocation.Remote, false);
-            service.RemoveLocal(service.ReadMetadata(_idB, "1.0.0.0"));
-            var package = new FileRepositoryProvider(null, RemoteFolder, new ComponentLoader(null))
-                .GetModel(_idB, "1.0.0.0", Path.Combine(_root, "download"), "B.cdmx");
+            var models = PublishLocally(service);
+            service.PublishModel(models[0], RepositoryLocation.Remote, false);
+            service.PublishModel(models[2], RepositoryLocation.Remote, false);
+            foreach (var id in new[] { _idA, _idB, _idA })
+            {
+                service.RemoveLocal(service.ReadMetadata(id, "1.0.0.0"));
+                var package = new FileRepositoryProvider(null, RemoteFolder, new ComponentLoader(null))
+                    .GetModel(id, "1.0.0.0", Path.Combine(_root, "download"), "M.cdmx");
 
-            var info = service.LoadModelFromUrl(new Uri(package).AbsoluteUri);
+                var info = service.LoadModelFromUrl(new Uri(package).AbsoluteUri);
 
-            Assert.Equal(_idB, info.Id);
-            Assert.Equal("1.0.0.0", info.Version);
-            Assert.True(File.Exists(Path.Combine(_root, "local", _idB.ToString(), "1.0.0", "B.cdm")));
-            Assert.Equal(RepositoryLocation.Local, service.ReadMetadata(_idB, "1.0.0.0").Location);
+                Assert.Equal(id, info.Id);
+                Assert.Equal("1.0.0.0", info.Version);
+                Assert.True(File.Exists(Path.Combine(_root, "local", id.ToString(), "1.0.0", id == _idA ? "A.cdm" : "B.cdm")));
+                Assert.Equal(RepositoryLocation.Local, service.ReadMetadata(id, "1.0.0.0").Location);
+            }
         }
     }
 }
