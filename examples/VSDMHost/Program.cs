@@ -63,6 +63,10 @@ namespace VSDMHost
             Select(view, null);
             Exec(host, package, VisualStudioDependenciesManagerPackage.cmdidPublishModel);
 
+            // M10: the designer's own commands, by the ids its command set registers; toolbox drops on Sample.cdm.
+            Designer(host, package, view, root);
+            ToolboxDrops(host, view, root);
+
             // The repository window's menu on the models.
             Menu(tree, "Framework", "Show documentation");
             Menu(tree, "Tools", "Show documentation");
@@ -88,6 +92,7 @@ namespace VSDMHost
             Directory.CreateDirectory(Path.Combine(root, "Remote"));
             Browser.Install(Path.Combine(root, "Browser"));
             host.OpenSolution(sln);
+            host.Options["UserProjectTemplatesLocation"] = Path.Combine(root, "Templates");
             var package = new VisualStudioDependenciesManagerPackage();
             host.SitePackage(package);
             return package;
@@ -108,6 +113,107 @@ namespace VSDMHost
             services.GetService<IModelLoader>().Save(model);
             solutionManager.CurrentSolution.AddFile(model.ModelFileName, File.ReadAllText(model.ModelFileName));
             return model;
+        }
+
+        /// <summary>
+        /// M10: the designer's commands on Sample.cdm (explorer, point of view, show dependencies), then a new Static model
+        /// (add dependency model) with assemblies imported, published as a project template.
+        /// </summary>
+        public static void Designer(VsHost host, VisualStudioDependenciesManagerPackage package, DiagramDocView view, string root)
+        {
+            Exec(host, package, CommandId("ViewVisualStudioDependenciesManagerExplorerCommand"));
+            var explorer = host.Frames.Select(f => User.Find<TreeView>(f.Form).FirstOrDefault()).Last(t => t != null);
+            Console.WriteLine("Model explorer: " + string.Join(", ", Nodes(explorer.Nodes).Select(n => n.Text).ToArray()));
+
+            var model = (DependencyModel)view.DocData.RootElement;
+            Select(view, PresentationViewsSubject.GetPresentation(model.InternalElements.First(e => e.Name == "App.exe")).OfType<ShapeElement>().First());
+            Exec(host, package, CommandId("cmdidPointOfView"));
+            var links = view.Diagram.NestedChildShapes.OfType<BinaryLinkShape>().ToList();
+            var permit = view.Diagram.GetType().GetMethod("PermitLinkVisibility", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Console.WriteLine("Point of view App.exe: {0} of {1} links shown", links.Count(l => (bool)permit.Invoke(view.Diagram, new object[] { l })), links.Count);
+            Exec(host, package, CommandId("cmdidShowDependencies"));
+
+            // Add dependency model: the user names it Base, kind Static; then imports lib/Ext.dll into it.
+            User.Choices["AddDependencyModelDialog"] = f =>
+            {
+                User.Find<TextBox>(f).First().Text = "Base";
+                User.Find<ComboBox>(f).First().SelectedItem = "Static";
+            };
+            User.Choices["AssemblySelectorDialog"] = f => User.Find<ListBox>(f).First().Items.Add(Path.Combine(root, "Sample", "lib", "Ext.dll"));
+            DiagramDocView added = null;
+            Action<string> opened = file => added = (DiagramDocView)host.Selection.CurrentDocumentView;
+            host.DocumentOpened += opened;
+            Exec(host, package, CommandId("cmdidAddDependencyModel"));
+            host.DocumentOpened -= opened;
+            if (added == null) return;
+            var baseModel = (DependencyModel)added.DocData.RootElement;
+            Console.WriteLine("Added model: {0} ({1}), {2}", baseModel.Name, baseModel.Kind, added.DocData.FileName);
+            Select(added, null);
+            Exec(host, package, CommandId("cmdidImportAssemblies"));
+            Console.WriteLine("Base after import: version {0}, {1}", baseModel.Version, string.Join(", ", baseModel.InternalElements.Select(e => e.Name + " " + ((AssemblyElement)e).Version).ToArray()));
+
+            // Publish as template: the zip goes to the user's project templates folder.
+            Exec(host, package, CommandId("cmdidPublishAsTemplate"));
+            var templates = Path.Combine(root, "Templates");
+            foreach (var zip in Directory.Exists(templates) ? Directory.GetFiles(templates, "*.zip") : new string[0])
+                using (var archive = System.IO.Compression.ZipFile.OpenRead(zip))
+                    Console.WriteLine("Template {0}: {1}", Path.GetFileName(zip), string.Join(", ", archive.Entries.Select(e => e.FullName).ToArray()));
+        }
+
+        /// <summary>
+        /// M10: toolbox items dropped on the diagram; the merge interceptor asks for the file (artifact, installer) or the
+        /// assembly, or opens the shell's new project dialog (File.AddNewProject) under the model's folder.
+        /// </summary>
+        public static void ToolboxDrops(VsHost host, DiagramDocView view, string root)
+        {
+            // The files the user picks in the open file dialogs, in turn: the artifact, then the installer.
+            var files = new Queue<string>(new[] { "README.txt", "setup.msi" }.Select(n => Path.Combine(root, "Sample", n)));
+            foreach (var file in files) File.WriteAllText(file, string.Empty);
+            User.Choices["DialogForm"] = f => User.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = files.Dequeue();
+            ToolboxDrop(view, store => new ArtifactElement(store));
+            ToolboxDrop(view, store => new Installer(store));
+            var plugin = SampleSolution.Library(Path.Combine(root, "Sample", "lib"), "Plugin", new Version(2, 0, 0, 0));
+            User.Choices["AssemblySelectorDialog"] = f => User.Find<ListBox>(f).First().Items.Add(plugin);
+            ToolboxDrop(view, store => new AssemblyElement(store));
+            ToolboxDrop(view, store => new VSProjectElement(store));
+        }
+
+        /// <summary>A toolbox item (a new element) dropped on the diagram: the diagram merges its element group into the model.</summary>
+        public static void ToolboxDrop(DiagramDocView view, Func<Store, ModelElement> item)
+        {
+            var model = (DependencyModel)view.DocData.RootElement;
+            var before = model.InternalElements.Cast<ModelElement>().Concat(model.ExternalElements).Concat(model.Installers).ToList();
+            string name = null, result;
+            try
+            {
+                using (var t = model.Store.TransactionManager.BeginTransaction("Drop"))
+                {
+                    var element = item(model.Store);
+                    name = element.GetType().Name;
+                    var group = new ElementGroup(model.Store.DefaultPartition);
+                    group.AddGraph(element, true);
+                    view.Diagram.ElementOperations.MergeElementGroup(model, group);
+                    t.Commit();
+                }
+                var added = model.InternalElements.Cast<ModelElement>().Concat(model.ExternalElements).Concat(model.Installers).Except(before);
+                result = added.Any() ? "added " + string.Join(", ", added.Select(e => "'" + e + "'").ToArray()) : "nothing added";
+            }
+            catch (Exception e)
+            {
+                result = "merge aborted (" + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message + ")";
+            }
+            Pump(() => true);
+            Console.WriteLine("Toolbox drop {0}: {1}", name, result);
+        }
+
+        /// <summary>A command id of the designer's command set (its constants are the package's own).</summary>
+        public static int CommandId(string name)
+        {
+            var assembly = typeof(VisualStudioDependenciesManagerPackage).Assembly;
+            var field = assembly.GetType("ZalbeRia.VSDM.DependenciesModel.VisualStudioDependenciesManagerCommandSet").GetField(name)
+                ?? assembly.GetType("ZalbeRia.VSDM.DependenciesModel.Constants").GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
+            var value = field.GetValue(null);
+            return value is System.ComponentModel.Design.CommandID ? ((System.ComponentModel.Design.CommandID)value).ID : (int)value;
         }
 
         /// <summary>A new model (with a documentation URL or none) published in the repositories given.</summary>
@@ -155,7 +261,7 @@ namespace VSDMHost
         public static void Select(DiagramDocView view, ShapeElement shape)
         {
             view.SetSelectedComponents(shape == null ? null : new[] { shape });
-            Console.WriteLine("Designer: {0} selected", shape == null ? "the diagram" : ((ExternalComponent)shape.ModelElement).Name);
+            Console.WriteLine("Designer: {0} selected", shape == null ? "the diagram" : shape.ModelElement.ToString());
         }
 
         /// <summary>Runs a command by its id through the package's command target (status first, as a menu shows it).</summary>

@@ -15,11 +15,7 @@ namespace VSDMHost
         public static string Create(string folder)
         {
             Directory.CreateDirectory(Path.Combine(folder, "lib"));
-            // Ext.dll: a third-party library (not a framework assembly), made here.
-            var ext = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Ext") { Version = new Version(1, 2, 0, 0) },
-                AssemblyBuilderAccess.Save, Path.Combine(folder, "lib"));
-            ext.DefineDynamicModule("Ext", "Ext.dll").DefineType("Ext.Helper", TypeAttributes.Public).CreateType();
-            ext.Save("Ext.dll");
+            Library(Path.Combine(folder, "lib"), "Ext", new Version(1, 2, 0, 0));
             Project(folder, "Lib", "Library", string.Empty);
             Project(folder, "App", "Exe", string.Format(
                 "<ItemGroup><Reference Include=\"{0}\"><HintPath>..\\lib\\Ext.dll</HintPath></Reference>" +
@@ -31,6 +27,15 @@ namespace VSDMHost
                 "Project(\"{{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}}\") = \"Lib\", \"Lib\\Lib.csproj\", \"{{{0}}}\"\r\nEndProject\r\n" +
                 "Project(\"{{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}}\") = \"App\", \"App\\App.csproj\", \"{{{1}}}\"\r\nEndProject\r\n", LibGuid, AppGuid));
             return sln;
+        }
+
+        /// <summary>A third-party library (not a framework assembly), made here; its path.</summary>
+        public static string Library(string folder, string name, Version version)
+        {
+            var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(name) { Version = version }, AssemblyBuilderAccess.Save, folder);
+            assembly.DefineDynamicModule(name, name + ".dll").DefineType(name + ".Helper", TypeAttributes.Public).CreateType();
+            assembly.Save(name + ".dll");
+            return Path.Combine(folder, name + ".dll");
         }
 
         static void Project(string folder, string name, string outputType, string items)

@@ -31,7 +31,7 @@ namespace VSDMHost
                 {
                     Action<Form> choice;
                     if (Choices.TryGetValue(form.GetType().Name, out choice)) choice(form);
-                    Console.WriteLine("[User] {0} ({1}): {2}", form.Text, Text(form), form.AcceptButton == null ? "closed" : ((Control)form.AcceptButton).Text);
+                    Console.WriteLine("[User] {0} ({1}): {2}", form.Text.Length > 0 ? form.Text : form.GetType().Name, Text(form), form.AcceptButton == null ? "closed" : ((Control)form.AcceptButton).Text);
                     if (form.AcceptButton != null) form.AcceptButton.PerformClick(); else form.Close();
                 }
             };
@@ -42,7 +42,8 @@ namespace VSDMHost
         static string Text(Form form)
         {
             var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            return text != null ? (string)text.GetValue(form) : string.Join(" ", Find<Label>(form).Select(l => l.Text).Where(t => t.Length > 0));
+            return text != null ? (string)text.GetValue(form) : string.Join(" ", Find<Label>(form).Select(l => l.Text).Where(t => t.Length > 0)
+                .Concat(Find<ListView>(form).Where(v => form.GetType().Namespace.StartsWith("ZalbeRia")).SelectMany(v => v.Items.Cast<ListViewItem>()).Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()) + ";")));
         }
 
         public static IEnumerable<T> Find<T>(Control control) where T : Control

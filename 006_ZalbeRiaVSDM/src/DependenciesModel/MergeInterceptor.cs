@@ -137,6 +137,9 @@ namespace ZalbeRia.VSDM.DependenciesModel
         /// <param name="artifactElement">Artifact element</param>
         private void MergeArtifact(ArtifactElement artifactElement)
         {
+            // The dropped (empty) artifact gives way to the one created from the chosen file.
+            var model = artifactElement.DependencyModel;
+            artifactElement.Delete();
             var dlg = new OpenFileDialog();
             dlg.CheckFileExists = true;
             dlg.DereferenceLinks = true;
@@ -144,9 +147,9 @@ namespace ZalbeRia.VSDM.DependenciesModel
             dlg.Filter = "All files (*.*)|*.*";
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                // A null result from CreateArtifact aborts the merge, so no empty artifact stays
-                // in the model. Cancelling the dialog leaves the merge in place.
-                if (DependenciesModelDiagram.CreateArtifact(artifactElement.DependencyModel, dlg.FileName) == null)
+                // A null result from CreateArtifact aborts the merge. Cancelling the dialog leaves
+                // the model as it was.
+                if (DependenciesModelDiagram.CreateArtifact(model, dlg.FileName) == null)
                 {
                     // If no artifact could be created, cancel merge
                     throw new Microsoft.VisualStudio.Modeling.MergeAbortedException();

@@ -62,13 +62,14 @@ namespace ZalbeRia.VSDM.VisualStudio
         }
 
         /// <summary>
-        /// The project or solution folder holding the model file.
+        /// The project or solution folder holding the model file; the solution itself for a model in the Solution Items
+        /// folder (such a model covers the whole solution).
         /// </summary>
         public IProjectNode GetModelFolderNode(string modelFileName)
         {
             var solution = CurrentSolution;
             var node = solution == null ? null : solution.RecursiveFindByPath(modelFileName);
-            while (node != null && !(node is IProjectNode))
+            while (node != null && (!(node is IProjectNode) || node.IsSolutionItemsFolder))
             {
                 node = node.Parent;
             }

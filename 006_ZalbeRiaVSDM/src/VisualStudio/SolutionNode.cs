@@ -4,13 +4,15 @@ using System.IO;
 using System.Linq;
 using EnvDTE;
 using EnvDTE80;
+using Microsoft.VisualStudio.Shell.Interop;
 
 namespace ZalbeRia.VSDM.VisualStudio
 {
     /// <summary>
-    /// The solution node: its children are the top level projects and solution folders.
+    /// The solution node: its children are the top level projects and solution folders. It is also the root folder
+    /// (an IProjectNode that is no project) of a model kept in the Solution Items folder.
     /// </summary>
-    public class SolutionNode : HierarchyNode, ISolutionNode
+    public class SolutionNode : HierarchyNode, ISolutionNode, IProjectNode
     {
         private readonly Solution _solution;
 
@@ -106,6 +108,46 @@ namespace ZalbeRia.VSDM.VisualStudio
         {
             return SolutionItems.AddFile(fileName, content);
         }
+
+        #region The root folder
+        public string UniqueName { get { return _solution.FullName; } }
+        public string Namespace { get { return null; } set { } }
+        public string OutputFileName { get { return null; } }
+        public bool IsUnloaded { get { return false; } }
+        public bool IsWebProject { get { return false; } }
+        public bool IsReferancable { get { return false; } }
+        public IEnumerable<IProjectReference> References { get { return Enumerable.Empty<IProjectReference>(); } }
+        public void AddProjectReference(IProjectNode project) { }
+        public void AddProjectReference(Guid projectGuid) { }
+        public void AddAssemblyReference(string assemblyPath, string version) { }
+        public void RemoveReference(string name) { }
+        public void SetInternalsVisibleAttribute(IProjectNode project, bool delete) { }
+        public void Remove() { }
+
+        public IProjectNode AddExistingProject(string projectFileName)
+        {
+            return new ProjectNode(Manager, this, _solution.AddFromFile(projectFileName, false));
+        }
+
+        public void OpenItem(IHierarchyNode item)
+        {
+            Manager.OpenFile(item.Path);
+        }
+
+        /// <summary>
+        /// Selects the solution in the solution explorer (new projects then go to its root).
+        /// </summary>
+        public void Select(IServiceProvider serviceProvider)
+        {
+            var dte = (DTE)serviceProvider.GetService(typeof(SDTE));
+            var explorer = (UIHierarchy)dte.Windows.Item(EnvDTE.Constants.vsWindowKindSolutionExplorer).Object;
+            var item = explorer.GetItem(Name);
+            if (item != null)
+            {
+                item.Select(vsUISelectionType.vsUISelectionTypeSelect);
+            }
+        }
+        #endregion
 
         private IProjectNode SolutionItems
         {

@@ -126,13 +126,13 @@ namespace Microsoft.VisualStudio.Modeling
 			return elementGroupPrototype.RootProtoElements.Count > 0;
 		}
 
-		/// <summary>Relates each root of the group to the target, then lets the target configure the group.</summary>
+		/// <summary>Relates each root of the group to the target, then lets each merged root configure itself.</summary>
 		public virtual void MergeElementGroup(ModelElement targetElement, ElementGroup elementGroup)
 		{
 			if (targetElement == null) throw new ArgumentNullException("targetElement");
 			if (elementGroup == null) throw new ArgumentNullException("elementGroup");
 			foreach (ModelElement root in elementGroup.RootElements) targetElement.CallMergeRelate(root, elementGroup);
-			targetElement.CallMergeConfigure(elementGroup);
+			foreach (ModelElement root in elementGroup.RootElements) root.CallMergeConfigure(elementGroup);
 		}
 	}
 

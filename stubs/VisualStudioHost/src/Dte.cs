@@ -25,6 +25,49 @@ namespace VisualStudioHost
         public ItemOperations get_ItemOperations() { return StandIn.Create<ItemOperations>(this); }
         /// <summary>ItemOperations.OpenFile: the host opens the file in its editor.</summary>
         public Window OpenFile(string fileName, string viewKind) { Host.OpenDocument(fileName); return null; }
+        /// <summary>The node selected in the solution explorer: VsHost.SelectedProject (null for the solution).</summary>
+        public SelectedItems get_SelectedItems()
+        {
+            var project = Host.SelectedProject == null ? null : SolutionObject.Find(Host.SelectedProject);
+            return StandIn.Create<SelectedItems>(new HostCollection<SelectedItem>(new[] { StandIn.Create<SelectedItem>(new HostSelectedItem(project)) }));
+        }
+        public EnvDTE.Windows get_Windows() { return StandIn.Create<EnvDTE.Windows>(new HostWindows(Host)); }
+        public DTE get_Application() { return Host.Dte; }
+        /// <summary>A command of the shell (File.AddNewProject...): its dialog is the user's, here only logged.</summary>
+        public void ExecuteCommand(string name, string args) { Host.Log("Command", name); }
+        /// <summary>Tools / Options pages (any category and page): VsHost.Options.</summary>
+        public Properties get_Properties(string category, string page) { return StandIn.Create<Properties>(new HostProperties(Host.Options)); }
+    }
+
+    /// <summary>Windows.Item(solution explorer).Object: its UIHierarchy, whose items select a project (or the solution).</summary>
+    public class HostWindows
+    {
+        private readonly VsHost host;
+        public HostWindows(VsHost host) { this.host = host; }
+        public Window Item(object kind) { return StandIn.Create<Window>(this); }
+        public object get_Object() { return StandIn.Create<UIHierarchy>(this); }
+        public UIHierarchyItem GetItem(string names) { return StandIn.Create<UIHierarchyItem>(new HostUIHierarchyItem(host, names)); }
+    }
+
+    public class HostUIHierarchyItem
+    {
+        private readonly VsHost host;
+        private readonly string names;
+        public HostUIHierarchyItem(VsHost host, string names) { this.host = host; this.names = names; }
+        public void Select(vsUISelectionType how)
+        {
+            var name = names.Substring(names.LastIndexOf('\\') + 1);
+            var project = names.Contains("\\") ? host.DteObject.SolutionObject.All.FirstOrDefault(p => p.Name == name) : null;
+            host.SelectedProject = project == null ? null : project.UniqueName;
+            host.Log("Solution Explorer", (project == null ? "the solution" : name) + " selected");
+        }
+    }
+
+    public class HostSelectedItem
+    {
+        private readonly HostProject project;
+        public HostSelectedItem(HostProject project) { this.project = project; }
+        public Project get_Project() { return project == null ? null : project.Proxy; }
     }
 
     public class HostEvents

@@ -43,6 +43,10 @@ namespace VisualStudioHost
         public readonly HostRegisterEditors Editors = new HostRegisterEditors();
         public readonly MonitorSelectionService Selection = new MonitorSelectionService();
         public readonly List<HostWindowFrame> Frames = new List<HostWindowFrame>();
+        /// <summary>Unique name of the project selected in the solution explorer; null when the solution is selected.</summary>
+        public string SelectedProject { get; set; }
+        /// <summary>Tools / Options values by name (e.g. UserProjectTemplatesLocation).</summary>
+        public readonly Dictionary<string, object> Options = new Dictionary<string, object>();
 
         /// <summary>What the shell showed: "where: text" (output window, error list, status bar, browser, message boxes...).</summary>
         public readonly List<string> Entries = new List<string>();

@@ -93,5 +93,27 @@ namespace VSDM.Tests.Package
             Program.Exec(_host, _package, VisualStudioDependenciesManagerPackage.cmdidPublishModel);
             Assert.Contains(repository.ListAllMetadata(true), m => m.Name == "Sample" && m.Location == RepositoryLocation.Local);
         }
+    
+
+        // M10: the designer's commands by the ids its command set registers (explorer, point of view, show dependencies,
+        // add dependency model, import assemblies, publish as template) and toolbox drops merged through the interceptor.
+        [Fact]
+        public void M10_DesignerCommandsByIdAndToolboxDrops()
+        {
+            DependencyModel model = Program.ReverseSolution(_package);
+            var view = (DiagramDocView)_host.OpenDocument(model.ModelFileName);
+            var opened = (DependencyModel)view.DocData.RootElement;
+            Assert.Equal(3, opened.InternalElements.Count);
+
+            Program.Designer(_host, _package, view, _root);
+            Program.ToolboxDrops(_host, view, _root);
+
+            Assert.True(File.Exists(Path.Combine(_root, "Sample", "Base.cdm")));
+            Assert.True(File.Exists(Path.Combine(_root, "Templates", "Base.zip")));
+            Assert.Contains(opened.ExternalElements, e => e is ArtifactElement && e.Name == "README.txt");
+            Assert.Contains(opened.Installers, i => i.Name == "setup.msi");
+            Assert.Contains(opened.InternalElements, e => e.Name == "Plugin");
+            Assert.Contains("Command: File.AddNewProject", _host.Entries);
+        }
     }
 }
