@@ -42,13 +42,13 @@ namespace ZalbeRia.VSDM.DependenciesModel
 			ModelInfo info = cp.Metadata;
 			if (info != null && info.IsLastVersion){
 				if (_force)
-					Models.Add(info, null);
+					Models[info] = cp.ReferencedModel.GetInstallers();
 				return cp.ReferencedModel;
 			}
 			//avoid load the current version of ExternalComponent model and force download remote last version 			
 			info = _repository.LoadModelFromRemoteServer(cp.ModelMoniker, cp.Version, true);
 			IVSDMModel model = _repository.LoadModel(info.ModelFileName, info.Id, info.Version, false, true);
-			Models.Add(info, model == null? null : model.GetInstallers());
+			Models[info] = model == null? null : model.GetInstallers();
 			return model as DependencyModel;
 		}
 	}

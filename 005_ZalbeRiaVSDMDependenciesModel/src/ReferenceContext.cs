@@ -114,9 +114,9 @@ namespace ZalbeRia.VSDM.DependenciesModel
                 };
             else
             {
-              // At runtime the original file is used when it exists, otherwise the name plus
-              // ".dll" beside the model file.
-              if (File.Exists(assembly.InitialLocation) && Scope == ReferenceScope.Runtime)
+              // The original file is used when it exists, otherwise the name plus ".dll" beside
+              // the model file.
+              if (File.Exists(assembly.InitialLocation))
                 return new Reflection.ProjectReference 
                 { 
                     StrongName = assembly.StrongName,

@@ -81,7 +81,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             if (disposing)
             {
                 // Unsubscribe
-                foreach (var elem in this._docData.Store.ElementDirectory.FindElements<Element>(true))
+                foreach (var elem in this._docData.Store.ElementDirectory.FindElements<DependencyModel>(true))
                 {
                     elem.MergeElement -= new EventHandler<MergeElementEventArgs>(elem_MergeElement);
                 }

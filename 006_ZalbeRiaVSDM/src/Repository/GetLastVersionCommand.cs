@@ -226,8 +226,6 @@ namespace ZalbeRia.VSDM.Repository
                         // Call installers, if any
                         foreach (var installer in couple.Value)
                         {
-                            // Entries added for external components that are already current carry
-                            // null here, so this loop then throws and the error is logged.
                             installer.Install();
                         }
                     }
@@ -278,8 +276,8 @@ namespace ZalbeRia.VSDM.Repository
             public LastVersionVisitor(IServiceProvider serviceProvider, bool force)
                 : base(serviceProvider)
             {
-                // Keys are ModelInfo instances, so adding the same metadata twice during one walk
-                // throws from Dictionary.Add.
+                // Keyed by ModelInfo (Id and version): a component reached through several ports is
+                // listed once.
                 this.Models = new Dictionary<ModelInfo, System.Collections.Generic.IList<IInstaller>>();
                 this._repository = serviceProvider.GetService<IRepositoryService>();
                 this._force = force;
@@ -327,7 +325,7 @@ namespace ZalbeRia.VSDM.Repository
                 {
                     if (this._force)
                     {
-                        this.Models.Add(metadata, null);
+                        this.Models[metadata] = component.ReferencedModel.GetInstallers();
                     }
 
                     return component.ReferencedModel;
@@ -337,7 +335,7 @@ namespace ZalbeRia.VSDM.Repository
                 // The downloaded model is loaded so its installers can be collected; a failed load
                 // queues null installers and returns null.
                 var model = this._repository.LoadModel(metadata.ModelFileName, metadata.Id, metadata.Version, false, true);
-                this.Models.Add(metadata, model == null ? null : model.GetInstallers());
+                this.Models[metadata] = model == null ? null : model.GetInstallers();
                 return model as DependencyModel;
             }
             #endregion

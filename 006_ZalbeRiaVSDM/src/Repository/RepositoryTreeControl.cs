@@ -283,12 +283,12 @@ namespace ZalbeRia.VSDM.Repository
                         // Ok, node have been detected
                         // -> Remove parent from tree if this node is the last tree node
                         var parent = node.Parent;
-                        // The version node is removed first, and a parent left without children is
-                        // removed with it so no empty package node remains.
+                        // The version node is removed first, and each parent left without children
+                        // is removed with it so no empty package or folder node remains.
                         node.Remove();
                         while ((parent != null) && parent.Nodes.Count == 0)
                         {
-                            node = node.Parent;
+                            node = parent.Parent;
                             parent.Remove();
                             parent = node;
                         }

@@ -460,10 +460,9 @@ namespace VSDM.Tests.DependenciesModel
             Func<ZalbeRia.VSDM.ReferenceScope, List<string>> paths = scope =>
                 contract.GetReferences(scope, "*").Select(r => r.FullPath).OrderBy(p => p).ToList();
 
-            // Compilation: the binaries beside the model.
-            Assert.Equal(new[] { Path.Combine(_folder, "App.dll"), Path.Combine(_folder, "Log.dll") }, paths(ZalbeRia.VSDM.ReferenceScope.Compilation));
-            // Runtime: the file the assembly was imported from, when it exists.
-            Assert.Equal(new[] { Path.Combine(_folder, "App.dll"), logFile }.OrderBy(p => p), paths(ZalbeRia.VSDM.ReferenceScope.Runtime));
+            // Each scope: the file the assembly was imported from, when it exists, else the binary beside the model.
+            foreach (var scope in new[] { ZalbeRia.VSDM.ReferenceScope.Compilation, ZalbeRia.VSDM.ReferenceScope.Runtime, ZalbeRia.VSDM.ReferenceScope.All })
+                Assert.Equal(new[] { Path.Combine(_folder, "App.dll"), logFile }.OrderBy(p => p), paths(scope));
             Assert.All(contract.GetReferences(ZalbeRia.VSDM.ReferenceScope.All, "*"), r => Assert.Equal(ReferenceType.File, r.Type));
             Assert.Equal(2, contract.GetReferences(ZalbeRia.VSDM.ReferenceScope.All, "*").Count());
         }

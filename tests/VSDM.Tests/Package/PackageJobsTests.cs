@@ -93,7 +93,50 @@ namespace VSDM.Tests.Package
             Program.Exec(_host, _package, VisualStudioDependenciesManagerPackage.cmdidPublishModel);
             Assert.Contains(repository.ListAllMetadata(true), m => m.Name == "Sample" && m.Location == RepositoryLocation.Local);
         }
-    
+
+        // M9/M10: a model whose App references both ports of Framework (already the last version): get last version lists
+        // each model once and reloads them without error; a repository drop of that model ensures the installers it reaches.
+        [Fact]
+        public void M9_LastVersionOfModelReferencingCurrentComponent()
+        {
+            var repository = Service<IRepositoryService>();
+            var framework = (DependencyModel)repository.CreateModel("Framework", "1.0.0.0", Guid.NewGuid(), true);
+            using (var t = framework.Store.TransactionManager.BeginTransaction("Export"))
+            {
+                framework.InternalElements.Add(new AssemblyElement(framework.Store) { Name = "Fw", Version = "1.0.0.0", Visibility = ZalbeRia.VSDM.DependenciesModel.Visibility.Exported });
+                framework.InternalElements.Add(new AssemblyElement(framework.Store) { Name = "Fw2", Version = "1.0.0.0", Visibility = ZalbeRia.VSDM.DependenciesModel.Visibility.Exported });
+                t.Commit();
+            }
+            repository.PublishModel(framework, RepositoryLocation.Local, true);
+            DependencyModel model = Program.ReverseSolution(_package);
+            var view = (DiagramDocView)_host.OpenDocument(model.ModelFileName);
+            var component = (ExternalComponent)Program.Drop(view, repository, "Framework").ModelElement;
+            using (var t = component.Store.TransactionManager.BeginTransaction("Reference"))
+            {
+                foreach (var port in component.Ports) new Reference((InternalElement)component.DependencyModel.FindVSProject("App.exe"), port);
+                t.Commit();
+            }
+            view.DocData.Save(model.ModelFileName, 1, 0);
+            Program.Select(view, null);
+            Program.Exec(_host, _package, VisualStudioDependenciesManagerPackage.cmdidPublishModel);
+
+            string listed = null;
+            User.Choices["SelectModelForm"] = f => listed = string.Join("; ", User.Find<System.Windows.Forms.CheckedListBox>(f).Single().Items.Cast<object>());
+            int logged = _host.Entries.Count;
+            Program.Menu(Program.ShowRepositoryExplorer(_host, _package), "Sample", "Get last version");
+            User.Choices.Remove("SelectModelForm");
+            Assert.Equal("Sample 1.0.0.0 (); Framework 1.0.0.0 ()", listed);
+            Assert.DoesNotContain(_host.Entries.Skip(logged), e => e.Contains("Error"));
+
+            var other = (DependencyModel)repository.CreateModel("Other", "1.0.0.0", Guid.NewGuid(), true);
+            ModelInfo sample = repository.ListAllMetadata(false).First(m => m.Name == "Sample");
+            using (other.Store.TransactionManager.BeginTransaction("Drop"))
+            {
+                var dropped = new ExternalComponent(other.Store) { ModelMoniker = sample.Id, Name = sample.Name, Version = sample.Version };
+                other.ExternalElements.Add(dropped);
+                Assert.True(dropped.EnsureInstallers());
+            }
+        }
 
         // M10: the designer's commands by the ids its command set registers (explorer, point of view, show dependencies,
         // add dependency model, import assemblies, publish as template) and toolbox drops merged through the interceptor.
