@@ -14,8 +14,8 @@ namespace Candle.Tests.Designer
 {
 	/// <summary>
 	/// The designer's package sited in the Visual Studio stand-in (as the example host sites a package), its commands run
-	/// by their ids with a shape of a small model selected. The dependencies form is WinForms: without a display the
-	/// test starts Xvfb itself.
+	/// by their ids with a shape of a small model selected. The dependencies form is WinForms: run under Xvfb
+	/// (xvfb-run -a dotnet test).
 	/// </summary>
 	public class PackageTests : IDisposable
 	{
@@ -95,7 +95,6 @@ namespace Candle.Tests.Designer
 		[Fact]
 		public void ShowDependenciesCommandShowsReferenceTree()
 		{
-			Display.Ensure();
 			Select(business);
 			Assert.Equal(Enabled, Status(CandlePackage.cmdidShowDependencies) & (Invisible | Enabled));
 			string[] shown = null;
@@ -122,23 +121,6 @@ namespace Candle.Tests.Designer
 		private static System.Collections.Generic.IEnumerable<string> Lines(TreeNodeCollection nodes, string indent)
 		{
 			return nodes.Cast<TreeNode>().SelectMany(n => new[] { indent + n.Text }.Concat(Lines(n.Nodes, indent + " ")));
-		}
-
-		/// <summary>An X display for WinForms: the one set, else an Xvfb started for this test run (it ends with its last client).</summary>
-		private static class Display
-		{
-			private static System.Diagnostics.Process xvfb;
-
-			public static void Ensure()
-			{
-				if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;
-				int n = 90;
-				while (File.Exists("/tmp/.X" + n + "-lock")) n++;
-				xvfb = System.Diagnostics.Process.Start(new ProcessStartInfo("Xvfb", ":" + n + " -nolisten tcp -terminate") { UseShellExecute = false, RedirectStandardError = true });
-				AppDomain.CurrentDomain.ProcessExit += delegate { if (!xvfb.HasExited) xvfb.Kill(); };
-				for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++) System.Threading.Thread.Sleep(100);
-				Environment.SetEnvironmentVariable("DISPLAY", ":" + n);
-			}
 		}
 	}
 }
