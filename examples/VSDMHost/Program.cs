@@ -79,6 +79,9 @@ namespace VSDMHost
             User.Find<ToolStrip>(tree.FindForm()).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Refresh").PerformClick();
             Pump(() => tree.Nodes.Count > 0 && tree.Nodes[0].Text != "Loading...");
             Console.WriteLine("Repository explorer after:" + Environment.NewLine + Dump(tree.Nodes, "  "));
+
+            // The Candle designer's package in the same host (K1, K3, K4).
+            CandleDesigner.Run(host, root);
             return 0;
         }
 
@@ -295,7 +298,7 @@ namespace VSDMHost
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
         }
 
-        static string Dump(TreeNodeCollection nodes, string indent)
+        internal static string Dump(TreeNodeCollection nodes, string indent)
         {
             return string.Concat(nodes.Cast<TreeNode>().Select(n => indent + n.Text + Environment.NewLine + Dump(n.Nodes, indent + "  ")));
         }
