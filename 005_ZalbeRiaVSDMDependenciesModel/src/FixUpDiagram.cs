@@ -10,16 +10,16 @@ namespace ZalbeRia.VSDM.DependenciesModel {
 	/// links run at a higher priority than shapes so both ends already have shapes when a link is
 	/// placed.
 	/// </summary>
-	[RuleOn(typeof(VSWebSiteElement), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
-	[RuleOn(typeof(ExternalComponentPort), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
-	[RuleOn(typeof(SubModelReference), FireTime = TimeToFire.Inline, Priority = 300100, InitiallyDisabled = true)]
-	[RuleOn(typeof(Reference), FireTime = TimeToFire.Inline, Priority = 300100, InitiallyDisabled = true)]
-	[RuleOn(typeof(ExternalComponent), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
-	[RuleOn(typeof(VSProjectElement), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
-	[RuleOn(typeof(Installer), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
-	[RuleOn(typeof(SubModel), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
-	[RuleOn(typeof(AssemblyElement), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
-	[RuleOn(typeof(ArtifactElement), FireTime = TimeToFire.Inline, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(VSWebSiteElement), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(ExternalComponentPort), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(SubModelReference), FireTime = TimeToFire.TopLevelCommit, Priority = 300100, InitiallyDisabled = true)]
+	[RuleOn(typeof(Reference), FireTime = TimeToFire.TopLevelCommit, Priority = 300100, InitiallyDisabled = true)]
+	[RuleOn(typeof(ExternalComponent), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(VSProjectElement), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(Installer), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(SubModel), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(AssemblyElement), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
+	[RuleOn(typeof(ArtifactElement), FireTime = TimeToFire.TopLevelCommit, Priority = 300020, InitiallyDisabled = true)]
 	internal sealed class FixUpDiagram : AddRule {
 		/// <summary>
 		/// The owning component is the parent, so the port shape is placed inside the component's
@@ -38,8 +38,8 @@ namespace ZalbeRia.VSDM.DependenciesModel {
 				throw new ArgumentNullException("e");
 			}
 			ModelElement modelElement = e.ModelElement;
-			// Another rule in the same transaction may have removed the element before this inline
-			// rule runs.
+			// Another rule in the same transaction may have removed the element before this rule
+			// runs at commit.
 			if (modelElement.IsDeleted) {
 				return; // Element added but later removed before we process
 			}

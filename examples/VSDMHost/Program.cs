@@ -199,7 +199,7 @@ namespace VSDMHost
                     t.Commit();
                 }
                 var added = model.InternalElements.Cast<ModelElement>().Concat(model.ExternalElements).Concat(model.Installers).Except(before);
-                result = added.Any() ? "added " + string.Join(", ", added.Select(e => "'" + e + "'").ToArray()) : "nothing added";
+                result = added.Any() ? "added " + string.Join(", ", added.Select(e => "'" + e + "'" + (PresentationViewsSubject.GetPresentation(e).Any() ? " with its shape" : " without a shape")).ToArray()) : "nothing added";
             }
             catch (Exception e)
             {
@@ -247,17 +247,9 @@ namespace VSDMHost
             var info = repository.ListAllMetadata(false).First(m => m.Name == name);
             view.Diagram.OnDragDrop(new DiagramDragEventArgs(null, null, new PointD(1, 1), new DataObject(new DDXRepositoryData(info))));
             var component = ((DependencyModel)view.DocData.RootElement).ExternalElements.OfType<ExternalComponent>().First(c => c.Name == name);
-            if (PresentationViewsSubject.GetPresentation(component).Count == 0)
-            {
-                // 005's fixup rule fires before the component is in its model, so the drop leaves it without a shape:
-                // its shape, placed as that rule places it.
-                using (var t = component.Store.TransactionManager.BeginTransaction("Shape"))
-                {
-                    Diagram.FixUpDiagram(component.DependencyModel, component);
-                    t.Commit();
-                }
-            }
-            return PresentationViewsSubject.GetPresentation(component).OfType<ShapeElement>().First();
+            var shape = PresentationViewsSubject.GetPresentation(component).OfType<ShapeElement>().FirstOrDefault(s => s.Diagram == view.Diagram);
+            Console.WriteLine("Drop {0}: {1}", name, shape == null ? "no shape" : shape.GetType().Name + " on the diagram");
+            return shape;
         }
 
         /// <summary>Selects a shape in the designer (the diagram itself when null).</summary>

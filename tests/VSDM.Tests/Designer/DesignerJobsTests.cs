@@ -54,6 +54,7 @@ namespace VSDM.Tests.Designer
                     case "GetModelFolderNode": return _modelFolder;
                     case "IsProjectInModelUIHierarchy": return true;
                     case "CreateProject": _createdProjects.Add(args); return Project((string)args[1], Guid.NewGuid());
+                    case "GetProjectItemDropped": return Fake<IHierarchyNode>.Of((member, a) => member == "get_Path" ? Path.Combine(_folder, "notes.txt") : null);
                     default: return null;
                 }
             });
@@ -217,7 +218,8 @@ namespace VSDM.Tests.Designer
             Assert.Null(_projectChanged);
         }
 
-        // M10: the command set's commands join the menu command service; Delete removes the selected shape's element.
+        // M10: a file dropped on the diagram becomes an artifact with its shape (the designer's fixup rules); the command
+        // set's commands join the menu command service; Delete removes the selected shape's element.
         [Fact]
         public void M10_CommandSetDeletesSelectedElement()
         {
@@ -225,15 +227,9 @@ namespace VSDM.Tests.Designer
             DiagramDocView view;
             ModelingDocData docData = Open(file, out view);
             var model = (DependencyModel)docData.RootElement;
-            var extra = InTransaction(model.Store, () =>
-            {
-                var e = new AssemblyElement(model.Store) { Name = "Extra", Version = "1.0.0.0" };
-                model.InternalElements.Add(e);
-                // Its shape, as the diagram fixup places it for an element dropped on the diagram.
-                Diagram.FixUpDiagram(model, e);
-                return e;
-            });
-            ShapeElement shape = PresentationViewsSubject.GetPresentation(extra).OfType<ShapeElement>().Single();
+            view.Diagram.OnDragDrop(new DiagramDragEventArgs(null, null, new PointD(1, 1), new System.Windows.Forms.DataObject("Text", "notes.txt")));
+            var extra = model.ExternalElements.OfType<ArtifactElement>().Single();
+            ShapeElement shape = PresentationViewsSubject.GetPresentation(extra).OfType<ShapeElement>().Single(s => s.Diagram == view.Diagram);
             view.SetSelectedComponents(new object[] { shape });
 
             var commandSet = (CommandSet)Activator.CreateInstance(
@@ -246,7 +242,7 @@ namespace VSDM.Tests.Designer
             delete.Invoke();
 
             Assert.True(extra.IsDeleted);
-            Assert.Null(model.FindAssembly("Extra", "1.0.0.0", false));
+            Assert.Empty(model.ExternalElements);
             Assert.NotNull(model.FindVSProject("Core"));
             docData.Close();
         }
