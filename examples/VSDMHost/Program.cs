@@ -67,6 +67,12 @@ namespace VSDMHost
             Designer(host, package, view, root);
             ToolboxDrops(host, view, root);
 
+            // M3: Sample.cdm was validated when it opened (its Error List line above); the designer's Validate All, by its
+            // id in the modeling command group, validates it again.
+            host.Selection.CurrentDocumentView = view;
+            Console.Write("Validate All: ");
+            Exec(host, package, CommonModelingCommands.ValidateAll.ID, CommonModelingCommands.CommandSetGuid);
+
             // The repository window's menu on the models.
             Menu(tree, "Framework", "Show documentation");
             Menu(tree, "Tools", "Show documentation");
@@ -267,12 +273,12 @@ namespace VSDMHost
             Console.WriteLine("Designer: {0} selected", shape == null ? "the diagram" : shape.ModelElement.ToString());
         }
 
-        /// <summary>Runs a command by its id through the package's command target (status first, as a menu shows it).</summary>
-        public static void Exec(VsHost host, VisualStudioDependenciesManagerPackage package, int id)
+        /// <summary>Runs a command by its id (in the VSDM command group unless another is given) through the package's command target (status first, as a menu shows it).</summary>
+        public static void Exec(VsHost host, VisualStudioDependenciesManagerPackage package, int id, Guid? group = null)
         {
-            var status = host.QueryStatus(package, VSDMBaseCommand.CommandSetGuid, (uint)id);
+            var status = host.QueryStatus(package, group ?? VSDMBaseCommand.CommandSetGuid, (uint)id);
             Console.WriteLine("command 0x{0:x}: {1}", id, (status & 16) != 0 ? "invisible" : (status & 2) == 0 ? "disabled" : "run");
-            if ((status & 2) != 0) host.Exec(package, VSDMBaseCommand.CommandSetGuid, (uint)id);
+            if ((status & 2) != 0) host.Exec(package, group ?? VSDMBaseCommand.CommandSetGuid, (uint)id);
             Pump(() => true);
         }
 

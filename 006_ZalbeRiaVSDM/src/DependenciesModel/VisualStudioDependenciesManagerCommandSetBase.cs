@@ -32,6 +32,12 @@ namespace ZalbeRia.VSDM.DependenciesModel
             MenuCommand menuCommand = new MenuCommand(new EventHandler(OnMenuViewModelExplorer), Constants.ViewVisualStudioDependenciesManagerExplorerCommand);
             commands.Add(menuCommand);
 
+            // Validate and Validate All, run by the base command set
+            menuCommand = new DynamicStatusMenuCommand(new EventHandler(OnStatusValidate), new EventHandler(OnMenuValidate), CommonModelingCommands.Validate);
+            commands.Add(menuCommand);
+            menuCommand = new DynamicStatusMenuCommand(new EventHandler(OnStatusValidate), new EventHandler(OnMenuValidateModel), CommonModelingCommands.ValidateAll);
+            commands.Add(menuCommand);
+
             return commands;
         }
 

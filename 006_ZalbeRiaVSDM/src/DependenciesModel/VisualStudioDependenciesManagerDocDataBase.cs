@@ -4,6 +4,7 @@ using System.Linq;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.VisualStudio.Modeling.Validation;
 
 namespace ZalbeRia.VSDM.DependenciesModel
 {
@@ -19,6 +20,8 @@ namespace ZalbeRia.VSDM.DependenciesModel
         protected VisualStudioDependenciesManagerDocDataBase(IServiceProvider serviceProvider, Guid editorFactoryId)
             : base(serviceProvider, editorFactoryId)
         {
+            // Validation messages go to the Error List.
+            this.ValidationController = new VsValidationController(serviceProvider);
         }
 
         /// <summary>
@@ -53,7 +56,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             string diagramFileName = fileName + this.DiagramExtension;
             using (Transaction t = this.Store.TransactionManager.BeginTransaction("Load model", true))
             {
-                modelRoot = VisualStudioDependenciesManagerSerializationHelper.Instance.LoadModelAndDiagram(serializationResult, this.Store, fileName, diagramFileName, null, null);
+                modelRoot = VisualStudioDependenciesManagerSerializationHelper.Instance.LoadModelAndDiagram(serializationResult, this.Store, fileName, diagramFileName, null, this.ValidationController);
                 if (serializationResult.Failed)
                 {
                     // Load failed, can't open the file.
@@ -65,10 +68,21 @@ namespace ZalbeRia.VSDM.DependenciesModel
         }
 
         /// <summary>
+        /// Validates the model once the document is loaded.
+        /// </summary>
+        protected override void OnDocumentLoaded()
+        {
+            base.OnDocumentLoaded();
+            this.ValidationController.Validate(this.Store, ValidationCategories.Open);
+        }
+
+        /// <summary>
         /// Saves the model and its diagram to the given file; a failed serialization throws.
         /// </summary>
         protected override void Save(string fileName)
         {
+            // Validate the model before it is saved; its violations go to the Error List.
+            this.ValidationController.Validate(this.Store, ValidationCategories.Save | ValidationCategories.Custom);
             SerializationResult serializationResult = new SerializationResult();
             DependencyModel modelRoot = (DependencyModel)this.RootElement;
             string diagramFileName = fileName + this.DiagramExtension;

@@ -1,11 +1,13 @@
 // Stand-in for the DSL modeling SDK (not served by any registry): the command set of a modeling designer. It keeps its
 // menu commands and adds them to the package's menu command service; the current document and selection come from
-// the IMonitorSelectionService that the host provides.
+// the IMonitorSelectionService that the host provides. Its Validate and Validate All handlers run the current document's
+// validation controller (category Menu).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.Modeling.Validation;
 
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
@@ -35,6 +37,16 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			set { currentSelection = value; }
 		}
 		private ICollection currentSelection;
+	}
+
+	/// <summary>The commands that every modeling designer shares, in the modeling command group.</summary>
+	public static class CommonModelingCommands
+	{
+		public static readonly Guid CommandSetGuid = new Guid("c4f1a8d2-6b3e-4e70-9a15-3d8e2b7c0f64");
+		/// <summary>Validate: the selected elements.</summary>
+		public static readonly CommandID Validate = new CommandID(CommandSetGuid, 0x0101);
+		/// <summary>Validate All: every element of the document.</summary>
+		public static readonly CommandID ValidateAll = new CommandID(CommandSetGuid, 0x0102);
 	}
 
 	public abstract class CommandSet
@@ -89,6 +101,34 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		/// <summary>Deletes the selection; designers override it.</summary>
 		protected virtual void ProcessOnMenuDeleteCommand()
 		{
+		}
+
+		/// <summary>Validate and Validate All are offered when the current document has a validation controller.</summary>
+		protected void OnStatusValidate(object sender, EventArgs e)
+		{
+			MenuCommand command = (MenuCommand)sender;
+			command.Visible = true;
+			command.Enabled = CurrentDocData != null && CurrentDocData.ValidationController != null;
+		}
+
+		/// <summary>Validates the selected elements (the whole document when the diagram or nothing is selected).</summary>
+		protected void OnMenuValidate(object sender, EventArgs e)
+		{
+			List<ModelElement> elements = new List<ModelElement>();
+			foreach (object o in CurrentDocumentSelection)
+			{
+				ShapeElement shape = o as ShapeElement;
+				if (shape is Diagram) { elements.Clear(); break; }
+				elements.Add(shape != null ? shape.ModelElement : o as ModelElement);
+			}
+			if (elements.Count == 0) OnMenuValidateModel(sender, e);
+			else CurrentDocData.ValidationController.Validate(elements, ValidationCategories.Menu);
+		}
+
+		/// <summary>Validates every element of the current document.</summary>
+		protected void OnMenuValidateModel(object sender, EventArgs e)
+		{
+			CurrentDocData.ValidationController.Validate(CurrentDocData.Store, ValidationCategories.Menu);
 		}
 
 		protected IMonitorSelectionService MonitorSelection

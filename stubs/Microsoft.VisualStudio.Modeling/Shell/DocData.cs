@@ -1,9 +1,12 @@
 // Stand-in for the DSL modeling SDK (not served by any registry): the document data of a modeling designer. It keeps
 // the store, the file name and the dirty flag, and calls the Load/Save hooks that generated and custom doc data
-// classes override; Visual Studio's running document table is not involved.
+// classes override; Visual Studio's running document table is not involved. Its validation controller reports into
+// the Error List through task items of an output window pane.
 using System;
 using System.Collections.Generic;
 using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Modeling.Validation;
+using Microsoft.VisualStudio.Shell.Interop;
 
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
@@ -166,6 +169,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		/// <summary>The root element of the model, set by Load.</summary>
 		public ModelElement RootElement { get; protected set; }
 
+		/// <summary>The validation controller of the document, set by the designer's doc data; null when none.</summary>
+		public ValidationController ValidationController { get; protected set; }
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && store != null)
@@ -174,6 +180,59 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				store = null;
 			}
 			base.Dispose(disposing);
+		}
+	}
+
+	/// <summary>
+	/// The validation controller of a designer's document: each message goes to the Error List as a task item of the
+	/// validation pane of the output window, and clearing the messages clears that pane.
+	/// </summary>
+	public class VsValidationController : ValidationController
+	{
+		private static readonly Guid PaneGuid = new Guid("9d3e6b1a-4f27-4c85-a0d2-6e1b7c5f3a48");
+
+		public VsValidationController(IServiceProvider serviceProvider)
+		{
+			AddObserver(new ErrorListObserver(serviceProvider));
+		}
+
+		private sealed class ErrorListObserver : ValidationMessageObserver
+		{
+			private readonly IServiceProvider serviceProvider;
+
+			public ErrorListObserver(IServiceProvider serviceProvider) { this.serviceProvider = serviceProvider; }
+
+			private IVsOutputWindowPane Pane
+			{
+				get
+				{
+					IVsOutputWindow window = serviceProvider != null ? serviceProvider.GetService(typeof(SVsOutputWindow)) as IVsOutputWindow : null;
+					if (window == null) return null;
+					Guid guid = PaneGuid;
+					IVsOutputWindowPane pane;
+					if (window.GetPane(ref guid, out pane) != VSConstants.S_OK || pane == null)
+					{
+						window.CreatePane(ref guid, "Validation", 1, 1);
+						window.GetPane(ref guid, out pane);
+					}
+					return pane;
+				}
+			}
+
+			protected override void OnValidationMessageAdded(ValidationMessage m)
+			{
+				IVsOutputWindowPane pane = Pane;
+				if (pane == null) return;
+				VSTASKPRIORITY priority = m.Type == ViolationType.Error ? VSTASKPRIORITY.TP_HIGH : m.Type == ViolationType.Warning ? VSTASKPRIORITY.TP_NORMAL : VSTASKPRIORITY.TP_LOW;
+				pane.OutputTaskItemString(m + Environment.NewLine, priority, VSTASKCATEGORY.CAT_BUILDCOMPILE, m.Code,
+					(int)_vstaskbitmap.BMP_COMPILE, m.File ?? string.Empty, (uint)m.Line, m.Description);
+			}
+
+			protected override void OnValidationMessagesCleared()
+			{
+				IVsOutputWindowPane pane = Pane;
+				if (pane != null) pane.Clear();
+			}
 		}
 	}
 }

@@ -122,6 +122,13 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			return Validate(partition.ElementDirectory.AllElements, categories);
 		}
 
+		/// <summary>Validates every element of the store; true when no error was logged.</summary>
+		public bool Validate(Store store, ValidationCategories categories)
+		{
+			if (store == null) throw new ArgumentNullException("store");
+			return Validate(store.ElementDirectory.AllElements, categories);
+		}
+
 		public bool Validate(ModelElement element, ValidationCategories categories)
 		{
 			return Validate(new ModelElement[] { element }, categories);

@@ -138,6 +138,25 @@ namespace VSDM.Tests.Package
             }
         }
 
+        // M3: the designer validates the model it opens, and its Validate All command (by id) validates it again: the
+        // violations reach the host's Error List.
+        [Fact]
+        public void M3_ViolationsOfOpenedModelReachErrorList()
+        {
+            DependencyModel model = Program.ReverseSolution(_package);
+            var view = (DiagramDocView)_host.OpenDocument(model.ModelFileName);
+            Assert.Contains("Error List: Model must have exactly one publication root", _host.Entries);
+
+            var opened = (DependencyModel)view.DocData.RootElement;
+            using (var t = opened.Store.TransactionManager.BeginTransaction("Artifact without file"))
+            {
+                opened.ExternalElements.Add(new ArtifactElement(opened.Store) { Name = "notes" });
+                t.Commit();
+            }
+            Program.Exec(_host, _package, CommonModelingCommands.ValidateAll.ID, CommonModelingCommands.CommandSetGuid);
+            Assert.Contains("Error List: File Name cannot be null or empty", _host.Entries);
+        }
+
         // M10: the designer's commands by the ids its command set registers (explorer, point of view, show dependencies,
         // add dependency model, import assemblies, publish as template) and toolbox drops merged through the interceptor.
         [Fact]
