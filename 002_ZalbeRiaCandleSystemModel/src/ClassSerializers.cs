@@ -66,9 +66,10 @@ namespace ZalbeRia.Candle.SystemModel
 			{
 				writer.WriteAttributeString("strategyId", instance.StrategyId);
 			}
-			if (instance.Value != null && instance.Value.Value != null)
+			// ToString gives the string form of a value set through SetValue too, which leaves Value.Value empty.
+			if (instance.Value != null && instance.Value.ToString() != null)
 			{
-				writer.WriteAttributeString("value", instance.Value.Value);
+				writer.WriteAttributeString("value", instance.Value.ToString());
 			}
 		}
 

@@ -193,8 +193,9 @@ namespace ZalbeRia.Candle.SystemModel
 			}
 
 			// Only the target end of a ClassUsesOperationLink is fixed ahead of time, from its
-			// ToShape. The source, and any end still null, falls back to the presentation shapes
-			// of the link's role players. A ToShape of null gets the same fallback.
+			// ToShape while that still shows the link's target. The source, and any end still null,
+			// falls back to the presentation shapes of the link's role players. A ToShape of null,
+			// or one left on an old target, gets the same fallback.
 			if (sourceShape == null || targetShape == null)
 			{
 				NodeShape[] endShapes = GetEndShapesForConnector(connector);
@@ -630,7 +631,7 @@ namespace ZalbeRia.Candle.SystemModel
 
 		private NodeShape GetTargetShapeForClassUsesOperationLink(ClassUsesOperationLink link)
 		{
-			if (link != null)
+			if (link != null && link.ToShape != null && link.ToShape.Subject == ((ClassUsesOperations)link.ModelElement).TargetService)
 			{
 				return link.ToShape;
 			}

@@ -80,7 +80,7 @@ namespace ZalbeRia.Candle.SystemModel
 		{
 			foreach (ExternalServiceReference link in ExternalServiceReference.GetLinksToExternalServiceReferences(this))
 			{
-				if (!context.Mode.CheckConfigurationMode(link.ConfigurationMode))
+				if (!context.Mode.CheckConfigurationMode(link.ConfigurationMode) || (link.Scope & context.Scope) == 0)
 					continue;
 				ExternalPublicPort port = link.ExternalPublicPort;
 				if (port == null || port.Parent == null)
@@ -140,7 +140,7 @@ namespace ZalbeRia.Candle.SystemModel
 		{
 			foreach (ClassUsesOperations link in ClassUsesOperations.GetLinksToServicesUsed(type))
 			{
-				if (!context.Mode.CheckConfigurationMode(link.ConfigurationMode))
+				if (!context.Mode.CheckConfigurationMode(link.ConfigurationMode) || (link.Scope & context.Scope) == 0)
 					continue;
 				ServiceContract contract = link.TargetService as ServiceContract;
 				if (contract != null && contract.Layer != null)

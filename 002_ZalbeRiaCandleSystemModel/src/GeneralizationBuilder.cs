@@ -45,11 +45,7 @@ namespace ZalbeRia.Candle.SystemModel
 				Entity entityBase = (Entity)targetElement;
 
 				// Create domain connections
-				new EntityHasSubClasses(entity, entityBase);
-			    // The link and the SuperClass property are both set here, so the two must be kept
-			    // in step if either step changes.
-			    entity.SuperClass = entityBase;
-
+				new EntityHasSubClasses(entityBase, entity);
             }
 			// Failed validation returns silently, unlike the other builders, which throw.
 			return;

@@ -446,6 +446,26 @@ namespace ZalbeRia.Candle.SystemModel
 		{
 			return new ScenarioUsesContracts(partition, roleAssignments, propertyAssignments);
 		}
+
+		protected override void ReadPropertiesFromAttributes(SerializationContext serializationContext, ModelElement element, XmlReader reader)
+		{
+			ScenarioUsesContracts instance = (ScenarioUsesContracts)element;
+			ReadProperty<global::System.String>(serializationContext, reader, "name", delegate(global::System.String value) { instance.Name = value; });
+			ReadProperty<global::System.String>(serializationContext, reader, "configurationMode", delegate(global::System.String value) { instance.ConfigurationMode = value; });
+		}
+
+		protected override void WritePropertiesAsAttributes(SerializationContext serializationContext, ModelElement element, XmlWriter writer)
+		{
+			ScenarioUsesContracts instance = (ScenarioUsesContracts)element;
+			if (!string.IsNullOrEmpty(instance.Name))
+			{
+				writer.WriteAttributeString("name", instance.Name);
+			}
+			if (!string.IsNullOrEmpty(instance.ConfigurationMode))
+			{
+				writer.WriteAttributeString("configurationMode", instance.ConfigurationMode);
+			}
+		}
 	}
 
 	/// <summary>
@@ -521,6 +541,7 @@ namespace ZalbeRia.Candle.SystemModel
 			ReadProperty<global::System.String>(serializationContext, reader, "name", delegate(global::System.String value) { instance.Name = value; });
 			ReadProperty<global::System.String>(serializationContext, reader, "configurationMode", delegate(global::System.String value) { instance.ConfigurationMode = value; });
 			ReadProperty<global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope>(serializationContext, reader, "scope", delegate(global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope value) { instance.Scope = value; });
+			ReadProperty<global::System.Boolean>(serializationContext, reader, "singleton", delegate(global::System.Boolean value) { instance.Singleton = value; });
 		}
 
 		protected override void WritePropertiesAsAttributes(SerializationContext serializationContext, ModelElement element, XmlWriter writer)
@@ -535,6 +556,7 @@ namespace ZalbeRia.Candle.SystemModel
 				writer.WriteAttributeString("configurationMode", instance.ConfigurationMode);
 			}
 			writer.WriteAttributeString("scope", SerializationUtilities.GetString<global::ZalbeRia.Candle.SystemModel.Dependencies.ReferenceScope>(serializationContext, instance.Scope));
+			writer.WriteAttributeString("singleton", SerializationUtilities.GetString<global::System.Boolean>(serializationContext, instance.Singleton));
 		}
 
 		protected override void ReadElements(SerializationContext serializationContext, ModelElement element, XmlReader reader)

@@ -1,7 +1,9 @@
 // Plays Visual Studio's part for the Candle designer (002), as Program does for the dependencies manager: sites its package
 // in the host stand-in, saves a small model with its diagram and loads it back (K1), then runs the package's commands by
-// their ids on the shapes of the loaded model: show dependencies (K3) and show documentation (K4).
+// their ids on the shapes of the loaded model: show dependencies (K3) and show documentation (K4); a compilation walk (K3)
+// and a generalization drawn with the connect action (K2) follow.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,6 +12,7 @@ using Microsoft.VisualStudio.Modeling.Diagrams;
 using VisualStudioHost;
 using ZalbeRia.Candle.SystemModel;
 using ZalbeRia.Candle.SystemModel.Commands;
+using ZalbeRia.Candle.SystemModel.Dependencies;
 using ZalbeRia.Candle.SystemModel.Repository;
 
 namespace VSDMHost
@@ -75,6 +78,10 @@ namespace VSDMHost
                 };
                 Select(host, component.Layers.First(l => l.Name == "Business"));
                 Exec(host, package, CandlePackage.cmdidShowDependencies);
+                // A compilation walk follows only the links of that scope (both links here keep the default, Runtime).
+                var walked = new Names();
+                new ReferenceWalker(ReferenceScope.Compilation, new ConfigurationMode("*")).Traverse(walked, component.Layers.First(l => l.Name == "Business"));
+                Console.WriteLine("K3 compilation walk of Business: " + string.Join(", ", walked.Seen.ToArray()));
 
                 // K4: show documentation on the external component's shape (its metadata there has no URL), then the
                 // command on metadata with a URL, as the repository gives it: the shell's browser opens the URL.
@@ -84,7 +91,32 @@ namespace VSDMHost
                 Console.WriteLine("K4 show documentation, Billing metadata with a URL: {0}", command.Enabled ? "enabled" : "disabled");
                 if (command.Enabled) command.Exec();
                 Console.WriteLine("K4 browser received: " + string.Join(", ", host.Entries.Where(e => e.StartsWith("Browser: ")).Select(e => e.Substring(9)).ToArray()));
+
+                // K2: in a new data layer, the user draws a generalization from Order to Base with the connect action.
+                Entity order, baseEntity;
+                using (var t = store.TransactionManager.BeginTransaction("entities"))
+                {
+                    var data = new DataLayer(store) { Name = "Data" };
+                    component.Layers.Add(data);
+                    var types = new Package(store) { Name = "Model" };
+                    data.Packages.Add(types);
+                    types.Types.Add(order = new Entity(store) { Name = "Order" });
+                    types.Types.Add(baseEntity = new Entity(store) { Name = "Base" });
+                    t.Commit();
+                }
+                new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single())
+                    .Connect(PresentationViewsSubject.GetPresentation(order).OfType<NodeShape>().First(), PresentationViewsSubject.GetPresentation(baseEntity).OfType<NodeShape>().First());
+                var links = store.ElementDirectory.FindElements<EntityHasSubClasses>();
+                Console.WriteLine("K2 generalization Order -> Base: {0} link, super class {1}, sub class {2}", links.Count, links[0].SuperClass.Name, links[0].SubClass.Name);
             }
+        }
+
+        /// <summary>Names the elements a reference walk meets.</summary>
+        sealed class Names : IReferenceVisitor
+        {
+            public readonly List<string> Seen = new List<string>();
+            public bool Accept(ReferenceItem item) { Seen.Add(((NamedElement)item.Element).Name); return true; }
+            public void ExitElement(ReferenceItem item) { }
         }
 
         static Store NewStore()

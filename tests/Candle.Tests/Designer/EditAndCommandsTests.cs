@@ -1,8 +1,9 @@
-using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Xunit;
 using ZalbeRia.Candle.SystemModel;
-using ZalbeRia.Candle.SystemModel.Commands;
 
 namespace Candle.Tests.Designer
 {
@@ -32,29 +33,80 @@ namespace Candle.Tests.Designer
 			}
 		}
 
-		private sealed class Shell : IShellHelper
+		private static CandleModel NewModelWithDiagram(Store store)
 		{
-			public readonly List<string> Urls = new List<string>();
-			public void Navigate(string url) { Urls.Add(url); }
+			string file = Path.GetTempFileName();
+			CandleModel model = CandleSerializationHelper.Instance.LoadModelAndDiagram(new SerializationResult(), store, file, file + ".diagram");
+			File.Delete(file);
+			return model;
 		}
 
-		/// <summary>K4: the documentation command navigates to the model's documentation through the shell.</summary>
-		[Fact]
-		public void ShowDocumentationNavigatesToDocUrl()
+		private static ShapeElement ShapeOf(ModelElement element)
 		{
-			Shell shell = new Shell();
-			ServiceLocator.Instance.ShellHelper = shell;
-			try
+			return PresentationViewsSubject.GetPresentation(element).OfType<ShapeElement>().First();
+		}
+
+		/// <summary>K2: a generalization drawn from Order to Base with the connect action makes one link, Base the super class of Order.</summary>
+		[Fact]
+		public void GeneralizationConnectMakesBaseTheSuperClass()
+		{
+			using (Store store = SerializationTests.NewStore())
 			{
-				ShowDocumentationCommand command = new ShowDocumentationCommand(new ComponentModelMetadata { Name = "Billing", DocUrl = "http://localhost/doc/billing" });
-				Assert.True(command.Enabled);
-				command.Exec();
-				Assert.Equal(new[] { "http://localhost/doc/billing" }, shell.Urls.ToArray());
-				Assert.False(new ShowDocumentationCommand(new ComponentModelMetadata { Name = "NoDoc" }).Enabled);
+				CandleModel model = NewModelWithDiagram(store);
+				Entity order, baseEntity;
+				using (Transaction t = store.TransactionManager.BeginTransaction("add"))
+				{
+					SoftwareComponent component = new SoftwareComponent(store) { Name = "Orders" };
+					model.Component = component;
+					DataLayer data = new DataLayer(store) { Name = "Data" };
+					component.Layers.Add(data);
+					Package package = new Package(store) { Name = "Model" };
+					data.Packages.Add(package);
+					order = new Entity(store) { Name = "Order" };
+					baseEntity = new Entity(store) { Name = "Base" };
+					package.Types.Add(order);
+					package.Types.Add(baseEntity);
+					t.Commit();
+				}
+				Assert.True(new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single()).Connect(ShapeOf(order), ShapeOf(baseEntity)));
+				EntityHasSubClasses link = store.ElementDirectory.FindElements<EntityHasSubClasses>().Single();
+				Assert.Equal(new[] { baseEntity, order }, new[] { link.SuperClass, link.SubClass });
+				Assert.Empty(store.ElementDirectory.FindElements<Generalization>());
 			}
-			finally
+		}
+
+		/// <summary>K2: a class's use of a contract moved to another contract takes its connector along, as a layer's reference to a port does.</summary>
+		[Fact]
+		public void ClassUsesOperationsConnectorFollowsItsTarget()
+		{
+			using (Store store = SerializationTests.NewStore())
 			{
-				ServiceLocator.Instance.ShellHelper = null;
+				CandleModel model = NewModelWithDiagram(store);
+				ServiceContract stock;
+				ClassUsesOperations use;
+				using (Transaction t = store.TransactionManager.BeginTransaction("add"))
+				{
+					SoftwareComponent component = new SoftwareComponent(store) { Name = "Orders" };
+					model.Component = component;
+					InterfaceLayer contracts = new InterfaceLayer(store) { Name = "Contracts" };
+					BusinessLayer business = new BusinessLayer(store) { Name = "Business" };
+					component.Layers.Add(contracts);
+					component.Layers.Add(business);
+					ServiceContract orders = new ServiceContract(store) { Name = "IOrderService" };
+					stock = new ServiceContract(store) { Name = "IStockService" };
+					contracts.ServiceContracts.Add(orders);
+					contracts.ServiceContracts.Add(stock);
+					ClassImplementation impl = new ClassImplementation(store) { Name = "OrderService" };
+					business.Classes.Add(impl);
+					use = new ClassUsesOperations(impl, orders);
+					t.Commit();
+				}
+				using (Transaction t = store.TransactionManager.BeginTransaction("move"))
+				{
+					use.TargetService = stock;
+					t.Commit();
+				}
+				Assert.Same(ShapeOf(stock), PresentationViewsSubject.GetPresentation(use).OfType<BinaryLinkShape>().Single().ToShape);
 			}
 		}
 	}

@@ -9,6 +9,7 @@ using VisualStudioHost;
 using Xunit;
 using ZalbeRia.Candle.SystemModel;
 using ZalbeRia.Candle.SystemModel.Commands;
+using ZalbeRia.Candle.SystemModel.Dependencies;
 
 namespace Candle.Tests.Designer
 {
@@ -116,6 +117,28 @@ namespace Candle.Tests.Designer
 				"  Contracts (InterfaceLayer)",
 				"  Billing (ExternalComponent)",
 			}, shown);
+		}
+
+		private sealed class Names : IReferenceVisitor
+		{
+			public readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+			public bool Accept(ReferenceItem item) { Seen.Add(((NamedElement)item.Element).Name); return true; }
+			public void ExitElement(ReferenceItem item) { }
+		}
+
+		/// <summary>K3: a compilation walk of the layer lists only the references whose link has the compilation scope: the port its layer
+		/// references for compilation, not the contracts layer nor the port its class uses at runtime (the links' default scope).</summary>
+		[Fact]
+		public void CompilationWalkFollowsLinkScopes()
+		{
+			using (Transaction t = store.TransactionManager.BeginTransaction("reference"))
+			{
+				new ExternalServiceReference(business, billing.Ports.Single()) { Scope = ReferenceScope.Compilation };
+				t.Commit();
+			}
+			Names names = new Names();
+			new ReferenceWalker(ReferenceScope.Compilation, new ConfigurationMode("*")).Traverse(names, business);
+			Assert.Equal(new[] { "App", "Business", "Billing" }, names.Seen.ToArray());
 		}
 
 		private static System.Collections.Generic.IEnumerable<string> Lines(TreeNodeCollection nodes, string indent)

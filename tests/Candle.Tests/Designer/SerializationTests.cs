@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Xunit;
 using ZalbeRia.Candle.SystemModel;
+using ZalbeRia.Candle.SystemModel.Strategies;
 
 namespace Candle.Tests.Designer
 {
@@ -15,7 +17,8 @@ namespace Candle.Tests.Designer
 			return new Store(typeof(CoreDesignSurfaceDomainModel), typeof(CandleDomainModel));
 		}
 
-		/// <summary>K1: a model with a component, layers (a UI workflow layer too), an entity, a contract used by a class and an external component, and its diagram, saved and read back.</summary>
+		/// <summary>K1, K6: a model with a component, layers (a UI workflow layer with a scenario too), an entity, a contract used by a class and by the scenario,
+		/// a strategy value on the class's link, and an external component, and its diagram, saved and read back with the links' properties.</summary>
 		[Fact]
 		public void ModelAndDiagramRoundTrip()
 		{
@@ -38,7 +41,8 @@ namespace Candle.Tests.Designer
 					component.Layers.Add(data);
 					component.Layers.Add(contracts);
 					component.Layers.Add(business);
-					component.Layers.Add(new UIWorkflowLayer(store) { Name = "Ui" });
+					UIWorkflowLayer ui = new UIWorkflowLayer(store) { Name = "Ui" };
+					component.Layers.Add(ui);
 					Package package = new Package(store) { Name = "Model" };
 					data.Packages.Add(package);
 					Entity order = new Entity(store) { Name = "Order" };
@@ -49,7 +53,13 @@ namespace Candle.Tests.Designer
 					ClassImplementation impl = new ClassImplementation(store) { Name = "OrderService" };
 					business.Classes.Add(impl);
 					classId = impl.Id;
-					new ClassUsesOperations(impl, service) { Name = "orders", ConfigurationMode = "Debug" };
+					ClassUsesOperations use = new ClassUsesOperations(impl, service) { Name = "orders", ConfigurationMode = "Debug", Singleton = true };
+					DependencyProperty timeout = new DependencyProperty(store) { Name = "Timeout", StrategyId = "s", Value = new DependencyPropertyValue() };
+					typeof(DependencyPropertyValue).GetMethod("SetValue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timeout.Value, new object[] { new IntProperty(), 30 });
+					use.DependencyProperties.Add(timeout);
+					Scenario scenario = new Scenario(store) { Name = "Order" };
+					ui.Scenarios.Add(scenario);
+					new ScenarioUsesContracts(scenario, service) { Name = "ordering", ConfigurationMode = "Release" };
 					model.ExternalComponents.Add(new ExternalComponent(store) { Name = "Billing" });
 					t.Commit();
 				}
@@ -73,6 +83,10 @@ namespace Candle.Tests.Designer
 				ClassUsesOperations use = ClassUsesOperations.GetLinksToServicesUsed(impl).Single();
 				Assert.Equal("IOrderService", use.TargetService.Name);
 				Assert.Equal("Debug", use.ConfigurationMode);
+				Assert.True(use.Singleton);
+				Assert.Equal("30", use.DependencyProperties.Single().Value.ToString());
+				ScenarioUsesContracts scenarioUse = ScenarioUsesContracts.GetLinksToContracts(component.Layers.OfType<UIWorkflowLayer>().Single().Scenarios.Single()).Single();
+				Assert.Equal(new[] { "IOrderService", "ordering", "Release" }, new[] { scenarioUse.Service.Name, scenarioUse.Name, scenarioUse.ConfigurationMode });
 				Assert.Equal("Billing", model.ExternalComponents.Single().Name);
 				ComponentModelDiagram diagram = store.ElementDirectory.FindElements<ComponentModelDiagram>().Single();
 				Assert.Same(model, diagram.ModelElement);
