@@ -28,7 +28,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 	/// <summary>
 	/// DomainEnumeration ReferenceScope: scope flags of a reference, and the scope a walk follows
 	/// (a walk follows the references that carry every flag of its scope; scope 0 follows them all).
-	/// Names and values are those of ZalbeRia.VSDM.ReferenceScope (see notes/003-enums.md), converted by value.
+	/// Names and values are those of ZalbeRia.VSDM.ReferenceScope, converted by value.
 	/// </summary>
 	[CLSCompliant(true)]
 	[Flags]

@@ -556,7 +556,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
         #region Models
         /// <summary>
         /// Once a load has failed, _invalidModel makes every later call return null without trying
-        /// again. Only UpdateFromModel clears the flag, and only after it has obtained a model.
+        /// again, until GetModelIfChanged clears the flag for a written (or forced) file.
         /// </summary>
         public DependencyModel ReferencedModel
         {
@@ -718,6 +718,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             // The stamp is stored before loading. If the load fails, a non-forced call does not
             // retry that file until it is written again.
             _lastModelFileWriteTime = currentModificationTime;
+            _invalidModel = false;
             return ReferencedModel;
         }
         #endregion

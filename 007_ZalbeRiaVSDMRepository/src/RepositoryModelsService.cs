@@ -551,6 +551,7 @@ namespace ZalbeRia.VSDM.Repository
                 return null;
             }
             PackageHelper.ExtractPackage(folder, fullPath);
+            File.Delete(fullPath);
             // Only the first matching model is used, even though the logged message asks for
             // exactly one.
             string modelFile = Utils.GetFilesWithExactExtension(folder, "*" + _loader.ModelExtension, false).FirstOrDefault();

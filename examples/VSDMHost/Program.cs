@@ -39,6 +39,13 @@ namespace VSDMHost
             // M6: a solution model reversed from the projects, saved in the solution's items.
             var model = ReverseSolution(services);
             Console.WriteLine("M6 reverse: " + string.Join(", ", model.InternalElements.Select(e => e.Name + " (" + e.GetType().Name + ")").ToArray()));
+            // M6/M7: Lib's Vendor.Log.dll, which no model publishes, becomes a new external component (the user's choice) with
+            // its port; reversing again changes nothing.
+            var log = model.ExternalElements.OfType<ExternalComponent>().First(c => c.Name == "Vendor.Log");
+            Console.WriteLine("M6 new external component Vendor.Log: ports {0}; Lib.dll references {1}", string.Join(", ", log.Ports.Select(p => p.Name).ToArray()),
+                string.Join(", ", Reference.GetLinksToReferences((InternalElement)model.FindVSProject("Lib.dll")).Select(r => ((Element)r.ReferenceTarget).Name).ToArray()));
+            var changed = services.GetService<IDependenciesSynchronizer>().ReverseSolution(model, services.GetService<ISolutionManagerService>().CurrentSolution, null);
+            Console.WriteLine("M6 second reverse: changed {0}; models named Vendor.Log: {1}", changed, repository.ListAllMetadata(false).Count(m => m.Name == "Vendor.Log"));
 
             // M5: after a build, the runtime binaries of the model go to the projects' output folders.
             host.Build();
@@ -72,6 +79,12 @@ namespace VSDMHost
             Menu(tree, "Tools", "Show documentation");
             Menu(tree, "Tools", "Publish");
             Menu(tree, "Shared", "Get last version");
+            // M8: Shared, got from the remote, published back to it and got again.
+            int logged = host.Entries.Count;
+            Menu(tree, "Shared", "Publish");
+            Menu(tree, "Shared", "Get last version");
+            var errors = host.Entries.Skip(logged).Where(e => e.Contains("Error")).ToArray();
+            Console.WriteLine("Shared get -> publish -> get: " + (errors.Length == 0 ? "no error" : string.Join("; ", errors)));
             Console.WriteLine("Browser: " + string.Join(", ", Browser.Urls));
             Func<string, string, bool> stored = (folder, name) => File.Exists(Path.Combine(root, folder, repository.ListAllMetadata(false).First(m => m.Name == name).Id.ToString(), "1.0.0", name + ".cdm"));
             Console.WriteLine("Tools in the remote repository: {0}; Shared in the local repository: {1}; Sample in the local repository: {2}",

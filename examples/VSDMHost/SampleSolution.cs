@@ -6,7 +6,8 @@ using System.Reflection.Emit;
 namespace VSDMHost
 {
     /// <summary>
-    /// A sample solution on disk: Lib (a library) and App (an application referencing Lib and lib/Ext.dll, a third-party library).
+    /// A sample solution on disk: Lib (a library referencing lib/Vendor.Log.dll, which no model publishes) and App (an application
+    /// referencing Lib and lib/Ext.dll, a third-party library).
     /// </summary>
     public static class SampleSolution
     {
@@ -16,7 +17,9 @@ namespace VSDMHost
         {
             Directory.CreateDirectory(Path.Combine(folder, "lib"));
             Library(Path.Combine(folder, "lib"), "Ext", new Version(1, 2, 0, 0));
-            Project(folder, "Lib", "Library", string.Empty);
+            Library(Path.Combine(folder, "lib"), "Vendor.Log", new Version(1, 0, 0, 0));
+            Project(folder, "Lib", "Library", string.Format("<ItemGroup><Reference Include=\"{0}\"><HintPath>..\\lib\\Vendor.Log.dll</HintPath></Reference></ItemGroup>",
+                AssemblyName.GetAssemblyName(Path.Combine(folder, "lib", "Vendor.Log.dll")).FullName));
             Project(folder, "App", "Exe", string.Format(
                 "<ItemGroup><Reference Include=\"{0}\"><HintPath>..\\lib\\Ext.dll</HintPath></Reference>" +
                 "<ProjectReference Include=\"..\\Lib\\Lib.csproj\"><Project>{{{1}}}</Project><Name>Lib</Name></ProjectReference></ItemGroup>",

@@ -14,8 +14,9 @@ namespace VSDMHost
         /// <summary>What the user does in a dialog, by the dialog's type name (before clicking its default button).</summary>
         public static readonly Dictionary<string, Action<Form>> Choices = new Dictionary<string, Action<Form>>
         {
-            // App references a third-party assembly (Ext.dll) that is not in the model: "Create an assembly in the current model".
-            { "ComponentSelectorDialog", f => Find<RadioButton>(f).First(r => r.Text.StartsWith("Create an assembly")).Checked = true },
+            // A third-party assembly that is not in the model: Ext.dll (App) "Create an assembly in the current model",
+            // Vendor.Log.dll (Lib) "Create a new external component".
+            { "ComponentSelectorDialog", f => Find<RadioButton>(f).First(r => r.Text.StartsWith(Find<TextBox>(f).First().Text == "Vendor.Log" ? "Create a new" : "Create an assembly")).Checked = true },
         };
 
         private static readonly HashSet<Form> answered = new HashSet<Form>();

@@ -332,10 +332,8 @@ namespace ZalbeRia.VSDM.Repository
                 }
 
                 metadata = this._repository.LoadModelFromRemoteServer(component.ModelMoniker, component.Version, true);
-                // The downloaded model is loaded so its installers can be collected; a failed load
-                // queues null installers and returns null.
                 var model = this._repository.LoadModel(metadata.ModelFileName, metadata.Id, metadata.Version, false, true);
-                this.Models[metadata] = model == null ? null : model.GetInstallers();
+                this.Models[metadata] = model == null ? new List<IInstaller>() : model.GetInstallers();
                 return model as DependencyModel;
             }
             #endregion

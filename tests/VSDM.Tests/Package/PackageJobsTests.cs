@@ -8,12 +8,13 @@ using Xunit;
 using ZalbeRia.VSDM;
 using ZalbeRia.VSDM.DependenciesModel;
 using ZalbeRia.VSDM.Repository;
+using ZalbeRia.VSDM.VisualStudio;
 
 namespace VSDM.Tests.Package
 {
     /// <summary>
-    /// The package as the example (examples/VSDMHost) joins it: sited in the host stand-in with a sample solution (Lib, and
-    /// App referencing Lib and the third-party lib/Ext.dll), a local and a file-URI remote repository. The user answers the
+    /// The package as the example (examples/VSDMHost) joins it: sited in the host stand-in with a sample solution (Lib, with
+    /// lib/Vendor.Log.dll, and App referencing Lib and lib/Ext.dll), a local and a file-URI remote repository. The user answers the
     /// dialogs (VSDMHost.User). WinForms: run under Xvfb (xvfb-run -a dotnet test).
     /// </summary>
     public class PackageJobsTests : IDisposable
@@ -51,6 +52,20 @@ namespace VSDM.Tests.Package
             Assert.Equal(SampleSolution.AppGuid, app.ProjectGuid);
             Assert.Equal(new[] { "Ext", "Lib.dll" }, Reference.GetLinksToReferences(app).Select(r => ((Element)r.ReferenceTarget).Name).OrderBy(n => n).ToArray());
             Assert.True(File.Exists(Path.Combine(_root, "Sample", "Sample.cdm")));
+        }
+
+        // M6/M7: Lib's Vendor.Log.dll, which no model publishes, becomes a new external component (the user's choice) with its
+        // port, referenced from Lib; a second reverse changes nothing and makes no second Vendor.Log model.
+        [Fact]
+        public void M6_ReverseGivesNewExternalComponentItsPortOnce()
+        {
+            DependencyModel model = Program.ReverseSolution(_package);
+
+            var log = model.ExternalElements.OfType<ExternalComponent>().Single(c => c.Name == "Vendor.Log");
+            Assert.Equal(new[] { "Vendor.Log" }, log.Ports.Select(p => p.Name).ToArray());
+            Assert.Contains(Reference.GetLinksToReferences((InternalElement)model.FindVSProject("Lib.dll")), r => r.ReferenceTarget == log.Ports[0]);
+            Assert.False(Service<IDependenciesSynchronizer>().ReverseSolution(model, Service<ISolutionManagerService>().CurrentSolution, null));
+            Assert.Single(Service<IRepositoryService>().ListAllMetadata(false), m => m.Name == "Vendor.Log");
         }
 
         // M5: after a build, the runtime binaries of the solution's model (the third-party Ext.dll) are in App's output folder.
@@ -125,7 +140,7 @@ namespace VSDM.Tests.Package
             int logged = _host.Entries.Count;
             Program.Menu(Program.ShowRepositoryExplorer(_host, _package), "Sample", "Get last version");
             User.Choices.Remove("SelectModelForm");
-            Assert.Equal("Sample 1.0.0.0 (); Framework 1.0.0.0 ()", listed);
+            Assert.Equal("Sample 1.0.0.0 (); Vendor.Log 1.0.0.0 (); Framework 1.0.0.0 ()", listed);
             Assert.DoesNotContain(_host.Entries.Skip(logged), e => e.Contains("Error"));
 
             var other = (DependencyModel)repository.CreateModel("Other", "1.0.0.0", Guid.NewGuid(), true);
@@ -136,6 +151,37 @@ namespace VSDM.Tests.Package
                 other.ExternalElements.Add(dropped);
                 Assert.True(dropped.EnsureInstallers());
             }
+        }
+
+        // M9: get last version of Sample, whose Vendor.Log is newer on the remote but fails to load from there: it is listed
+        // (with no installers) and updated without a NullReferenceException.
+        [Fact]
+        public void M9_LastVersionWithModelThatFailsToLoad()
+        {
+            var repository = Service<IRepositoryService>();
+            DependencyModel model = Program.ReverseSolution(_package);
+            var log = (DependencyModel)repository.LoadModel(repository.ListAllMetadata(false).First(m => m.Name == "Vendor.Log"), false, false);
+            // Vendor.Log: model version 1 on the remote, 0 in the local repository; then the remote's file broken.
+            foreach (var modelVersion in new[] { 1, 0 })
+            {
+                using (var t = log.Store.TransactionManager.BeginTransaction("Version"))
+                {
+                    log.ModelVersion = modelVersion;
+                    t.Commit();
+                }
+                repository.PublishModel(log, RepositoryLocation.Local, true);
+                if (modelVersion == 1) repository.PublishModel(log, RepositoryLocation.Server, false);
+            }
+            repository.PublishModel(model, RepositoryLocation.Local, true);
+            var tree = Program.ShowRepositoryExplorer(_host, _package);
+            File.WriteAllText(Path.Combine(_root, "Remote", log.Id.ToString(), "1.0.0", "Vendor.Log.cdm"), "not a model");
+
+            string listed = null;
+            User.Choices["SelectModelForm"] = f => listed = string.Join("; ", User.Find<System.Windows.Forms.CheckedListBox>(f).Single().Items.Cast<object>());
+            Program.Menu(tree, "Sample", "Get last version");
+            User.Choices.Remove("SelectModelForm");
+            Assert.Contains("Loading error : Vendor.Log", listed);
+            Assert.DoesNotContain(_host.Entries, e => e.Contains("Object reference not set"));
         }
 
         // M10: the designer's commands by the ids its command set registers (explorer, point of view, show dependencies,

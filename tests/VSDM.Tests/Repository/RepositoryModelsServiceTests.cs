@@ -171,6 +171,20 @@ namespace VSDM.Tests.Repository
             Assert.True(File.Exists(Path.Combine(_root, "remote", _idB.ToString(), "1.0.0", "B.cdm")));
         }
 
+        /// <summary>A remote-only model got into the local store, published to the remote, then got again.</summary>
+        [Fact]
+        public void GotModel_PublishedToTheRemote_IsGotAgain()
+        {
+            var service = CreateService(RemoteFolder);
+            service.PublishModel(PublishLocally(service)[0], RepositoryLocation.Remote, false);
+            service.RemoveLocal(service.ReadMetadata(_idA, "1.0.0.0"));
+
+            var model = service.LoadModel(service.ReadMetadata(_idA, "1.0.0.0"), false, false);
+            service.PublishModel(model, RepositoryLocation.Remote, false);
+
+            Assert.Equal(_idA, service.LoadModelFromRemoteServer(_idA, "1.0.0.0", false).Id);
+        }
+
         [Fact]
         public void ServerDown_ListsLocalModelsAndReportsTheFailedUpload()
         {
