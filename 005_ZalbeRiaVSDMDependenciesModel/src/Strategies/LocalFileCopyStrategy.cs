@@ -48,16 +48,15 @@ namespace ZalbeRia.VSDM.DependenciesModel.Strategies
                                 String.Format("Runtime references : Copy file {0} to {1}",
                                               sourceFile, destinationFile), EventLogEntryType.Information);
 
-                        // Companion .pdb and .xml files are copied by extension; a missing one
-                        // throws into the catch, after the main file was copied.
+                        // Companion .pdb and .xml files are copied by extension when they exist.
                         string sourcePdb = Path.ChangeExtension(sourceFile, ".pdb");
                         string destPdb = Path.ChangeExtension(destinationFile, ".pdb");
-                        Utils.CopyFile(sourcePdb, destPdb);
+                        if (File.Exists(sourcePdb)) Utils.CopyFile(sourcePdb, destPdb);
                         Utils.UnsetReadOnly(destPdb);
 
                         string sourceXml = Path.ChangeExtension(sourceFile, ".xml");
                         string destXml = Path.ChangeExtension(destinationFile, ".xml");
-                        Utils.CopyFile(sourceXml, destXml);
+                        if (File.Exists(sourceXml)) Utils.CopyFile(sourceXml, destXml);
                         Utils.UnsetReadOnly(destXml);
                     }
 		        }

@@ -78,6 +78,8 @@ namespace VSDM.Tests.Package
 
             Assert.True(File.Exists(Path.Combine(_root, "Sample", "App", "bin", "Debug", "Ext.dll")));
             Assert.False(File.Exists(Path.Combine(_root, "Sample", "Lib", "bin", "Debug", "Ext.dll")));
+            // Ext.dll comes without a .pdb: the copy reports no error.
+            Assert.DoesNotContain(_host.Entries, e => e.Contains("Error when copying"));
         }
 
         // M9: the commands by their ids: the explorer lists local and remote models; in the designer, show documentation
