@@ -33,7 +33,7 @@ namespace Candle.Tests.Designer
 			}
 		}
 
-		private static CandleModel NewModelWithDiagram(Store store)
+		internal static CandleModel NewModelWithDiagram(Store store)
 		{
 			string file = Path.GetTempFileName();
 			CandleModel model = CandleSerializationHelper.Instance.LoadModelAndDiagram(new SerializationResult(), store, file, file + ".diagram");

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Modeling;
@@ -30,9 +29,7 @@ namespace Candle.Tests.Designer
 		public PackageTests()
 		{
 			host.SitePackage(package);
-			string file = Path.GetTempFileName();
-			CandleModel model = CandleSerializationHelper.Instance.LoadModelAndDiagram(new SerializationResult(), store, file, file + ".diagram");
-			File.Delete(file);
+			CandleModel model = EditAndCommandsTests.NewModelWithDiagram(store);
 			using (Transaction t = store.TransactionManager.BeginTransaction("build"))
 			{
 				model.Name = "App";
