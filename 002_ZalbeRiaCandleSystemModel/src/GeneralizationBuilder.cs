@@ -28,7 +28,7 @@ namespace ZalbeRia.Candle.SystemModel
 		internal static bool CanAcceptSourceAndTarget(ModelElement sourceElement, ModelElement targetElement)
 		{
 			// It's not legal for the target to be null or already linked to the source
-			return sourceElement is Entity && targetElement is Entity && EntityHasSubClasses.GetLinks(sourceElement as Entity, targetElement as Entity).Count == 0;
+			return sourceElement is Entity && targetElement is Entity && EntityHasSubClasses.GetLinks(targetElement as Entity, sourceElement as Entity).Count == 0;
 		}
 
 		/// <summary>
@@ -46,6 +46,10 @@ namespace ZalbeRia.Candle.SystemModel
 
 				// Create domain connections
 				new EntityHasSubClasses(entityBase, entity);
+			    // The link and the SuperClass property are both set here, so the two must be kept
+			    // in step if either step changes.
+			    entity.SuperClass = entityBase;
+
             }
 			// Failed validation returns silently, unlike the other builders, which throw.
 			return;

@@ -107,7 +107,7 @@ namespace VSDMHost
                 new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single())
                     .Connect(PresentationViewsSubject.GetPresentation(order).OfType<NodeShape>().First(), PresentationViewsSubject.GetPresentation(baseEntity).OfType<NodeShape>().First());
                 var links = store.ElementDirectory.FindElements<EntityHasSubClasses>();
-                Console.WriteLine("K2 generalization Order -> Base: {0} link, super class {1}, sub class {2}", links.Count, links[0].SuperClass.Name, links[0].SubClass.Name);
+                Console.WriteLine("K2 generalization Order -> Base: {0} link, {1} connector, super class {2}, sub class {3}", links.Count, store.ElementDirectory.FindElements<GeneralizationLink>().Count, order.SuperClass.Name, links[0].SubClass.Name);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 
@@ -17,7 +18,8 @@ namespace ZalbeRia.Candle.SystemModel.Rules
 			{
 				return;
 			}
-			for (Entity ancestor = link.SuperClass; ancestor != null; ancestor = ancestor.SuperClass)
+			HashSet<Entity> met = new HashSet<Entity>();
+			for (Entity ancestor = link.SuperClass; ancestor != null && met.Add(ancestor); ancestor = ancestor.SuperClass)
 			{
 				if (ancestor == link.SubClass)
 				{

@@ -46,7 +46,7 @@ namespace Candle.Tests.Designer
 			return PresentationViewsSubject.GetPresentation(element).OfType<ShapeElement>().First();
 		}
 
-		/// <summary>K2: a generalization drawn from Order to Base with the connect action makes one link, Base the super class of Order.</summary>
+		/// <summary>K2: a generalization drawn from Order to Base with the connect action makes one link and one connector, Base the super class of Order; drawing it again is refused.</summary>
 		[Fact]
 		public void GeneralizationConnectMakesBaseTheSuperClass()
 		{
@@ -68,10 +68,48 @@ namespace Candle.Tests.Designer
 					package.Types.Add(baseEntity);
 					t.Commit();
 				}
-				Assert.True(new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single()).Connect(ShapeOf(order), ShapeOf(baseEntity)));
+				GeneralizationConnectAction action = new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single());
+				Assert.True(action.Connect(ShapeOf(order), ShapeOf(baseEntity)));
+				Assert.False(action.Connect(ShapeOf(order), ShapeOf(baseEntity)));
 				EntityHasSubClasses link = store.ElementDirectory.FindElements<EntityHasSubClasses>().Single();
 				Assert.Equal(new[] { baseEntity, order }, new[] { link.SuperClass, link.SubClass });
-				Assert.Empty(store.ElementDirectory.FindElements<Generalization>());
+				Assert.Same(baseEntity, order.SuperClass);
+				Assert.Single(store.ElementDirectory.FindElements<GeneralizationLink>());
+			}
+		}
+
+		/// <summary>K2: with a cycle drawn A to B, B to C, C to A, moving another link's super class into it ends; a move that makes an entity its own ancestor is refused.</summary>
+		[Fact]
+		public void SuperClassChangeIntoDrawnCycleEnds()
+		{
+			using (Store store = SerializationTests.NewStore())
+			{
+				CandleModel model = NewModelWithDiagram(store);
+				Entity[] e;
+				using (Transaction t = store.TransactionManager.BeginTransaction("add"))
+				{
+					SoftwareComponent component = new SoftwareComponent(store) { Name = "Orders" };
+					model.Component = component;
+					DataLayer data = new DataLayer(store) { Name = "Data" };
+					component.Layers.Add(data);
+					Package package = new Package(store) { Name = "Model" };
+					data.Packages.Add(package);
+					e = new[] { "A", "B", "C", "D", "E" }.Select(n => new Entity(store) { Name = n }).ToArray();
+					foreach (Entity entity in e) package.Types.Add(entity);
+					t.Commit();
+				}
+				GeneralizationConnectAction action = new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single());
+				foreach (int[] pair in new[] { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 2, 0 }, new[] { 3, 4 } })
+					Assert.True(action.Connect(ShapeOf(e[pair[0]]), ShapeOf(e[pair[1]])));
+				EntityHasSubClasses link = EntityHasSubClasses.GetLinks(e[4], e[3]).Single();
+				using (Transaction t = store.TransactionManager.BeginTransaction("move"))
+				{
+					link.SuperClass = e[0];
+					t.Commit();
+				}
+				Assert.Same(e[0], link.SuperClass);
+				using (Transaction t = store.TransactionManager.BeginTransaction("own ancestor"))
+					Assert.Throws<System.InvalidOperationException>(() => EntityHasSubClasses.GetLinks(e[0], e[3]).Single().SuperClass = e[3]);
 			}
 		}
 
