@@ -46,28 +46,33 @@ namespace Candle.Tests.Designer
 			return PresentationViewsSubject.GetPresentation(element).OfType<ShapeElement>().First();
 		}
 
+		/// <summary>A new model with its diagram, whose component's data layer holds the named entities in one package.</summary>
+		private static Entity[] EntitiesOnDiagram(Store store, params string[] names)
+		{
+			CandleModel model = NewModelWithDiagram(store);
+			using (Transaction t = store.TransactionManager.BeginTransaction("add"))
+			{
+				SoftwareComponent component = new SoftwareComponent(store) { Name = "Orders" };
+				model.Component = component;
+				DataLayer data = new DataLayer(store) { Name = "Data" };
+				component.Layers.Add(data);
+				Package package = new Package(store) { Name = "Model" };
+				data.Packages.Add(package);
+				Entity[] entities = names.Select(n => new Entity(store) { Name = n }).ToArray();
+				foreach (Entity entity in entities) package.Types.Add(entity);
+				t.Commit();
+				return entities;
+			}
+		}
+
 		/// <summary>K2: a generalization drawn from Order to Base with the connect action makes one link and one connector, Base the super class of Order; drawing it again is refused.</summary>
 		[Fact]
 		public void GeneralizationConnectMakesBaseTheSuperClass()
 		{
 			using (Store store = SerializationTests.NewStore())
 			{
-				CandleModel model = NewModelWithDiagram(store);
-				Entity order, baseEntity;
-				using (Transaction t = store.TransactionManager.BeginTransaction("add"))
-				{
-					SoftwareComponent component = new SoftwareComponent(store) { Name = "Orders" };
-					model.Component = component;
-					DataLayer data = new DataLayer(store) { Name = "Data" };
-					component.Layers.Add(data);
-					Package package = new Package(store) { Name = "Model" };
-					data.Packages.Add(package);
-					order = new Entity(store) { Name = "Order" };
-					baseEntity = new Entity(store) { Name = "Base" };
-					package.Types.Add(order);
-					package.Types.Add(baseEntity);
-					t.Commit();
-				}
+				Entity[] e = EntitiesOnDiagram(store, "Order", "Base");
+				Entity order = e[0], baseEntity = e[1];
 				GeneralizationConnectAction action = new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single());
 				Assert.True(action.Connect(ShapeOf(order), ShapeOf(baseEntity)));
 				Assert.False(action.Connect(ShapeOf(order), ShapeOf(baseEntity)));
@@ -84,20 +89,7 @@ namespace Candle.Tests.Designer
 		{
 			using (Store store = SerializationTests.NewStore())
 			{
-				CandleModel model = NewModelWithDiagram(store);
-				Entity[] e;
-				using (Transaction t = store.TransactionManager.BeginTransaction("add"))
-				{
-					SoftwareComponent component = new SoftwareComponent(store) { Name = "Orders" };
-					model.Component = component;
-					DataLayer data = new DataLayer(store) { Name = "Data" };
-					component.Layers.Add(data);
-					Package package = new Package(store) { Name = "Model" };
-					data.Packages.Add(package);
-					e = new[] { "A", "B", "C", "D", "E" }.Select(n => new Entity(store) { Name = n }).ToArray();
-					foreach (Entity entity in e) package.Types.Add(entity);
-					t.Commit();
-				}
+				Entity[] e = EntitiesOnDiagram(store, "A", "B", "C", "D", "E");
 				GeneralizationConnectAction action = new GeneralizationConnectAction(store.ElementDirectory.FindElements<ComponentModelDiagram>().Single());
 				foreach (int[] pair in new[] { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 2, 0 }, new[] { 3, 4 } })
 					Assert.True(action.Connect(ShapeOf(e[pair[0]]), ShapeOf(e[pair[1]])));
