@@ -48,7 +48,7 @@ namespace Candle.Repository
 
             Logger.LogMessage(context, string.Format("download : {0}", fileName));            
             context.Response.ContentType = "application/octet-stream"; 
-            using (var reader = new BinaryReader(File.Open(fileName, FileMode.Open)))
+            using (var reader = new BinaryReader(File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.Read)))
             {
                 var buffer = new byte[1024];
                 using (var outputStream = context.Response.OutputStream)

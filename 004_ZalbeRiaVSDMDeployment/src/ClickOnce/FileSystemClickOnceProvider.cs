@@ -47,7 +47,7 @@ namespace ZalbeRia.VSDM.Deployment.ClickOnce
             {
                 try
                 {
-                    using (FileStream fs = new FileStream(manifestFile.FullName, FileMode.Open))
+                    using (FileStream fs = new FileStream(manifestFile.FullName, FileMode.Open, FileAccess.Read))
                     {
                         ClickOnceManifestData manifest = (ClickOnceManifestData)s.Deserialize(fs);
                         string name = manifest.Name.ToLower();

@@ -152,6 +152,22 @@ namespace Candle.Tests.Repository
             Assert.Equal(new byte[] { 1, 2, 3, 0, 255 }, result.Body);
         }
 
+        // C4: a file that another download holds open is still sent.
+        [Fact]
+        public void DownloadFile_SendsAFileAnotherDownloadHoldsOpen()
+        {
+            string file = Path.Combine(ResetFolder("Strategies"), "Data.zip");
+            File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+
+            using (File.OpenRead(file))
+            {
+                var result = _site.Get("DownloadFile.ashx", "c=Strategies&p=Data.zip");
+
+                Assert.Equal(200, result.Status);
+                Assert.Equal(new byte[] { 1, 2, 3 }, result.Body);
+            }
+        }
+
         // C4: a bad category, a path outside the category folder, a missing file or path is a 404.
         [Theory]
         [InlineData("c=Unknown&p=Data.zip")]
