@@ -35,12 +35,12 @@ namespace Candle.Repository
                     RepositoryZipFile zipFile = new RepositoryZipFile(path, true, false);
                     zipFile.ExtractFileWithExtension(Path.GetDirectoryName(path), ".cml");
                 }
-                context.Response.Write(string.Format("Repository update successfull with file {0}", name));
+                context.Response.Write(string.Format("Repository update successfull with file {0}", HttpUtility.HtmlEncode(name)));
             }
             catch(Exception ex)
             {
                 Logger.LogMessage(context, string.Format("upload error exception {0} ", ex.Message));
-                context.Response.Write(string.Format("Error upload model {0} - {1}",name,ex.Message));
+                context.Response.Write(string.Format("Error upload model {0} - {1}",HttpUtility.HtmlEncode(name),HttpUtility.HtmlEncode(ex.Message)));
             }
         }
 
