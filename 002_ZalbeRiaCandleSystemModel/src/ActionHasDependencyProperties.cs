@@ -4,10 +4,9 @@ namespace ZalbeRia.Candle.SystemModel
 {
 	#region ActionHasDependencyProperties
 	/// <summary>
-	/// Embedding relationship: the Action owns its DependencyProperties. Unlike
-	/// AssociationHasForeignKeys, the DependencyProperty role sets neither PropagatesDelete nor
-	/// PropagatesCopy, so this code does not make deleting or copying an Action take its properties
-	/// with it.
+	/// Embedding relationship: the Action owns its DependencyProperties. The DependencyProperty
+	/// role sets PropagatesDelete but not PropagatesCopy, so deleting an Action takes its properties
+	/// with it, while this code does not make copying an Action take them.
 	/// </summary>
 	[Microsoft.VisualStudio.Modeling.DomainRelationship(IsEmbedding = true)]
 	[global::System.CLSCompliant(true)]
@@ -154,7 +153,7 @@ namespace ZalbeRia.Candle.SystemModel
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource("ZalbeRia.Candle.SystemModel.ActionHasDependencyProperties/DependencyProperty.Description", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), "ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("ZalbeRia.Candle.SystemModel.ActionHasDependencyProperties/DependencyProperty.DisplayName", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), "ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("16d3cf91-57fb-49e6-8a0b-4117a425fcef")]
-		[Microsoft.VisualStudio.Modeling.DomainRole(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="Action", PropertyDisplayNameKey="ZalbeRia.Candle.SystemModel.ActionHasDependencyProperties/DependencyProperty.PropertyDisplayName", Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne)]
+		[Microsoft.VisualStudio.Modeling.DomainRole(Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="Action", PropertyDisplayNameKey="ZalbeRia.Candle.SystemModel.ActionHasDependencyProperties/DependencyProperty.PropertyDisplayName", PropagatesDelete = true, Multiplicity=Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne)]
 		public virtual global::ZalbeRia.Candle.SystemModel.DependencyProperty DependencyProperty
 		{
 			[global::System.Diagnostics.DebuggerStepThrough]

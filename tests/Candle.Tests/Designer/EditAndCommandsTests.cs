@@ -33,6 +33,30 @@ namespace Candle.Tests.Designer
 			}
 		}
 
+		/// <summary>K2: deleting an action deletes the dependency properties it embeds.</summary>
+		[Fact]
+		public void DeletedActionTakesItsDependencyProperties()
+		{
+			using (Store store = SerializationTests.NewStore())
+			{
+				Action action;
+				DependencyProperty mode;
+				using (Transaction t = store.TransactionManager.BeginTransaction("add"))
+				{
+					action = new Action(new UIView(store) { Name = "List" }, new UIView(store) { Name = "Detail" });
+					mode = new DependencyProperty(store) { Name = "Mode" };
+					action.DependencyProperties.Add(mode);
+					t.Commit();
+				}
+				using (Transaction t = store.TransactionManager.BeginTransaction("delete"))
+				{
+					action.Delete();
+					t.Commit();
+				}
+				Assert.True(mode.IsDeleted);
+			}
+		}
+
 		internal static CandleModel NewModelWithDiagram(Store store)
 		{
 			string file = Path.GetTempFileName();
