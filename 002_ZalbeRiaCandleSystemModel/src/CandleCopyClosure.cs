@@ -46,9 +46,9 @@ namespace ZalbeRia.Candle.SystemModel
         public virtual VisitorFilterResult ShouldVisitRelationship(ElementWalker walker, ModelElement sourceElement, DomainRoleInfo sourceRoleInfo,
                                                                    DomainRelationshipInfo domainRelationshipInfo, ElementLink targetRelationship)
         {
-            // Unlike the delete closure, links are followed only when the source element plays a
-            // listed role, so references to unrelated elements are not copied.
-            if (DomainRoles.ContainsKey(sourceRoleInfo.Id))
+            // Unlike the delete closure, links are followed only when the element opposite the
+            // source plays a listed role, so references to unrelated elements are not copied.
+            if (DomainRoles.ContainsKey(sourceRoleInfo.OppositeDomainRole.Id))
             {
                 return VisitorFilterResult.Yes;
             }
