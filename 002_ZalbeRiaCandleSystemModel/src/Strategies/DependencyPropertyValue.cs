@@ -52,7 +52,7 @@ namespace ZalbeRia.Candle.SystemModel.Strategies
 		public object GetValue<T>(IDependencyProperty property, string input)
 		{
 			if (input == null)
-				return null;
+				return default(T);
 
 			// type change of null values results in default values of target type
 			try

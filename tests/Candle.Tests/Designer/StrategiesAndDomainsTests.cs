@@ -27,7 +27,7 @@ namespace Candle.Tests.Designer
             var value = new DependencyPropertyValue();
             Assert.Equal(42, value.GetValue<int>(new IntProperty(), "42"));
             Assert.Equal(0, value.GetValue<int>(new IntProperty(), "forty-two"));
-            Assert.Null(value.GetValue<int>(new IntProperty(), null));
+            Assert.Equal(0, value.GetValue<int>(new IntProperty(), null));
         }
 
         // K6: a strategies list is written as <strategies> and read back with its items.
