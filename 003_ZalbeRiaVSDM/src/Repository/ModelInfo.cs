@@ -267,8 +267,8 @@ namespace ZalbeRia.VSDM.Repository
         /// <returns></returns>
         public override string ToString()
         {
-            // A null Version throws here too.
-            return this.Name + " V:" + this.Version.ToString();
+            // A null Version shows as an empty version.
+            return this.Name + " V:" + this.Version;
         }
 
         /// <summary>
