@@ -26,10 +26,10 @@ namespace ZalbeRia.VSDM.Deployment
         /// <param name="context">An <see cref="T:System.Web.HttpContext"></see> object that provides references to intrinsic server objects (for example, Request, Response, Session, and Server) used to service HTTP requests.</param>
         public void ProcessRequest(HttpContext context)
         {
-            string url = context.Request.Url.GetLeftPart(UriPartial.Path);
+            string url = context.Request.Url.AbsolutePath;
 
             string applicationPath = context.Request.ApplicationPath;
-            url = url.Substring(url.IndexOf(applicationPath) + applicationPath.Length + 1);
+            url = url.Substring(applicationPath.TrimEnd('/').Length + 1);
 
             string[] paths = url.Split('/');
             string applicationName = paths[0];

@@ -41,10 +41,10 @@ namespace VSDM.Tests.Deployment
         // The test project does not reference System.Web: the request is built and handled through reflection.
         private static readonly Assembly SystemWeb = Assembly.Load("System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
 
-        private static string Get(string path, string query, IPrincipal user, out string contentType)
+        private static string Get(string path, string query, IPrincipal user, out string contentType, string applicationPath = "/clickonce")
         {
             var output = new StringWriter();
-            object request = Activator.CreateInstance(SystemWeb.GetType("System.Web.Hosting.SimpleWorkerRequest"), "/clickonce", Path.GetTempPath(), path, query, output);
+            object request = Activator.CreateInstance(SystemWeb.GetType("System.Web.Hosting.SimpleWorkerRequest"), applicationPath, Path.GetTempPath(), path, query, output);
             object context = Activator.CreateInstance(SystemWeb.GetType("System.Web.HttpContext"), request);
             context.GetType().GetProperty("User").SetValue(context, user);
             object handler = Activator.CreateInstance(typeof(ServiceLocator).Assembly.GetType("ZalbeRia.VSDM.Deployment.VSDMDeploymentHandler"), true);
@@ -83,6 +83,13 @@ namespace VSDM.Tests.Deployment
             Assert.Equal("", Get("Demo/Missing.dll.deploy", "scope=RELEASE", User("alice"), out contentType));
             Assert.Equal("application/octet-stream", contentType);
             Assert.Equal("", Get("Demo/Demo.application", "scope=PROD", User("alice"), out contentType));
+        }
+
+        [Fact]
+        public void Serves_the_file_when_the_site_is_at_the_root()
+        {
+            string contentType;
+            Assert.Equal("Demo 1.0.0.0", Get("Demo/Demo.application", "scope=RELEASE", User(""), out contentType, "/"));
         }
 
         public void Dispose()
