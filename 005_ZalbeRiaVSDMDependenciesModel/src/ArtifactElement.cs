@@ -195,9 +195,9 @@ namespace ZalbeRia.VSDM.DependenciesModel
         }
         public override int GetHashCode()
         {
-            // Hashes the raw path string, so two paths that IsSamePath treats as equal but that
-            // differ in text get different hashes.
-            return (FilePath ?? "").GetHashCode();
+            // Every artifact gets the same hash, because paths that IsSamePath treats as equal
+            // may differ in text and any hash taken from the text could then disagree with Equals.
+            return 0;
         }
         [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic")]
         internal override string GetDisplayNameValue()
