@@ -83,7 +83,10 @@ namespace ZalbeRia.VSDM.DependenciesModel
                     AddToSelection(view, Reference.GetLinksToReferencedBy(cmeShared).Select(link => (Reference)link));
 
                     // Select all links that we are pointing to
-                    AddToSelection(view, Store.ElementDirectory.FindElements<SingleReferenceLink>().Where(i => i.ToShape == this || i.FromShape == this));
+                    foreach (SingleReferenceLink connector in Store.ElementDirectory.FindElements<SingleReferenceLink>().Where(i => i.ToShape == this || i.FromShape == this))
+                    {
+                        view.Selection.Add(new DiagramItem(connector));
+                    }
 
                     // Select all references
                     AddToSelection(view, Reference.GetLinksToReferences(cmeShared).Select(link => (Reference)link));
