@@ -257,12 +257,16 @@ namespace ZalbeRia.VSDM.DependenciesModel
                			{
                				t.Commit();
                			}
+               			else
+               			{
+               				ecCRepo = null;
+               			}
 					}
 					else
 						MessageBox.Show("This component is already in the model (directly or like a subcomponent)");
 				}
-	            // Checked only for non-null, so this also runs when EnsureInstallers failed and
-	            // the transaction rolled back.
+	            // Non-null only when the component was committed; a failed EnsureInstallers
+	            // clears it, since the transaction rolled back.
 	            if (ecCRepo != null)
     				ecCRepo.NormalizeModel();	
             }
