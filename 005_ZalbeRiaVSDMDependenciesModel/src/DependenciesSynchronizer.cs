@@ -349,6 +349,10 @@ namespace ZalbeRia.VSDM.DependenciesModel
         {
           case ReferenceType.Project:
             targetProjectNode = solutionManagerService.CurrentSolution.GetProject(reference.ReferencedProjectGuid);
+            if (targetProjectNode == null)
+            {
+              break;
+            }
 
             // A referenced project outside the walked hierarchy is still created or updated here,
             // so it is kept even if the walk never visits it.

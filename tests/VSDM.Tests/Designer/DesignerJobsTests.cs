@@ -218,6 +218,40 @@ namespace VSDM.Tests.Designer
             Assert.Null(_projectChanged);
         }
 
+        // M6: a project referencing a project that is not in the solution is reversed all the same; that reference is skipped.
+        [Fact]
+        public void M6_ReverseSkipsReferenceToProjectMissingFromSolution()
+        {
+            ISolutionNode solution = Fake<ISolutionNode>.Of((member, args) => null);
+            _host.Services[typeof(ISolutionManagerService)] = Fake<ISolutionManagerService>.Of((member, args) =>
+                member == "get_CurrentSolution" ? solution : member == "get_ConfigurationName" ? (object)"Debug" : null);
+            IProjectReference missing = Fake<IProjectReference>.Of((member, args) =>
+                member == "get_Type" ? (object)ReferenceType.Project : member == "get_ReferencedProjectGuid" ? (object)Guid.NewGuid() : null);
+            IProjectNode app = null;
+            app = Fake<IProjectNode>.Of((member, args) =>
+            {
+                switch (member)
+                {
+                    case "get_IsProject": return true;
+                    case "get_ProjectGuid": return _coreGuid;
+                    case "get_OutputFileName": return Path.Combine("bin", "App.exe");
+                    case "get_References": return new[] { missing };
+                    case "CastToProjectNode": return app;
+                    case "RecursiveForEach": ((Action<IHierarchyNode>)args[0])(app); return null;
+                    case "RecursiveFind": return ((Predicate<IHierarchyNode>)args[0])(app) ? app : null;
+                    default: return null;
+                }
+            });
+            using (var loader = new ComponentLoader(_host))
+            {
+                var model = (DependencyModel)loader.CreateModel("Reversed", "1.0.0.0", Guid.Empty);
+                InTransaction(model.Store, () => model.Kind = ComponentKind.Solution);
+
+                Assert.True(new DependenciesSynchronizer("Debug").ReverseSolution(model, app, null));
+                Assert.Equal(_coreGuid, ((VSProjectElement)model.FindVSProject("App.exe")).ProjectGuid);
+            }
+        }
+
         // M10: a file dropped on the diagram becomes an artifact with its shape (the designer's fixup rules); the command
         // set's commands join the menu command service; Delete removes the selected shape's element.
         [Fact]
