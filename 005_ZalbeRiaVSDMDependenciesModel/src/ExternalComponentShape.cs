@@ -379,7 +379,10 @@ namespace ZalbeRia.VSDM.DependenciesModel
 				if (ie != null)
 				{
 					AddToSelection(view, Reference.GetLinksToReferencedBy(ie).Select(link => link));
-					AddToSelection(view, this.Store.ElementDirectory.FindElements<SingleReferenceLink>().Where(i => i.ToShape == this || i.FromShape == this));
+					foreach (SingleReferenceLink srl in this.Store.ElementDirectory.FindElements<SingleReferenceLink>().Where(i => i.ToShape == this || i.FromShape == this))
+					{
+						view.Selection.Add(new DiagramItem(srl));
+					}
 					AddToSelection(view, Reference.GetLinksToReferences(ie).Select(link => link));
 				}
 			}
