@@ -80,7 +80,7 @@ namespace ZalbeRia.VSDM.DependenciesModel {
 			}
 			else
 			{ 
-				// Element types with no branch here (such as VSWebSiteElement) get no parent, so
+				// Element types with no branch here get no parent, so
 				// no shape is created for them.
 				parent = null;
 			}
