@@ -31,8 +31,8 @@ namespace ZalbeRia.VSDM.DependenciesModel.Listeners
             Guard.ArgumentNotNull(solutionManager, "solutionManager");
             _store = store;
             _solutionManager = solutionManager;
-            // The configuration name is captured once. Configuration checks in the property
-            // handler compare against this snapshot, while new contexts read the current
+            // The configuration name is captured here and refreshed by the property handler
+            // before its configuration checks, while new contexts read the current
             // configuration name.
             _configurationMode = _solutionManager.ConfigurationName;
         }
@@ -57,6 +57,7 @@ namespace ZalbeRia.VSDM.DependenciesModel.Listeners
         private void ReferencePropertyChangedHandler(object sender, ElementPropertyChangedEventArgs e)
         {
             if (!VSProjectModelListener.IsContextValid(e.ModelElement)) return;
+            _configurationMode = _solutionManager.ConfigurationName;
             var reference = e.ModelElement as Reference;
             var configurationNameRemoved = false;
             var configurationNameAdded = false;
