@@ -85,7 +85,7 @@ namespace ZalbeRia.VSDM.DependenciesModel.Listeners
 					return;
 				// Only projects shown under this model's folder are removed; others with the same
 				// guid stay in the solution.
-				if (!_solutionManager.IsProjectInModelUIHierarchy(_docDataFileName, vsproject.ProjectGuid))
+				if (!_solutionManager.IsProjectInModelUIHierarchy(_docDataFileName, project.CastToProjectNode().ProjectGuid))
 					return;
 				var projectNode = project.CastToProjectNode();
 				// Project events are turned off while removing, so the removal is not fed back
