@@ -51,12 +51,15 @@ namespace ZalbeRia.VSDM.DependenciesModel
 				{
 					Guid projectGuid = (target as VSProjectElement).ProjectGuid;
 					ISolutionManagerService smanager = target.Store.GetService<ISolutionManagerService>();
-					// GetProject is assumed to find the guid; a project missing from the current
-					// solution makes the next line throw.
+					// GetProject returns null for a project missing from the current solution.
 					var project = smanager.CurrentSolution.GetProject(projectGuid);
 
 					// Project Reference
-					if (project.IsReferancable)
+					if (project == null)
+					{
+						// Stays Unknown when the target project is not in the current solution.
+					}
+					else if (project.IsReferancable)
 					{
 						referenceScope = ReferenceScope.Outgoing | ReferenceScope.External;
 					}
