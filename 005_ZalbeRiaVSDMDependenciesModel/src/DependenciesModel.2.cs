@@ -376,23 +376,35 @@ namespace ZalbeRia.VSDM.DependenciesModel
         /// </summary>
         internal IEnumerable<InternalElement> GetPublicElements()
         {
+            return GetPublicElements(new HashSet<string>());
+        }
+
+        /// <summary>
+        /// models holds the id and version of each model already met, so a sub-component met again
+        /// adds nothing.
+        /// </summary>
+        private IEnumerable<InternalElement> GetPublicElements(HashSet<string> models)
+        {
             // The result is a new list each call. This model's internal elements come first,
             // followed depth-first by those of sub-component models, in external-element order.
             List<InternalElement> elements = new List<InternalElement>();
+            if (!models.Add(this.Id + " " + this.Version))
+            {
+                return elements;
+            }
             elements.AddRange(this.InternalElements);
 
             foreach (ExternalElement ext in this.ExternalElements)
             {
                 ExternalComponent extComponent = ext as ExternalComponent;
                 // Only components flagged as sub-components contribute their elements. Plain
-                // external references do not. A model that references itself through
-                // sub-components would recurse without end.
+                // external references do not.
                 if (extComponent != null && extComponent.IsSubComponent)
                 {
                     DependencyModel referencedModel = extComponent.ReferencedModel;
                     if (referencedModel != null)
                     {
-                        elements.AddRange(referencedModel.GetPublicElements());
+                        elements.AddRange(referencedModel.GetPublicElements(models));
                     }
                 }
             }

@@ -22,6 +22,11 @@ namespace ZalbeRia.VSDM.DependenciesModel
         /// Ids already reached. This stops cycles through references, sub-models and ports.
         /// </summary>
         private HashSet<Guid> _idList = new HashSet<Guid>();
+        /// <summary>
+        /// Sub-component models already walked, by id and version: the versions of one model share
+        /// its id, so _idList cannot tell a sub-component from the model that holds it.
+        /// </summary>
+        private HashSet<string> _walkedModels = new HashSet<string>();
         private ISolutionManagerService _solutionManagerService = null;
         private ILogger _log;
         private IModelLoader _loader = null;
@@ -201,7 +206,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
                                 if (ec.IsSubComponent)
                                 {
                                     DependencyModel ecModel = ec.ReferencedModel;
-                                    if (ecModel != null)
+                                    if (ecModel != null && _walkedModels.Add(ecModel.Id + " " + ecModel.Version))
                                     {
                                         TraverseModel(ecModel, port);
                                     }

@@ -466,5 +466,31 @@ namespace VSDM.Tests.DependenciesModel
             Assert.All(contract.GetReferences(ZalbeRia.VSDM.ReferenceScope.All, "*"), r => Assert.Equal(ReferenceType.File, r.Type));
             Assert.Equal(2, contract.GetReferences(ZalbeRia.VSDM.ReferenceScope.All, "*").Count());
         }
+
+        // M4: two versions of one model, each holding the other as its sub-component: the walk ends and reaches the
+        // assemblies of both versions.
+        [Fact]
+        public void M4_SubComponentVersionsHoldingEachOtherAreBothWalked()
+        {
+            Guid id = Guid.NewGuid();
+            foreach (string[] versions in new[] { new[] { "1.0.0.0", "2.0.0.0" }, new[] { "2.0.0.0", "1.0.0.0" } })
+            {
+                var model = (DependencyModel)_loader.CreateModel("App", versions[0], id);
+                AddAssembly(model, "Lib" + versions[0][0], null);
+                InTransaction(model.Store, () =>
+                {
+                    var c = new ExternalComponent(model.Store) { Name = "App", ModelMoniker = id, IsSubComponent = true };
+                    model.ExternalElements.Add(c);
+                    c.Version = versions[1];
+                    return c;
+                });
+                _loader.Save(model, _services.Repository.GetPhysicalFileName(id, versions[0]));
+            }
+            _loader.ClearCache();
+            IVSDMModel app = _loader.LoadModel(_services.Repository.GetPhysicalFileName(id, "2.0.0.0"), true);
+
+            Assert.Equal(new[] { "Lib1.dll", "Lib2.dll" },
+                app.GetReferences(ZalbeRia.VSDM.ReferenceScope.All, "*").Select(r => Path.GetFileName(r.FullPath)).OrderBy(n => n));
+        }
     }
 }
