@@ -118,8 +118,12 @@ namespace ZalbeRia.VSDM.DependenciesModel.Services
 
                         strategy.CopyToOutputFolder(logger, outputFolder, visitor.References);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        if (logger != null)
+                        {
+                            logger.LogEventException("Copy runtime binaries error", ex);
+                        }
                     }
                 }
             }
@@ -152,14 +156,14 @@ namespace ZalbeRia.VSDM.DependenciesModel.Services
             // Only these macro names are expanded, case-sensitively; any other "$(...)" stays in
             // the path as written.
             outputFolder = outputFolder.Replace("$(ConfigurationName)", solutionManagerService.ConfigurationName);
-            outputFolder = outputFolder.Replace("$(SolutionDir)", solutionManagerService.CurrentSolution.ProjectDir);
-            outputFolder = outputFolder.Replace("$(ProjectDir)", projectNode.ProjectDir);
+            outputFolder = outputFolder.Replace("$(SolutionDir)", solutionManagerService.CurrentSolution.ProjectDir + System.IO.Path.DirectorySeparatorChar);
+            outputFolder = outputFolder.Replace("$(ProjectDir)", projectNode.ProjectDir + System.IO.Path.DirectorySeparatorChar);
             outputFolder = outputFolder.Replace("$(TargetFileName)", System.IO.Path.GetFileName(projectNode.OutputFileName));
             outputFolder = outputFolder.Replace("$(TargetName)", System.IO.Path.GetFileNameWithoutExtension(projectNode.OutputFileName));
             outputFolder = outputFolder.Replace("$(TargetExt)", System.IO.Path.GetExtension(projectNode.OutputFileName));
             // $(TargetDir) is replaced after $(TargetFileName), $(TargetName) and $(TargetExt),
-            // and yields no trailing separator.
-            outputFolder = outputFolder.Replace("$(TargetDir)", System.IO.Path.GetDirectoryName(projectNode.OutputFileName));
+            // and yields a trailing separator.
+            outputFolder = outputFolder.Replace("$(TargetDir)", System.IO.Path.GetDirectoryName(projectNode.OutputFileName) + System.IO.Path.DirectorySeparatorChar);
 
             return outputFolder;
         }

@@ -82,6 +82,23 @@ namespace VSDM.Tests.Package
             Assert.DoesNotContain(_host.Entries, e => e.Contains("Error when copying"));
         }
 
+        // M5: an output folder written as in MSBuild, the target directory followed by a folder name, gets the binaries.
+        [Fact]
+        public void M5_BuildCopiesToFolderAfterTargetDir()
+        {
+            DependencyModel model = Program.ReverseSolution(_package);
+            using (var t = model.Store.TransactionManager.BeginTransaction("Output folder"))
+            {
+                ((VSProjectElement)model.FindVSProject("App.exe")).OutputFolder = "$(TargetDir)lib";
+                t.Commit();
+            }
+            Service<IModelLoader>().Save(model);
+
+            _host.Build();
+
+            Assert.True(File.Exists(Path.Combine(_root, "Sample", "App", "bin", "Debug", "lib", "Ext.dll")));
+        }
+
         // M9: the commands by their ids: the explorer lists local and remote models; in the designer, show documentation
         // opens the selected model's URL (disabled without one), publish model puts the open model in the repository.
         [Fact]
