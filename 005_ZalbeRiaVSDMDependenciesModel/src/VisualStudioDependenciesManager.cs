@@ -170,9 +170,9 @@ namespace ZalbeRia.VSDM.DependenciesModel
 			{
 				throw new System.ArgumentNullException("sourceRoleInfo");
 			}
-			// Unlike the delete closure, the copy closure also filters relationships by the source
-			// role, so links whose source side is not one of these roles are not copied at all.
-			if (!this.DomainRoles.Contains(sourceRoleInfo.Id))
+			// Unlike the delete closure, the copy closure also filters relationships by the role
+			// opposite the source, so links whose far side is not one of these roles are not copied at all.
+			if (!this.DomainRoles.Contains(sourceRoleInfo.OppositeDomainRole.Id))
 			{
 				return VisitorFilterResult.DoNotVisit;
 			}
@@ -256,12 +256,11 @@ namespace ZalbeRia.VSDM.DependenciesModel
 			// own below.
 			IWindowsFormsEditorService edSvc = (IWindowsFormsEditorService)sp.GetService(typeof(IWindowsFormsEditorService));
 
-			// This assumes the property grid is showing a NodeShape; any other instance makes
-			// nodeShape null and the next line throws.
+			// The property grid may show a NodeShape or the model element itself.
 			NodeShape nodeShape = context.Instance as NodeShape;
 
 			// A subject that is not a VSProjectElement reaches the dialog as null.
-			OutputFolderEditorDialog editorDialog = new OutputFolderEditorDialog(sp, (nodeShape.Subject as VSProjectElement));
+			OutputFolderEditorDialog editorDialog = new OutputFolderEditorDialog(sp, ((nodeShape != null ? nodeShape.Subject : context.Instance) as VSProjectElement));
 			editorDialog.OutputFolder = value as string;
 
 			// Cancelling returns the incoming value unchanged, so the property is not touched.
@@ -553,6 +552,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 				// First() throws if the dependency model has no diagram presentation.
 				Diagram diagram = PresentationViewsSubject.GetPresentation(sourceEntity.DependencyModel).Select(d => d as Diagram).First();
 				diagram.ElementOperations.MergeElementGroup(sourceEntity.DependencyModel, group);
+				_currentSolutionNameCache = null;
 				return;
 			}
 			// Clearing the cache makes the next CanAcceptSourceAndTarget read the configuration
@@ -582,9 +582,8 @@ namespace ZalbeRia.VSDM.DependenciesModel
 				}
 				else if (targetElement is Element)
 				{
-					// The configuration name is cached across calls and reset only when Connect is
-					// called with a non-Element target, so a configuration switch may not show
-					// until then.
+					// The configuration name is cached across calls and reset whenever Connect is
+					// called, so a configuration switch may not show until then.
 					if (_currentSolutionNameCache == null)
 					{
 						var solutionManager = targetElement.Store.GetService<ISolutionManagerService>();
