@@ -126,8 +126,10 @@ namespace ZalbeRia.VSDM.DependenciesModel
                     newProject.OpenItem(newItem);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ILogger logger = this.ServiceProvider.GetService<ILogger>();
+                logger.LogEventException("Add dependency model error", ex);
             }
         }
 
