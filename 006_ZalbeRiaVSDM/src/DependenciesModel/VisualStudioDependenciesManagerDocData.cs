@@ -45,6 +45,17 @@ namespace ZalbeRia.VSDM.DependenciesModel
 		/// </summary>
 		protected override int LoadDocData(string fileName, bool isReload)
 		{
+			if (isReload)
+			{
+				UnregisterModelEvents();
+				SolutionManager.ProjectChanged -= OnProjectChanged;
+				SolutionManager.ConfigurationChanged -= OnConfigurationChanged;
+				if (this._interceptor != null)
+				{
+					this._interceptor.Dispose();
+					this._interceptor = null;
+				}
+			}
 			var result = base.LoadDocData(fileName, isReload);
 			RegisterModelEvents();
 			SolutionManager.ProjectChanged += OnProjectChanged;
