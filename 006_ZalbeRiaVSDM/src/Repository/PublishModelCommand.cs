@@ -72,8 +72,8 @@ namespace ZalbeRia.VSDM.Repository
             var model = this.CurrentModel;
             this.Visible = model != null;
             // Publishing is offered only for models whose metadata places them in the local
-            // repository; null metadata throws here.
-            this.Enabled = model != null && model.Metadata.Location == RepositoryLocation.Local;
+            // repository; a model without metadata stays disabled.
+            this.Enabled = model != null && model.Metadata != null && model.Metadata.Location == RepositoryLocation.Local;
         }
         #endregion
 
