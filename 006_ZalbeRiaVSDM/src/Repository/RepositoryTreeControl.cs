@@ -534,7 +534,7 @@ namespace ZalbeRia.VSDM.Repository
         {
             // Path segments become nested folder nodes. Empty entries are dropped, so repeated
             // separators create no blank folders.
-            var directories = data.Path.Split(new[] { Path.PathSeparator, Path.AltDirectorySeparatorChar },
+            var directories = data.Path.Split(new[] { '\\', '/' },
                                               StringSplitOptions.RemoveEmptyEntries);
             var parent = tvRoot;
             TreeNode newNode;
@@ -887,10 +887,6 @@ namespace ZalbeRia.VSDM.Repository
             _treeCtrl.ShowRootLines = false;
             _treeCtrl.Size = new Size(501, 104);
             _treeCtrl.TabIndex = 0;
-            _treeCtrl.NodeMouseDoubleClick += treeCtrl_NodeMouseDoubleClick;
-            _treeCtrl.AfterSelect += treeCtrl_AfterSelect;
-            _treeCtrl.NodeMouseClick += treeCtrl_NodeMouseClick;
-            _treeCtrl.ItemDrag += treeCtrl_ItemDrag;
             // 
             // imageList
             // 

@@ -128,6 +128,28 @@ namespace VSDM.Tests.Package
             Assert.Contains(repository.ListAllMetadata(true), m => m.Name == "Sample" && m.Location == RepositoryLocation.Local);
         }
 
+        // M9: a model whose repository path is apps\web sits in nested folders of the repository window; selecting its version
+        // reports the model once.
+        [Fact]
+        public void M9_RepositoryWindowNestsPathAndReportsSelectionOnce()
+        {
+            var repository = Service<IRepositoryService>();
+            var web = (DependencyModel)repository.CreateModel("Web", "1.0.0.0", Guid.NewGuid(), true);
+            using (var t = web.Store.TransactionManager.BeginTransaction("Path"))
+            {
+                web.RepositoryPath = @"apps\web";
+                t.Commit();
+            }
+            repository.PublishModel(web, RepositoryLocation.Local, true);
+
+            var tree = Program.ShowRepositoryExplorer(_host, _package);
+            var version = tree.Nodes[0].Nodes["apps"].Nodes["web"].Nodes["Web"].Nodes[0];
+            int selected = 0;
+            ((RepositoryTreeControl)tree.Parent.Parent).ModelSelected += (s, e) => selected++;
+            tree.SelectedNode = version;
+            Assert.Equal(1, selected);
+        }
+
         // M9/M10: a model whose App references both ports of Framework (already the last version): get last version lists
         // each model once and reloads them without error; a repository drop of that model ensures the installers it reaches.
         [Fact]
