@@ -185,23 +185,23 @@ namespace ZalbeRia.Candle.SystemModel
         protected override void InitializeResources(StyleSet classStyleSet)
         {
             base.InitializeResources(classStyleSet);
-            PenSettings naturePenSettings = new PenSettings();
+            PenSettings outlinePenSettings = new PenSettings();
             // The outline width is in diagram units, which are inches here; 0.015 makes a thin
             // outline.
-            naturePenSettings.Width = (float).015;
-            classStyleSet.OverridePen(DiagramPens.ShapeOutline, naturePenSettings);
+            outlinePenSettings.Width = (float).015;
+            classStyleSet.OverridePen(DiagramPens.ShapeOutline, outlinePenSettings);
             
-            BrushSettings natureBrushSettings = new BrushSettings();
-            natureBrushSettings.Color = Color.FromKnownColor(System.Drawing.KnownColor.SteelBlue);
-            classStyleSet.OverrideBrush(DiagramBrushes.ShapeBackground, natureBrushSettings);
+            BrushSettings backgroundBrushSettings = new BrushSettings();
+            backgroundBrushSettings.Color = Color.FromKnownColor(System.Drawing.KnownColor.SteelBlue);
+            classStyleSet.OverrideBrush(DiagramBrushes.ShapeBackground, backgroundBrushSettings);
 
-            FontSettings courierFontSettings = new FontSettings();
-            courierFontSettings.Style = FontStyle.Bold;
+            FontSettings fontSettings = new FontSettings();
+            fontSettings.Style = FontStyle.Bold;
             // A font size of 1/9 of a diagram unit gives about 0.11 inch of text height.
-            courierFontSettings.Size = 1 / 9F;
+            fontSettings.Size = 1 / 9F;
             // The font is registered under the id "ShapeTextBold8". TextDecorator1 looks it up by
             // that same id, so both strings must stay identical.
-            classStyleSet.AddFont(new StyleSetResourceId(string.Empty, "ShapeTextBold8"), DiagramFonts.ShapeText, courierFontSettings);
+            classStyleSet.AddFont(new StyleSetResourceId(string.Empty, "ShapeTextBold8"), DiagramFonts.ShapeText, fontSettings);
         }
         #endregion
 

@@ -206,14 +206,14 @@ namespace ZalbeRia.Candle.SystemModel
 			}
 
 			ModelElement targetRolePlayer = null;
-			DomainClassXmlSerializer vefdSerializer = serializationContext.Directory.GetSerializer(LayerPackage.DomainClassId);
+			DomainClassXmlSerializer targetRolePlayerSerializer = serializationContext.Directory.GetSerializer(LayerPackage.DomainClassId);
 
 			while (!(serializationContext.Result).Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
 			{
 				// TryCreateInstance returns null for an element whose name the LayerPackage
 				// serializer does not recognize, which sends that element to the
 				// unexpected-element branch rather than ending the loop.
-				targetRolePlayer = vefdSerializer.TryCreateInstance(serializationContext, reader, element.Partition);
+				targetRolePlayer = targetRolePlayerSerializer.TryCreateInstance(serializationContext, reader, element.Partition);
 				if (targetRolePlayer != null)
 				{
 					// This is the recommended pattern for deserializing the target role
@@ -223,8 +223,8 @@ namespace ZalbeRia.Candle.SystemModel
 					// The serializer is looked up again by the created element's own class, so a
 					// subclass of LayerPackage is read by its own serializer rather than the base
 					// one.
-					DomainClassXmlSerializer vefdQualifiedSerializer = serializationContext.Directory.GetSerializer(targetRolePlayer.GetDomainClass().Id);
-					vefdQualifiedSerializer.Read(serializationContext, targetRolePlayer, reader);
+					DomainClassXmlSerializer targetRolePlayerDerivedSerializer = serializationContext.Directory.GetSerializer(targetRolePlayer.GetDomainClass().Id);
+					targetRolePlayerDerivedSerializer.Read(serializationContext, targetRolePlayer, reader);
 					// Only one target is read; a link has exactly one target end, so the loop
 					// stops at the first element that can be created.
 					break;

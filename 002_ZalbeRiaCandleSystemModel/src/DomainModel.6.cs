@@ -449,7 +449,7 @@ namespace ZalbeRia.Candle.SystemModel
 		{
 			base.InitializeShapeFields(shapeFields);
 
-			TextField toBeIncorporated = null;
+			TextField nameField = null;
 			// The field created by the base class is removed by name, so at most one
 			// "NameDecorator" stays in the list. If the base stops adding the field, the loop
 			// finds nothing and the new field is simply added.
@@ -457,27 +457,27 @@ namespace ZalbeRia.Candle.SystemModel
 			{
 				if (sf.Name == "NameDecorator")
 				{
-					toBeIncorporated = sf as TextField;
+					nameField = sf as TextField;
 					break;
 				}
 			}
-			if (toBeIncorporated != null)
+			if (nameField != null)
 			{
-				shapeFields.Remove(toBeIncorporated);
+				shapeFields.Remove(nameField);
 			}
             // The replacement keeps the name "NameDecorator" because InitializeDecorators looks
             // the field up by that name to place it at the inner bottom left.
-            toBeIncorporated = new ReadOnlyTextField("NameDecorator");
+            nameField = new ReadOnlyTextField("NameDecorator");
 			// Assign ResourceName for DefaultText from GetString("ExternalServiceContractShapeNameDecoratorDefaultText")
-			toBeIncorporated.DefaultText = global::ZalbeRia.Candle.SystemModel.CandleDomainModel.SingletonResourceManager.GetString("ExternalServiceContractShapeNameDecoratorDefaultText");
+			nameField.DefaultText = global::ZalbeRia.Candle.SystemModel.CandleDomainModel.SingletonResourceManager.GetString("ExternalServiceContractShapeNameDecoratorDefaultText");
 			// These settings repeat the base field's, so the only difference is the read-only
 			// field type. A change to the base settings must be made here too.
-			toBeIncorporated.DefaultFocusable = true;
-			toBeIncorporated.DefaultAutoSize = true;
-			toBeIncorporated.AnchoringBehavior.MinimumHeightInLines = 1;
-			toBeIncorporated.AnchoringBehavior.MinimumWidthInCharacters = 1;
-			toBeIncorporated.DefaultAccessibleState = global::System.Windows.Forms.AccessibleStates.Invisible;
-			shapeFields.Add(toBeIncorporated);
+			nameField.DefaultFocusable = true;
+			nameField.DefaultAutoSize = true;
+			nameField.AnchoringBehavior.MinimumHeightInLines = 1;
+			nameField.AnchoringBehavior.MinimumWidthInCharacters = 1;
+			nameField.DefaultAccessibleState = global::System.Windows.Forms.AccessibleStates.Invisible;
+			shapeFields.Add(nameField);
 		}
 	}
 }

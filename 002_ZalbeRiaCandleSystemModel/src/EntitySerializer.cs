@@ -999,9 +999,9 @@ namespace ZalbeRia.Candle.SystemModel
 					}
 					else
 					{
-						ModelElement instancedInstance = instance.Property;
-						DomainClassXmlSerializer elementSerializer = serializationContext.Directory.GetSerializer(instancedInstance.GetDomainClass().Id);
-						elementSerializer.Write(serializationContext, instancedInstance, writer);
+						ModelElement property = instance.Property;
+						DomainClassXmlSerializer elementSerializer = serializationContext.Directory.GetSerializer(property.GetDomainClass().Id);
+						elementSerializer.Write(serializationContext, property, writer);
 					}
 				}
 				writer.WriteEndElement();
@@ -1051,9 +1051,9 @@ namespace ZalbeRia.Candle.SystemModel
 						// A plain Generalization is written as a moniker of the subclass entity
 						// and not as the entity itself, because the subclass entity is stored
 						// elsewhere and is only referenced here.
-						ModelElement instancedInstance = instance.SubClass;
-						DomainClassXmlSerializer elementSerializer = serializationContext.Directory.GetSerializer(instancedInstance.GetDomainClass().Id);
-						elementSerializer.WriteMoniker(serializationContext, instancedInstance, writer, element, generalizationParentSerializer);
+						ModelElement subClass = instance.SubClass;
+						DomainClassXmlSerializer elementSerializer = serializationContext.Directory.GetSerializer(subClass.GetDomainClass().Id);
+						elementSerializer.WriteMoniker(serializationContext, subClass, writer, element, generalizationParentSerializer);
 					}
 				}
 				writer.WriteEndElement();

@@ -599,8 +599,8 @@ namespace ZalbeRia.Candle.SystemModel
 			// no layer, the name is empty.
 			if(othRolePlayer != null)
 			{
-				DomainClassXmlSerializer attributesSustainedServiceSerializer = directory.GetSerializer(othRolePlayer.GetDomainClass().Id);
-				return attributesSustainedServiceSerializer.CalculateQualifiedName(directory, othRolePlayer);
+				DomainClassXmlSerializer rolePlayerSerializer = directory.GetSerializer(othRolePlayer.GetDomainClass().Id);
+				return rolePlayerSerializer.CalculateQualifiedName(directory, othRolePlayer);
 			}
 			return string.Empty;
 		}
@@ -626,10 +626,10 @@ namespace ZalbeRia.Candle.SystemModel
 			
 			if(othRolePlayer != null)
 			{
-				DomainClassXmlSerializer attributesSustainedServiceSerializer = directory.GetSerializer(othRolePlayer.GetDomainClass().Id);
+				DomainClassXmlSerializer rolePlayerSerializer = directory.GetSerializer(othRolePlayer.GetDomainClass().Id);
 				// The qualifier comes from the interface layer in the same way, and is empty when
 				// there is no layer.
-				return attributesSustainedServiceSerializer.GetMonikerQualifier(directory, othRolePlayer);
+				return rolePlayerSerializer.GetMonikerQualifier(directory, othRolePlayer);
 			}
 			return string.Empty;
 		}

@@ -90,7 +90,7 @@ namespace ZalbeRia.Candle.SystemModel
 		protected override void ReadPropertiesFromAttributes(SerializationContext serializationContext, ModelElement element, XmlReader reader)
 		{
 			base.ReadPropertiesFromAttributes(serializationContext, element, reader);
-			Operation therootinstance = element as Operation;
+			Operation instance = element as Operation;
 			if (!serializationContext.Result.Failed)
 			{
 				string customAttributesStr = reader.GetAttribute("customAttributes");
@@ -101,7 +101,7 @@ namespace ZalbeRia.Candle.SystemModel
 					// than failing the whole load.
 					if (SerializationUtilities.TryGetValue<string>(SerializationUtilities.UnescapeXmlString(customAttributesStr), out customAttributes))
 					{
-						therootinstance.CustomAttributes = customAttributes;
+						instance.CustomAttributes = customAttributes;
 					}
 					else
 					{
@@ -114,10 +114,10 @@ namespace ZalbeRia.Candle.SystemModel
 		protected override void ReadElements(SerializationContext serializationContext, ModelElement element, XmlReader reader)
 		{
 			base.ReadElements(serializationContext, element, reader);
-			Operation therootinstance = element as Operation;
+			Operation instance = element as Operation;
 			if (!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
 			{
-				OperationSerializer.ReadChildElements(serializationContext, therootinstance, reader);
+				OperationSerializer.ReadChildElements(serializationContext, instance, reader);
 			}
 		}
 
@@ -494,10 +494,10 @@ namespace ZalbeRia.Candle.SystemModel
 			base.WritePropertiesAsAttributes(serializationContext, element, writer);
 
 			
-			Operation therootinstance = element as Operation;
+			Operation instance = element as Operation;
 			if (!serializationContext.Result.Failed)
 			{
-				string customAttributes = therootinstance.CustomAttributes;
+				string customAttributes = instance.CustomAttributes;
 				// An empty or null value writes no attribute. On read, a missing attribute leaves
 				// the property unchanged.
 				if (!serializationContext.Result.Failed && !string.IsNullOrEmpty(customAttributes))
@@ -510,11 +510,11 @@ namespace ZalbeRia.Candle.SystemModel
 		protected override void WriteElements(SerializationContext serializationContext, ModelElement element, XmlWriter writer)
 		{
 			base.WriteElements(serializationContext, element, writer);
-			Operation therootinstance = element as Operation;
+			Operation instance = element as Operation;
 			if (!serializationContext.Result.Failed)
 			{
 
-				OperationSerializer.WriteChildElements(serializationContext, therootinstance, writer);
+				OperationSerializer.WriteChildElements(serializationContext, instance, writer);
 
 			}
 			
@@ -571,10 +571,10 @@ namespace ZalbeRia.Candle.SystemModel
 				throw new ArgumentNullException("element");
 			}
 
-			Operation therootinstance = element as Operation;
+			Operation instance = element as Operation;
 			// The qualified name is just the Id, so no moniker qualifier is needed and
 			// GetMonikerQualifier returns empty.
-			return therootinstance.Id.ToString("D", CultureInfo.CurrentCulture);
+			return instance.Id.ToString("D", CultureInfo.CurrentCulture);
 		}
 
 		public override string GetMonikerQualifier(DomainXmlSerializerDirectory directory, ModelElement element)

@@ -347,9 +347,9 @@ namespace ZalbeRia.Candle.SystemModel
 			// Unlike the element table, this table does not filter out abstract descendants.
 			if (allDescendants != null)
 			{
-				foreach (DomainClassInfo awRuleSerializerId in allDescendants)
+				foreach (DomainClassInfo descendant in allDescendants)
 				{
-					DomainClassXmlSerializer serializer = serializationContext.Directory.GetSerializer(awRuleSerializerId.Id);
+					DomainClassXmlSerializer serializer = serializationContext.Directory.GetSerializer(descendant.Id);
 					if (serializer != null)
 					{
 						string monikerTagName = serializer.MonikerTagName;	  // Only store monikers which do not use the 'replacesMonikerTagName'
@@ -357,7 +357,7 @@ namespace ZalbeRia.Candle.SystemModel
 						{
 							// Add throws on a duplicate moniker tag name, so these names must also
 							// be unique.
-							derivedClassMonikers.Add(monikerTagName, awRuleSerializerId);
+							derivedClassMonikers.Add(monikerTagName, descendant);
 						}
 					}
 				}
