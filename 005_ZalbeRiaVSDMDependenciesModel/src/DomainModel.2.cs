@@ -711,17 +711,17 @@ namespace ZalbeRia.VSDM.DependenciesModel
                         // without logging anything.
                         if (File.Exists(localPathFile))
                         {
-                            Process exploitProcess = new Process();
+                            Process installerProcess = new Process();
                             string localArguments = this.Arguments;
                             ProcessStartInfo processInstance = new ProcessStartInfo(localPathFile, localArguments);
                             processInstance.CreateNoWindow = false;
                             // The process starts in the model's folder, so relative paths in
                             // Arguments resolve against that folder.
                             processInstance.WorkingDirectory = dependencyModelPath;
-                            exploitProcess.StartInfo = processInstance;
+                            installerProcess.StartInfo = processInstance;
                             // Start does not wait for the process to exit, so true means the setup
                             // was launched, not that it completed.
-                            exploitProcess.Start();
+                            installerProcess.Start();
                             return true;
                         }
                     }

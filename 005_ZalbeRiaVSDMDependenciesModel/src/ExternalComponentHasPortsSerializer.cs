@@ -530,8 +530,8 @@ namespace ZalbeRia.VSDM.DependenciesModel
 
 			// The link's name is taken from its component. For example, a link whose component has
 			// qualified name "A" also gets "A", so all links from one component share one name.
-			ExternalComponentHasPorts exthaspor = element as ExternalComponentHasPorts;
-			ModelElement externalComponent = exthaspor.ExternalComponent;
+			ExternalComponentHasPorts link = element as ExternalComponentHasPorts;
+			ModelElement externalComponent = link.ExternalComponent;
 			if (externalComponent != null)
 			{
 				DomainClassXmlSerializer s = directory.GetSerializer(externalComponent.GetDomainClass().Id);
@@ -564,8 +564,8 @@ namespace ZalbeRia.VSDM.DependenciesModel
 
 			// Like the qualified name, the moniker qualifier is taken from the component's
 			// serializer.
-			ExternalComponentHasPorts exthaspor = element as ExternalComponentHasPorts;
-			ModelElement externalComponent = exthaspor.ExternalComponent;
+			ExternalComponentHasPorts link = element as ExternalComponentHasPorts;
+			ModelElement externalComponent = link.ExternalComponent;
 			if (externalComponent != null)
 			{
 				DomainClassXmlSerializer s = directory.GetSerializer(externalComponent.GetDomainClass().Id);

@@ -412,12 +412,12 @@ namespace ZalbeRia.VSDM.Repository
         private void worker_DoWork(Object sender, DoWorkEventArgs e)
         {
             // The argument is the forceUpdate flag passed to Populate.
-            var sframeworkRefresh = (Boolean) (e.Argument);
+            var forceUpdate = (Boolean) (e.Argument);
             try
             {
                 // Any failure is swallowed and leaves Result null. The tree then shows only an
                 // empty root.
-                e.Result = _repository.ListAllMetadata(sframeworkRefresh);
+                e.Result = _repository.ListAllMetadata(forceUpdate);
             }
                 // ReSharper disable EmptyGeneralCatchClause
             catch
