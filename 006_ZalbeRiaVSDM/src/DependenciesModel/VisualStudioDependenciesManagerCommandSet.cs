@@ -322,12 +322,11 @@ namespace ZalbeRia.VSDM.DependenciesModel
             IList<MenuCommand> commands = base.GetMenuCommands();
             // All commands share this command group Guid, which must match the one in the .vsct
             // file.
-            Guid subscript = new Guid("7c6acd9a-326f-4f26-8df9-10e06832e499");
-            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusImportAssemblies), new EventHandler(this.OnExecuteImportAssemblies), new CommandID(subscript, VisualStudioDependenciesManagerCommandSet.cmdidImportAssemblies)));
-            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusPublishAsTemplate), new EventHandler(this.OnExecutePublishAsTemplate), new CommandID(subscript, VisualStudioDependenciesManagerCommandSet.cmdidPublishAsTemplate)));
-            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusShowDependencies), new EventHandler(this.OnExecuteShowDependencies), new CommandID(subscript, VisualStudioDependenciesManagerCommandSet.cmdidShowDependencies)));
-            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusAddDependencyModel), new EventHandler(this.OnExecuteAddDependencyModel), new CommandID(subscript, VisualStudioDependenciesManagerCommandSet.cmdidAddDependencyModel)));
-            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusPointOfViewCommand), new EventHandler(this.OnExecutePointOfViewCommand), new CommandID(subscript, VisualStudioDependenciesManagerCommandSet.cmdidPointOfView)));
+            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusImportAssemblies), new EventHandler(this.OnExecuteImportAssemblies), new CommandID(Constants.VisualStudioDependenciesManagerCommandSetGuid, VisualStudioDependenciesManagerCommandSet.cmdidImportAssemblies)));
+            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusPublishAsTemplate), new EventHandler(this.OnExecutePublishAsTemplate), new CommandID(Constants.VisualStudioDependenciesManagerCommandSetGuid, VisualStudioDependenciesManagerCommandSet.cmdidPublishAsTemplate)));
+            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusShowDependencies), new EventHandler(this.OnExecuteShowDependencies), new CommandID(Constants.VisualStudioDependenciesManagerCommandSetGuid, VisualStudioDependenciesManagerCommandSet.cmdidShowDependencies)));
+            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusAddDependencyModel), new EventHandler(this.OnExecuteAddDependencyModel), new CommandID(Constants.VisualStudioDependenciesManagerCommandSetGuid, VisualStudioDependenciesManagerCommandSet.cmdidAddDependencyModel)));
+            commands.Add(new DynamicStatusMenuCommand(new EventHandler(this.OnStatusPointOfViewCommand), new EventHandler(this.OnExecutePointOfViewCommand), new CommandID(Constants.VisualStudioDependenciesManagerCommandSetGuid, VisualStudioDependenciesManagerCommandSet.cmdidPointOfView)));
             commands.Add(new ShowRepositoryExplorerCommand(this.ServiceProvider));
 
             // Repository related commands

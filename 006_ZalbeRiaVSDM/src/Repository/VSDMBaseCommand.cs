@@ -15,7 +15,7 @@ namespace ZalbeRia.VSDM.Repository
         /// <summary>
         /// The command group shared with the designer's command set (and the .vsct file).
         /// </summary>
-        public static readonly Guid CommandSetGuid = new Guid("7c6acd9a-326f-4f26-8df9-10e06832e499");
+        public static readonly Guid CommandSetGuid = DependenciesModel.Constants.VisualStudioDependenciesManagerCommandSetGuid;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="VSDMBaseCommand"/> class.
