@@ -134,7 +134,7 @@ namespace ZalbeRia.Candle.SystemModel
 		[DomainObjectId("aa44360d-df89-4af7-b74b-0c348bb0224b")]
 		[DisplayNameResource(@"ZalbeRia.Candle.SystemModel.LayerHasConfigurationParts/ConfigurationPart.DisplayName", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), @"ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
 		[DescriptionResource(@"ZalbeRia.Candle.SystemModel.LayerHasConfigurationParts/ConfigurationPart.Description", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), @"ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder = (DomainRoleOrder)1, PropertyName="Layer", PropertyDisplayNameKey="ZalbeRia.Candle.SystemModel.LayerHasConfigurationParts/ConfigurationPart.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = true, Multiplicity=Multiplicity.One)]
+		[DomainRole(DomainRoleOrder = DomainRoleOrder.Target, PropertyName="Layer", PropertyDisplayNameKey="ZalbeRia.Candle.SystemModel.LayerHasConfigurationParts/ConfigurationPart.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = true, Multiplicity=Multiplicity.One)]
 		public virtual ConfigurationPart ConfigurationPart 
 		{
 			[DebuggerStepThrough]

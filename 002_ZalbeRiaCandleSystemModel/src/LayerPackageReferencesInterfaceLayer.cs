@@ -134,7 +134,7 @@ namespace ZalbeRia.Candle.SystemModel
 		[Browsable(false)]
 		[DisplayNameResource(@"ZalbeRia.Candle.SystemModel.LayerPackageReferencesInterfaceLayer/InterfaceLayer.DisplayName", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), @"ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
 		[DescriptionResource(@"ZalbeRia.Candle.SystemModel.LayerPackageReferencesInterfaceLayer/InterfaceLayer.Description", typeof(global::ZalbeRia.Candle.SystemModel.CandleDomainModel), @"ZalbeRia.Candle.SystemModel.GeneratedCode.DomainModelResx")]
-		[DomainRole(DomainRoleOrder = (DomainRoleOrder)1, PropertyName="LayerPackage", PropertyDisplayNameKey="ZalbeRia.Candle.SystemModel.LayerPackageReferencesInterfaceLayer/InterfaceLayer.PropertyDisplayName", Multiplicity=Multiplicity.One)]
+		[DomainRole(DomainRoleOrder = DomainRoleOrder.Target, PropertyName="LayerPackage", PropertyDisplayNameKey="ZalbeRia.Candle.SystemModel.LayerPackageReferencesInterfaceLayer/InterfaceLayer.PropertyDisplayName", Multiplicity=Multiplicity.One)]
 		public virtual InterfaceLayer InterfaceLayer 
 		{
 			[DebuggerStepThrough]

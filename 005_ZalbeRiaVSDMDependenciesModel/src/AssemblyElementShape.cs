@@ -80,7 +80,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
                 if (cmeShared != null)
                 {
                     // Select all links that are pointing to us
-                    AddToSelection(view, Reference.GetLinksToReferencedBy(cmeShared).Select(link => (Reference)link));
+                    AddToSelection(view, Reference.GetLinksToReferencedBy(cmeShared));
 
                     // Select all links that we are pointing to
                     foreach (SingleReferenceLink connector in Store.ElementDirectory.FindElements<SingleReferenceLink>().Where(i => i.ToShape == this || i.FromShape == this))
@@ -89,7 +89,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
                     }
 
                     // Select all references
-                    AddToSelection(view, Reference.GetLinksToReferences(cmeShared).Select(link => (Reference)link));
+                    AddToSelection(view, Reference.GetLinksToReferences(cmeShared));
                 }
             }
         }

@@ -296,7 +296,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
             metadata.DocUrl = this.DocUrl ?? string.Empty;
             metadata.Description = this.Description ?? string.Empty;
             metadata.Location = RepositoryLocation.LocalFileSystem;
-            metadata.Visibility = (ZalbeRia.VSDM.Visibility)(int)this.Visibility;
+            metadata.Visibility = (ZalbeRia.VSDM.Visibility)this.Visibility;
             // -1 means no server version is known. The Metadata property replaces it when a
             // repository is available.
             metadata.ServerVersion = metadata.ServerVersion = -1;
@@ -311,7 +311,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
         /// </summary>
         ZalbeRia.VSDM.Visibility IVSDMModel.Visibility
         {
-            get { return (ZalbeRia.VSDM.Visibility)(int)this.Visibility; }
+            get { return (ZalbeRia.VSDM.Visibility)this.Visibility; }
         }
 
         /// <summary>

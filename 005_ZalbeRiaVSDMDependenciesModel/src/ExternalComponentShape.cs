@@ -378,12 +378,12 @@ namespace ZalbeRia.VSDM.DependenciesModel
 				InternalElement ie = this.Subject as InternalElement;
 				if (ie != null)
 				{
-					AddToSelection(view, Reference.GetLinksToReferencedBy(ie).Select(link => link));
+					AddToSelection(view, Reference.GetLinksToReferencedBy(ie));
 					foreach (SingleReferenceLink srl in this.Store.ElementDirectory.FindElements<SingleReferenceLink>().Where(i => i.ToShape == this || i.FromShape == this))
 					{
 						view.Selection.Add(new DiagramItem(srl));
 					}
-					AddToSelection(view, Reference.GetLinksToReferences(ie).Select(link => link));
+					AddToSelection(view, Reference.GetLinksToReferences(ie));
 				}
 			}
 		}

@@ -194,8 +194,8 @@ namespace ZalbeRia.VSDM.DependenciesModel
                 {
                     // Links in both directions are added so the project's incoming and outgoing
                     // references are both selected.
-                    AddToSelection(view, Reference.GetLinksToReferencedBy(subject).Select(link => link));
-                    AddToSelection(view, Reference.GetLinksToReferences(subject).Select(link => link));
+                    AddToSelection(view, Reference.GetLinksToReferencedBy(subject));
+                    AddToSelection(view, Reference.GetLinksToReferences(subject));
 
                     // Connectors of this type are found by scanning the whole store for ones whose
                     // either end is this shape.

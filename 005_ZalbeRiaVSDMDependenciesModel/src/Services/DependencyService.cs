@@ -203,7 +203,7 @@ namespace ZalbeRia.VSDM.DependenciesModel.Services
         {
             // A new visitor per call, so the returned references reflect only this traversal.
             var visitor = new ReferenceVisitor(this._serviceProvider);
-            var walker = new ReferenceWalker(visitor, (ReferenceScope)(int)referenceScope, configurationName);
+            var walker = new ReferenceWalker(visitor, (ReferenceScope)referenceScope, configurationName);
 
             walker.Traverse(model);
 

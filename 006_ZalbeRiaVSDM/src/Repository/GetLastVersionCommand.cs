@@ -171,7 +171,7 @@ namespace ZalbeRia.VSDM.Repository
                 // This cast assumes the single selection is an ExternalComponentShape; any other
                 // shape gives null and the next line throws.
                 currentShape = this.CurrentSelection(this._commandSet, "SingleSelection") as ExternalComponentShape;
-                ((ExternalComponent)((ExternalComponentShape)currentShape).Subject).UpdateFromModel(true);
+                ((ExternalComponent)currentShape.Subject).UpdateFromModel(true);
             }
         }
         #endregion
