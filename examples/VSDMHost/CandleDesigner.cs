@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using VisualStudioHost;
 using ZalbeRia.Candle.SystemModel;
@@ -90,7 +91,7 @@ namespace VSDMHost
                 var command = new ShowDocumentationCommand(new ComponentModelMetadata { Name = "Billing", DocUrl = "http://127.0.0.1/doc/billing" });
                 Console.WriteLine("K4 show documentation, Billing metadata with a URL: {0}", command.Enabled ? "enabled" : "disabled");
                 if (command.Enabled) command.Exec();
-                Console.WriteLine("K4 browser received: " + string.Join(", ", host.Entries.Where(e => e.StartsWith("Browser: ")).Select(e => e.Substring(9)).ToArray()));
+                Console.WriteLine("K4 browser received: " + string.Join(", ", host.Entries.Where(e => e.StartsWith("Browser: ")).Select(e => e.Substring("Browser: ".Length)).ToArray()));
 
                 // K2: in a new data layer, the user draws a generalization from Order to Base with the connect action.
                 Entity order, baseEntity;
@@ -135,8 +136,8 @@ namespace VSDMHost
         static void Exec(VsHost host, CandlePackage package, int id)
         {
             var status = host.QueryStatus(package, CandlePackage.CommandSetGuid, (uint)id);
-            Console.WriteLine("Candle command 0x{0:x}: {1}", id, (status & 16) != 0 ? "invisible" : (status & 2) == 0 ? "disabled" : "run");
-            if ((status & 2) != 0) host.Exec(package, CandlePackage.CommandSetGuid, (uint)id);
+            Console.WriteLine("Candle command 0x{0:x}: {1}", id, (status & (uint)OLECMDF.OLECMDF_INVISIBLE) != 0 ? "invisible" : (status & (uint)OLECMDF.OLECMDF_ENABLED) == 0 ? "disabled" : "run");
+            if ((status & (uint)OLECMDF.OLECMDF_ENABLED) != 0) host.Exec(package, CandlePackage.CommandSetGuid, (uint)id);
             Program.Pump(() => true);
         }
     }

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Modeling;
+using OLECMDF = Microsoft.VisualStudio.OLE.Interop.OLECMDF;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
 using VisualStudioHost;
@@ -282,8 +283,8 @@ namespace VSDMHost
         public static void Exec(VsHost host, VisualStudioDependenciesManagerPackage package, int id, Guid? group = null)
         {
             var status = host.QueryStatus(package, group ?? VSDMBaseCommand.CommandSetGuid, (uint)id);
-            Console.WriteLine("command 0x{0:x}: {1}", id, (status & 16) != 0 ? "invisible" : (status & 2) == 0 ? "disabled" : "run");
-            if ((status & 2) != 0) host.Exec(package, group ?? VSDMBaseCommand.CommandSetGuid, (uint)id);
+            Console.WriteLine("command 0x{0:x}: {1}", id, (status & (uint)OLECMDF.OLECMDF_INVISIBLE) != 0 ? "invisible" : (status & (uint)OLECMDF.OLECMDF_ENABLED) == 0 ? "disabled" : "run");
+            if ((status & (uint)OLECMDF.OLECMDF_ENABLED) != 0) host.Exec(package, group ?? VSDMBaseCommand.CommandSetGuid, (uint)id);
             Pump(() => true);
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using EnvDTE;
 using EnvDTE80;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
 using VSLangProj;
 using ProjectReference = ZalbeRia.VSDM.Reflection.ProjectReference;
@@ -67,7 +68,7 @@ namespace ZalbeRia.VSDM.VisualStudio
                 var solution = Manager.ServiceProvider.GetService(typeof(SVsSolution)) as IVsSolution;
                 IVsHierarchy hierarchy;
                 Guid guid = Guid.Empty;
-                if (solution != null && solution.GetProjectOfUniqueName(_project.UniqueName, out hierarchy) == 0)
+                if (solution != null && solution.GetProjectOfUniqueName(_project.UniqueName, out hierarchy) == VSConstants.S_OK)
                 {
                     solution.GetGuidOfProject(hierarchy, out guid);
                 }

@@ -238,8 +238,8 @@ namespace VisualStudioHost
             Func<string, string> value = n => doc.Descendants().Where(e => e.Name.LocalName == n).Select(e => e.Value).FirstOrDefault();
             string assemblyName = value("AssemblyName") ?? Name, outputType = value("OutputType") ?? "Library";
             Props["RootNamespace"] = value("RootNamespace") ?? Name;
-            Props["OutputType"] = outputType.Equals("Library", StringComparison.OrdinalIgnoreCase) ? 2 : outputType.Equals("WinExe", StringComparison.OrdinalIgnoreCase) ? 0 : 1;
-            Props["OutputFileName"] = assemblyName + ((int)Props["OutputType"] == 2 ? ".dll" : ".exe");
+            Props["OutputType"] = outputType.Equals("Library", StringComparison.OrdinalIgnoreCase) ? (int)prjOutputType.prjOutputTypeLibrary : outputType.Equals("WinExe", StringComparison.OrdinalIgnoreCase) ? (int)prjOutputType.prjOutputTypeWinExe : (int)prjOutputType.prjOutputTypeExe;
+            Props["OutputFileName"] = assemblyName + ((int)Props["OutputType"] == (int)prjOutputType.prjOutputTypeLibrary ? ".dll" : ".exe");
             Props["OutputPath"] = (value("OutputPath") ?? @"bin\$(Configuration)\").Replace("$(Configuration)", Solution.ConfigurationName).Replace('\\', Path.DirectorySeparatorChar);
             foreach (var item in doc.Descendants().Where(e => new[] { "Compile", "None", "Content", "EmbeddedResource" }.Contains(e.Name.LocalName) && e.Attribute("Include") != null))
                 AddItem(Path.Combine(Directory, item.Attribute("Include").Value.Replace('\\', Path.DirectorySeparatorChar)));

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
 using EnvDTE;
 
@@ -19,7 +20,7 @@ namespace VisualStudioHost
         {
             var project = host.Dte.Solution == null ? null : ((HostSolution)StandIn.Target(host.Dte.Solution)).Find(uniqueName);
             hierarchy = project == null ? null : StandIn.Create<IVsHierarchy>(project);
-            return project == null ? -2147467259 : 0;
+            return project == null ? VSConstants.E_FAIL : 0;
         }
         public int GetGuidOfProject(IVsHierarchy hierarchy, out Guid guid)
         {
@@ -79,10 +80,10 @@ namespace VisualStudioHost
             if (id == (int)__VSFPROPID.VSFPROPID_Caption) { caption = (string)value; if (Form != null) Form.Text = caption; }
             return 0;
         }
-        public int GetProperty(int id, out object value) { return properties.TryGetValue(id, out value) ? 0 : -2147467259; }
+        public int GetProperty(int id, out object value) { return properties.TryGetValue(id, out value) ? 0 : VSConstants.E_FAIL; }
         public int Hide() { if (Form != null) Form.Hide(); return 0; }
         public int CloseFrame(uint options) { if (Form != null) Form.Close(); return 0; }
-        public int IsVisible() { return Form != null && Form.Visible ? 0 : 1; }
+        public int IsVisible() { return Form != null && Form.Visible ? VSConstants.S_OK : VSConstants.S_FALSE; }
     }
 
     /// <summary>IVsOutputWindow and its panes.</summary>
@@ -98,7 +99,7 @@ namespace VisualStudioHost
         }
         public int GetPane(ref Guid guid, out IVsOutputWindowPane pane)
         {
-            return panes.TryGetValue(guid, out pane) ? 0 : -2147467259;
+            return panes.TryGetValue(guid, out pane) ? 0 : VSConstants.E_FAIL;
         }
     }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.OLE.Interop;
 using VisualStudioHost;
 using Xunit;
 using ZalbeRia.Candle.SystemModel;
@@ -19,7 +20,7 @@ namespace Candle.Tests.Designer
 	/// </summary>
 	public class PackageTests : IDisposable
 	{
-		private const uint Enabled = 2, Invisible = 16;
+		private const uint Enabled = (uint)OLECMDF.OLECMDF_ENABLED, Invisible = (uint)OLECMDF.OLECMDF_INVISIBLE;
 		private readonly VsHost host = new VsHost { Quiet = true };
 		private readonly CandlePackage package = new CandlePackage();
 		private readonly Store store = SerializationTests.NewStore();

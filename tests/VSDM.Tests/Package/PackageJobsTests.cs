@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Microsoft.VisualStudio.Modeling.Shell;
+using OLECMDF = Microsoft.VisualStudio.OLE.Interop.OLECMDF;
 using VisualStudioHost;
 using VSDMHost;
 using Xunit;
@@ -117,7 +118,7 @@ namespace VSDM.Tests.Package
 
             var view = (DiagramDocView)_host.OpenDocument(model.ModelFileName);
             Program.Select(view, Program.Drop(view, repository, "Tools"));
-            Assert.Equal(1u, _host.QueryStatus(_package, VSDMBaseCommand.CommandSetGuid, VisualStudioDependenciesManagerPackage.cmdidShowDocumentation) & 3u);
+            Assert.Equal((uint)OLECMDF.OLECMDF_SUPPORTED, _host.QueryStatus(_package, VSDMBaseCommand.CommandSetGuid, VisualStudioDependenciesManagerPackage.cmdidShowDocumentation) & (uint)(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED));
             Program.Select(view, Program.Drop(view, repository, "Framework"));
             Program.Exec(_host, _package, VisualStudioDependenciesManagerPackage.cmdidShowDocumentation);
             Program.Pump(() => Browser.Urls.Length > 0);
