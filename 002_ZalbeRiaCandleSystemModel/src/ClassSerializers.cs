@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
 // Serializers of two Candle domain classes that the serializer directory (Serializer.8.cs)
-// names and no file of the first commit holds: DependencyProperty (the strategy values every
+// names: DependencyProperty (the strategy values every
 // element and link keeps in "dependencyProperties") and UIWorkflowLayer (a layer with its
 // scenarios), in the way of PresentationLayerSerializer.
 //------------------------------------------------------------------------------

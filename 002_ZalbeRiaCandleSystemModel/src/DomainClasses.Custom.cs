@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
-// Hand-written members of the domain classes in DomainClasses.cs, which the first commit's
-// files override or call.
+// Hand-written members of the domain classes in DomainClasses.cs, which the other files
+// override or call.
 //------------------------------------------------------------------------------
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 namespace ZalbeRia.Candle.SystemModel
 {
-	// Domain enumerations of the Candle model that no file of the first commit declares; only the
+	// Domain enumerations of the Candle model; only the
 	// values that the model's files name (in code or as serialized defaults) are listed.
 
 	/// <summary>Visibility of a model, an assembly or a configuration part.</summary>

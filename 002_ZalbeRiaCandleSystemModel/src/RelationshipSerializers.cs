@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
 // Serializers of the Candle relationships that the serializer directory (Serializer.8.cs) and
-// the class serializers name and no file of the first commit holds. CandleLinkSerializer does
+// the class serializers name. CandleLinkSerializer does
 // what each generated link serializer (OperationHasArgumentsSerializer, AssociationSerializer)
 // spells out: the link's tag, its properties as attributes, its target as the first child
 // (the embedded element, or the target's moniker for a reference), then its own children.

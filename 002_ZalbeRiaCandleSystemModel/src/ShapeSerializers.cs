@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
 // Serializers of the Candle shapes, connectors and diagram that the serializer directory
-// (Serializer.8.cs) names and no file of the first commit holds. The stand-in base serializers
+// (Serializer.8.cs) names. The stand-in base serializers
 // read and write the shape's own data (bounds, subject, nested shapes, connector ends); each
 // class here gives its tags, creates its shape from the "Id" attribute and its moniker, in the
 // way of DataLayerShapeSerializer.

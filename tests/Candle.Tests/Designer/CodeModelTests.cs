@@ -89,7 +89,7 @@ namespace Candle.Tests.Designer
 		[System.Xml.Serialization.XmlElement(ElementName = "n", Order = 2)]
 		private int tagged = 0;
 
-		/// <summary>K5: CustomAttributeReflector (internal and called by nothing in the first commit, so reached by reflection) finds an attribute by full name and reads its named arguments; an unset one gives the default.</summary>
+		/// <summary>K5: CustomAttributeReflector (internal and called by nothing in the program, so reached by reflection) finds an attribute by full name and reads its named arguments; an unset one gives the default.</summary>
 		[Fact]
 		public void ReflectorReadsNamedArgumentsOfAnAttribute()
 		{
