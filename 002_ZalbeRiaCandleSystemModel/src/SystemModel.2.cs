@@ -358,7 +358,7 @@ namespace ZalbeRia.Candle.SystemModel
 		[System.CLSCompliant(false)]
 		protected override GraphObject.VGRoutingStyle DefaultRoutingStyle
 		{
-			get {return GraphObject.VGRoutingStyle.vgrsStraight;}
+			get {return GraphObject.VGRoutingStyle.VGRouteStraight;}
 		}
 
 		#region Diagram rule helpers
@@ -506,7 +506,7 @@ namespace ZalbeRia.Candle.SystemModel
 		protected override GraphObject.VGRoutingStyle DefaultRoutingStyle
 		{
 			// This value replaces the straight routing set in ImplementationLinkBase, so every
-			// ImplementationLink uses it and vgrsStraight applies only to other subclasses of the
+			// ImplementationLink uses it and VGRouteStraight applies only to other subclasses of the
 			// base.
 			get {return (GraphObject.VGRoutingStyle)12;}
 		}

@@ -8,9 +8,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams.GraphObject
 		VGRouteStraight,
 		VGRouteOrgChartNS,
 		VGRouteRightAngle,
-		VGRouteTreeNS,
-		/// <summary>The same as VGRouteStraight, under the name some callers use.</summary>
-		vgrsStraight = VGRouteStraight
+		VGRouteTreeNS
 	}
 
 	/// <summary>How crossing connectors are drawn.</summary>
