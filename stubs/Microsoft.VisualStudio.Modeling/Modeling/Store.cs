@@ -391,8 +391,7 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			if (!this.IsActive) throw new InvalidOperationException("The transaction is not active.");
 			while (this.manager.current != this) this.manager.current.Rollback();
-			Store store = this.Store;
-			store.RunUndo(this.undo);
+			this.Store.RunUndo(this.undo);
 			this.undo.Clear();
 			this.events.Clear();
 			this.IsActive = false;

@@ -115,8 +115,7 @@ namespace VisualStudioHost
                 if (createDocData == null) continue;
                 var docData = (ModelingDocData)createDocData.Invoke(factory, new object[] { fileName, null, 0u });
                 docData.LoadDocData(fileName);
-                var args = new object[] { docData, null, null };
-                view = (ModelingDocView)factory.GetType().GetMethod("CreateDocView").Invoke(factory, args);
+                view = (ModelingDocView)factory.GetType().GetMethod("CreateDocView").Invoke(factory, new object[] { docData, null, null });
                 view.Initialize();
                 Selection.CurrentDocumentView = view;
                 break;
