@@ -47,14 +47,7 @@ namespace ZalbeRia.VSDM.DependenciesModel
 		{
 			if (isReload)
 			{
-				UnregisterModelEvents();
-				SolutionManager.ProjectChanged -= OnProjectChanged;
-				SolutionManager.ConfigurationChanged -= OnConfigurationChanged;
-				if (this._interceptor != null)
-				{
-					this._interceptor.Dispose();
-					this._interceptor = null;
-				}
+				UnhookDocument();
 			}
 			var result = base.LoadDocData(fileName, isReload);
 			RegisterModelEvents();
@@ -318,14 +311,23 @@ namespace ZalbeRia.VSDM.DependenciesModel
 		/// </summary>
 		protected override void OnDocumentClosing(EventArgs e)
 		{
+			UnhookDocument();
+			base.OnDocumentClosing(e);
+		}
+
+		/// <summary>
+		/// Detaches the listeners, solution events and interceptor that LoadDocData attached.
+		/// </summary>
+		private void UnhookDocument()
+		{
 			UnregisterModelEvents();
 			SolutionManager.ProjectChanged -= OnProjectChanged;
 			SolutionManager.ConfigurationChanged -= OnConfigurationChanged;
 			if (this._interceptor != null)
 			{
 				this._interceptor.Dispose();
+				this._interceptor = null;
 			}
-			base.OnDocumentClosing(e);
 		}
 		
 		private void RegisterModelEvents()
