@@ -552,8 +552,6 @@ namespace ZalbeRia.VSDM.DependenciesModel
 				// First() throws if the dependency model has no diagram presentation.
 				Diagram diagram = PresentationViewsSubject.GetPresentation(sourceEntity.DependencyModel).Select(d => d as Diagram).First();
 				diagram.ElementOperations.MergeElementGroup(sourceEntity.DependencyModel, group);
-				_currentSolutionNameCache = null;
-				return;
 			}
 			// Clearing the cache makes the next CanAcceptSourceAndTarget read the configuration
 			// name again.
