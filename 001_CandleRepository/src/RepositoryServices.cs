@@ -120,7 +120,7 @@ namespace Candle.Repository
         {
             // Look for the manifest inside of the zip
             string directory = Path.GetDirectoryName(zipPath);
-            directory = Path.Combine(directory, "$$Temp");
+            directory = Path.Combine(directory, "$$Temp" + Guid.NewGuid().ToString("N"));
 
             // Check if the directory exists, delete it if is the case
             if (Directory.Exists(directory)) 

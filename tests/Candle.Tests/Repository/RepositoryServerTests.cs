@@ -46,7 +46,27 @@ namespace Candle.Tests.Repository
             Assert.Equal(new[] { "DataAccess.zip=Data access layer", "Loose.manifest=Loose strategy", "NoManifest.zip=NoManifest" },
                 strategies.Select(s => s.Key + "=" + s.Value.Name).OrderBy(s => s));
             Assert.All(strategies.Values, s => Assert.Equal("ServerOnly", s.Status));
-            Assert.False(Directory.Exists(Path.Combine(folder, "$$Temp")));
+            Assert.Empty(Directory.GetDirectories(folder));
+        }
+
+        // C1: listings asked at the same time each unpack the manifests apart.
+        [Fact]
+        public void GetStrategies_ListingsAtOnceEachReadEveryManifest()
+        {
+            string folder = ResetFolder("Strategies");
+            for (int i = 0; i < 20; i++)
+                WriteZip(Path.Combine(folder, "S" + i + ".zip"), ("strategy.manifest", Manifest("Strategy " + i)), ("lib/a.dll", new string('x', 100000)));
+
+            var results = Enumerable.Range(0, 4).AsParallel().WithDegreeOfParallelism(4)
+                .Select(_ => _site.Get("RepositoryStrategiesService.asmx/GetStrategies", "")).ToList();
+
+            Assert.All(results, result =>
+            {
+                Assert.Equal(200, result.Status);
+                Assert.Equal(20, Strategies(result.Text).Count);
+                Assert.All(Strategies(result.Text), s => Assert.Equal("Strategy " + s.Key.Substring(1, s.Key.Length - 5), s.Value.Name));
+            });
+            Assert.Empty(Directory.GetDirectories(folder));
         }
 
         // C1: the client's strategies get Sync, Updatable (server file written after the client's copy) or LocalOnly;
