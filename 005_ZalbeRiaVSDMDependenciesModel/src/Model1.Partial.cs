@@ -749,12 +749,12 @@ namespace ZalbeRia.VSDM.DependenciesModel
                 if (otherPort != null)
                 {
                     // The links are fetched before the port is deleted and are read afterwards
-                    // only for their sources.
+                    // for their sources and their properties.
                     var enumerable = Reference.GetLinksToReferencedBy(portToDelete);
                     portToDelete.Delete();
                     foreach (var link in enumerable)
                     {
-                        new Reference(link.ReferenceSource, otherPort);
+                        link.CopyPropertiesTo(new Reference(link.ReferenceSource, otherPort));
                     }
                 }
                 else
@@ -884,6 +884,11 @@ namespace ZalbeRia.VSDM.DependenciesModel
                         return true;
                     }
                 }
+            }
+            catch (OperationCanceledException)
+            {
+                // The user kept the model's own assemblies: the sync is rolled back and the
+                // component keeps its model.
             }
             catch (Exception ex)
             {

@@ -277,9 +277,14 @@ namespace ZalbeRia.VSDM.Repository
                 if (metadata.ExistsOnServer && _remoteProvider != null)
                 {
                     // If the model also exists on the server, the removed entry is replaced by the
-                    // server's metadata, so it stays listed as remote.
-                    metadata = _remoteProvider.ReadMetadata(metadata.Id, metadata.Version);
-                    Merge(RepositoryLocation.Remote, new List<ModelInfo>() { metadata });
+                    // server's metadata, so it stays listed as remote; one gone from the server since
+                    // is not listed again.
+                    ModelInfo remote = _remoteProvider.ReadMetadata(metadata.Id, metadata.Version);
+                    if (remote != null)
+                    {
+                        metadata = remote;
+                        Merge(RepositoryLocation.Remote, new List<ModelInfo>() { metadata });
+                    }
                 }
             }
             if (_localProvider != null)
@@ -374,7 +379,9 @@ namespace ZalbeRia.VSDM.Repository
 
         void Merge(RepositoryLocation origin, List<ModelInfo> list)
         {
-            if (list == null)
+            // Before the first listing there is no list to merge into: that listing reads the
+            // providers, this item included.
+            if (list == null || _metadatas == null)
                 return;
             foreach (var item in list)
             {
@@ -417,6 +424,7 @@ namespace ZalbeRia.VSDM.Repository
             {
                 currentItem.Version = item.Version;
                     currentItem.ModelFileName = item.ModelFileName;
+                currentItem.LocalVersion = item.LocalVersion;
                 // A local merge marks the entry local while keeping any server fields already set.
                 currentItem.Location = RepositoryLocation.Local;
             }
@@ -606,7 +614,7 @@ namespace ZalbeRia.VSDM.Repository
                 string solutionPath = solutionmanager.CurrentSolution.ProjectDir;
                 // The file is opened in place only when its path starts with the solution folder;
                 // otherwise a temporary copy is opened.
-                if (Utils.IsSamePath(solutionPath, fileName.Substring(0, solutionPath.Length)))
+                if (fileName.Length >= solutionPath.Length && Utils.IsSamePath(solutionPath, fileName.Substring(0, solutionPath.Length)))
                 {
                     solutionmanager.OpenFile(fileName);
                     return;

@@ -321,7 +321,8 @@ namespace VSDM.Tests.DependenciesModel
             Assert.Equal("Loading error : Broken", _loader.GetMetadata(file).Name);
         }
 
-        // M2: changing the version of an external component brings its ports in line with that version of the model.
+        // M2: changing the version of an external component brings its ports in line with that version of the model; a
+        // reference to LibA, published again under a new id, moves to its new port with its scope and configuration.
         [Fact]
         public void M2_VersionChangeOfExternalComponentSyncsItsPorts()
         {
@@ -340,10 +341,16 @@ namespace VSDM.Tests.DependenciesModel
             Assert.Equal("Lib", component.Name);
             Assert.Equal(new[] { "LibA" }, component.Ports.Select(p => p.Name));
             Assert.Equal("1.0.0.0", component.Ports.Single().Version);
+            VSProjectElement web = AddProject(app, "Web");
+            InTransaction(app.Store, () => new Reference(web, component.Ports.Single()) { Scope = DM.ReferenceScope.Build | DM.ReferenceScope.Publish, ConfigurationName = "Debug" });
 
             InTransaction(app.Store, () => { component.Version = "2.0.0.0"; return 0; });
             Assert.Equal(new[] { "LibA", "LibB" }, component.Ports.Select(p => p.Name).OrderBy(n => n));
             Assert.All(component.Ports, p => Assert.Equal("2.0.0.0", p.Version));
+            Reference moved = Reference.GetLinksToReferences(web).Single();
+            Assert.Equal("LibA", ((ExternalComponentPort)moved.ReferenceTarget).Name);
+            Assert.Equal(DM.ReferenceScope.Build | DM.ReferenceScope.Publish, moved.Scope);
+            Assert.Equal("Debug", moved.ConfigurationName);
         }
 
         // M2: a local project that the component's model publishes becomes a port of the component; the references

@@ -151,6 +151,32 @@ namespace VSDM.Tests.Package
             Assert.Equal(1, selected);
         }
 
+        // M9: a model of a local repository whose folder path is shorter than the solution's, added to the solution, opens
+        // as its copy in the temporary folder.
+        [Fact]
+        public void M9_OpenModelFromRepositoryShorterThanSolutionFolder()
+        {
+            string local = Path.Combine(Path.GetTempPath(), "r" + Guid.NewGuid().ToString("N").Substring(0, 4));
+            Service<IVSDMRepositorySettings>().LocalRepositoryBasePath = local;
+            try
+            {
+                var repository = Service<IRepositoryService>();
+                var metadata = Program.Publish(repository, "X", null, RepositoryLocation.Local).Metadata;
+                string file = repository.GetPhysicalFileName(metadata.Id, metadata.Version);
+                Service<ISolutionManagerService>().CurrentSolution.AddFile(file, File.ReadAllText(file));
+                string opened = null;
+                _host.DocumentOpened += f => opened = f;
+
+                repository.OpenModel(metadata);
+
+                Assert.StartsWith(Path.Combine(_root, "Temp"), opened);
+            }
+            finally
+            {
+                Directory.Delete(local, true);
+            }
+        }
+
         // M9/M10: a model whose App references both ports of Framework (already the last version): get last version lists
         // each model once and reloads them without error; a repository drop of that model ensures the installers it reaches.
         [Fact]
@@ -192,6 +218,37 @@ namespace VSDM.Tests.Package
                 var dropped = new ExternalComponent(other.Store) { ModelMoniker = sample.Id, Name = sample.Name, Version = sample.Version };
                 other.ExternalElements.Add(dropped);
                 Assert.True(dropped.EnsureInstallers());
+            }
+        }
+
+        // M10: Framework, dropped from the repository, publishes Ext, an assembly of the model; the user cancels its
+        // replacement: the model keeps its Ext, and the component stays with its model.
+        [Fact]
+        public void M10_DropWithReplacementCancelledKeepsComponentModel()
+        {
+            var repository = Service<IRepositoryService>();
+            var framework = (DependencyModel)repository.CreateModel("Framework", "1.0.0.0", Guid.NewGuid(), true);
+            using (var t = framework.Store.TransactionManager.BeginTransaction("Export"))
+            {
+                framework.InternalElements.Add(new AssemblyElement(framework.Store) { Name = "Ext", Version = "1.2.0.0" });
+                t.Commit();
+            }
+            repository.PublishModel(framework, RepositoryLocation.Local, true);
+            DependencyModel model = Program.ReverseSolution(_package);
+            var view = (DiagramDocView)_host.OpenDocument(model.ModelFileName);
+            int asked = 0;
+            User.Choices["ValidateReverseAssemblies"] = f => { asked++; f.AcceptButton = null; };
+            try
+            {
+                var component = (ExternalComponent)Program.Drop(view, repository, "Framework").ModelElement;
+
+                Assert.True(asked > 0);
+                Assert.NotNull(component.ReferencedModel);
+                Assert.NotNull(((DependencyModel)view.DocData.RootElement).FindAssembly("Ext", "1.2.0.0", false));
+            }
+            finally
+            {
+                User.Choices.Remove("ValidateReverseAssemblies");
             }
         }
 

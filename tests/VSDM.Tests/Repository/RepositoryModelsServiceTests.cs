@@ -162,6 +162,8 @@ namespace VSDM.Tests.Repository
             Assert.True(File.Exists(Path.Combine(localFolder, "A.cdm")));
             Assert.True(File.Exists(Path.Combine(localFolder, "ALib.dll")));
             Assert.Null(service.LoadModelFromRemoteServer(Guid.NewGuid(), "1.0.0.0", false));
+            // A service that has listed nothing yet gets a model from the server too
+            Assert.Equal(_idB, CreateService(remote).LoadModelFromRemoteServer(_idB, "1.0.0.0", false).Id);
         }
 
         [Fact]
@@ -183,6 +185,37 @@ namespace VSDM.Tests.Repository
             service.PublishModel(model, RepositoryLocation.Remote, false);
 
             Assert.Equal(_idA, service.LoadModelFromRemoteServer(_idA, "1.0.0.0", false).Id);
+        }
+
+        /// <summary>A model published again, to both stores, with its model version raised: listed as the last version.</summary>
+        [Fact]
+        public void PublishedAgain_IsListedAsTheLastVersion()
+        {
+            var service = CreateService(RemoteFolder);
+            var model = (DependencyModel)PublishLocally(service)[0];
+            service.PublishModel(model, RepositoryLocation.Remote, false);
+            using (var t = model.Store.TransactionManager.BeginTransaction("Version"))
+            {
+                model.ModelVersion = 1;
+                t.Commit();
+            }
+            service.PublishModel(model, RepositoryLocation.Local, true);
+            service.PublishModel(model, RepositoryLocation.Remote, false);
+
+            Assert.True(service.ReadMetadata(_idA, "1.0.0.0").IsLastVersion);
+        }
+
+        /// <summary>A model gone from the remote since it was published there: its local copy is removed all the same.</summary>
+        [Fact]
+        public void RemoveLocal_OfModelGoneFromTheRemote()
+        {
+            var service = CreateService(RemoteFolder);
+            service.PublishModel(PublishLocally(service)[0], RepositoryLocation.Remote, false);
+            Directory.Delete(Path.Combine(_root, "remote", _idA.ToString()), true);
+
+            service.RemoveLocal(service.ReadMetadata(_idA, "1.0.0.0"));
+
+            Assert.False(Directory.Exists(Path.Combine(_root, "local", _idA.ToString(), "1.0.0")));
         }
 
         [Fact]
