@@ -63,8 +63,9 @@ namespace Candle.Tests.Repository
             Assert.All(results, result =>
             {
                 Assert.Equal(200, result.Status);
-                Assert.Equal(20, Strategies(result.Text).Count);
-                Assert.All(Strategies(result.Text), s => Assert.Equal("Strategy " + s.Key.Substring(1, s.Key.Length - 5), s.Value.Name));
+                var strategies = Strategies(result.Text);
+                Assert.Equal(20, strategies.Count);
+                Assert.All(strategies, s => Assert.Equal("Strategy " + s.Key.Substring(1, s.Key.Length - 5), s.Value.Name));
             });
             Assert.Empty(Directory.GetDirectories(folder));
         }
